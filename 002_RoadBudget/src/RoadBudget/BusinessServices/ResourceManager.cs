@@ -1,0 +1,95 @@
+namespace RoadBudget.BusinessServices
+{
+	using RoadBudget.DataAccess;
+	using RoadBudget.BusinessObjects;
+	using CyvaNo.Security.FileServices;
+
+	/// <summary>
+	/// Wraps each resource query in a decode/encode pair on the database file named by the
+	/// connection string's Data Source.
+	/// </summary>
+	public class ResourceManager
+	{
+		private string		_connectionString;
+		private DbCoder		_coder	=	new DbCoder();
+		
+		#region constructors
+		public ResourceManager(string connectionString)
+		{
+			InternalConstruct(connectionString);
+		}
+
+		private void InternalConstruct(string connectionString)
+		{
+			_connectionString	=	connectionString;
+			// The coder must track the same file the visitors open, or queries would hit a
+			// still-encoded file.
+			_coder.ConnectionString	= connectionString;
+		}
+		
+		#endregion
+
+		#region public properties
+		public string ConnectionString
+		{
+			get { return _connectionString; }
+			set 
+			{ 
+				_connectionString	=	value; 
+				_coder.ConnectionString = _connectionString;
+			}
+		}
+
+		#endregion
+
+		#region public methods
+		public ResourceTable GetResources()
+		{
+			// The file is decoded before the visitor opens it and re-encoded after; if the query
+			// throws, Encode is skipped and the file stays decoded.
+			_coder.Decode("KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
+			ResourceTable resources	=	null;
+			using(ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+				resources	=	visitor.GetResources();
+			_coder.Encode();
+			return resources;
+		}
+
+		public ResourceTable GetResourceByNo(string no)
+		{
+			_coder.Decode("KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
+			ResourceTable resources	=	null;
+			using(ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+				resources	=	visitor.GetResourceByNo(no);
+			_coder.Encode();
+			return resources;
+		}
+
+		public ResourceTable GetResourceByName(string name)
+		{
+			_coder.Decode("KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
+			ResourceTable resources	=	null;
+			using(ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+				resources	=	visitor.GetResourceByName(name);
+			_coder.Encode();
+			return resources;
+		}
+		public MachinePriceTable GetMachinePriceByNo(string no)
+		{
+			_coder.Decode("KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
+			MachinePriceTable resources	=	null;
+			// This query reads the machine database, yet the decode/encode pair still targets the
+			// file from this manager's connection string.
+			string cnn = new DBConnectionManager().GetConnectionString(DataAccessConfiguration.MachineDataBaseName);
+			
+			using(ResourceVisitor visitor = new ResourceVisitor(cnn))
+				resources	=	visitor.GetMachinePriceByNo(no);
+			
+			_coder.Encode();
+			return resources;
+		}
+
+
+		#endregion
+	}
+}

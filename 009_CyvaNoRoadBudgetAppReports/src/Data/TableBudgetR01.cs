@@ -1,0 +1,50 @@
+using System.Data;
+
+namespace CyvaNo.RoadBudgetApp.Reports.Data
+{
+    /// <summary>
+    /// The "Code" designer category keeps Visual Studio from opening this class in a designer
+    /// surface.
+    /// </summary>
+    [System.ComponentModel.DesignerCategoryAttribute("Code")]
+    public class TableBudgetR01 : DataTable
+    {
+        public const string TABLE_NAME = "01";
+        public const string ID0_FIELD = "项";
+        public const string ID1_FIELD = "目";
+        public const string ID2_FIELD = "节";
+		public const string NAME_FIELD = "工程或费用名称";
+		public const string UNIT_FIELD = "单位";
+		public const string QUANTITY_FIELD = "总数量";
+		public const string SUM_FIELD = "预算金额";
+		public const string ECONOMY_INDEX_FIELD = "技术经济指标";
+		public const string FEE_RATIO_FIELD = "各项费用比例";
+		public const string NOTE_FIELD = "备注";
+
+        public TableBudgetR01()
+        {
+            base.TableName = TABLE_NAME;
+            Create();
+        }
+
+        /// <summary>
+        /// The three level columns hold codes as strings. Total quantity and the economic index are
+        /// also strings here, so they are text rather than numbers.
+        /// </summary>
+        private void Create()
+        {
+            DataColumnCollection cols = base.Columns;
+
+            cols.Add("项", typeof(string));
+            cols.Add("目", typeof(string));
+            cols.Add("节", typeof(string));
+            cols.Add(NAME_FIELD, typeof(string));
+            cols.Add(UNIT_FIELD, typeof(string));
+            cols.Add(QUANTITY_FIELD, typeof(string));
+            cols.Add(SUM_FIELD, typeof(double));
+            cols.Add(ECONOMY_INDEX_FIELD, typeof(string));
+            cols.Add(FEE_RATIO_FIELD, typeof(double));
+            cols.Add(NOTE_FIELD, typeof(string));
+        }
+    }
+}
