@@ -1,4 +1,3 @@
-using CyvaNo.RoadBudgetApp.Controls.MaterialPriceControl;
 using System.Security.Cryptography;
 
 

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.ComponentModel;
 using System.Collections;
-using CyvaNo.RoadBudgetApp.Controls.CalculatorControl;
+using static CyvaNo.RoadBudgetApp.Controls.CalculatorControl;
 
 
 namespace RoadBudget.BusinessObjects

@@ -58,60 +58,60 @@ namespace RoadBudget.BusinessObjects
             base.InitProperty(propRow);
             // The id, quantity, sum, ratio and read-only columns are unboxed directly and must
             // hold int, double or bool exactly.
-            if (propRow[Constant.PROJ_TREE_ID] != DBNull.Value)
-                _id = (int)propRow[Constant.PROJ_TREE_ID];
+            if (propRow[ProjectTreeTable.ID_FIELD] != DBNull.Value)
+                _id = (int)propRow[ProjectTreeTable.ID_FIELD];
             else
                 _id = -1;
-            if (propRow[Constant.PROJ_TREE_PARENT_ID] != DBNull.Value)
-                _parentId = (int)propRow[Constant.PROJ_TREE_PARENT_ID];
+            if (propRow[ProjectTreeTable.PARENT_ID_FIELD] != DBNull.Value)
+                _parentId = (int)propRow[ProjectTreeTable.PARENT_ID_FIELD];
             else
                 _parentId = -1;
-            if (propRow[Constant.PROJ_TREE_SORT_ID] != DBNull.Value)
-                _sortId = (int)propRow[Constant.PROJ_TREE_SORT_ID];
+            if (propRow[ProjectTreeTable.SORT_ID_FIELD] != DBNull.Value)
+                _sortId = (int)propRow[ProjectTreeTable.SORT_ID_FIELD];
             else
                 _sortId = -1;
-            if (propRow[Constant.PROJ_TREE_ICON_ID] != DBNull.Value)
-                _iconId = (int)propRow[Constant.PROJ_TREE_ICON_ID];
+            if (propRow[ProjectTreeTable.ICON_ID_FIELD] != DBNull.Value)
+                _iconId = (int)propRow[ProjectTreeTable.ICON_ID_FIELD];
             else
                 _iconId = -1;
-            if (propRow[Constant.PROJ_TREE_NO] != DBNull.Value)
-                _no = propRow[Constant.PROJ_TREE_NO].ToString();
+            if (propRow[ProjectTreeTable.NO_FIELD] != DBNull.Value)
+                _no = propRow[ProjectTreeTable.NO_FIELD].ToString();
             else
                 _no = "";
-            if (propRow[Constant.PROJ_TREE_NAME] != DBNull.Value)
-                _name = propRow[Constant.PROJ_TREE_NAME].ToString();
+            if (propRow[ProjectTreeTable.NAME_FIELD] != DBNull.Value)
+                _name = propRow[ProjectTreeTable.NAME_FIELD].ToString();
             else
                 _name = "";
-            if (propRow[Constant.PROJ_TREE_UNIT] != DBNull.Value)
-                _unit = propRow[Constant.PROJ_TREE_UNIT].ToString();
+            if (propRow[ProjectTreeTable.UNIT_FIELD] != DBNull.Value)
+                _unit = propRow[ProjectTreeTable.UNIT_FIELD].ToString();
             else
                 _unit = "";
-            if (propRow[Constant.PROJ_TREE_QUANTITY1] != DBNull.Value)
-                _quantity1 = (double)propRow[Constant.PROJ_TREE_QUANTITY1];
+            if (propRow[ProjectTreeTable.QUANTITY1_FIELD] != DBNull.Value)
+                _quantity1 = (double)propRow[ProjectTreeTable.QUANTITY1_FIELD];
             else
                 _quantity1 = 0;
-            if (propRow[Constant.PROJ_TREE_QUANTITY2] != DBNull.Value)
-                _quantity2 = (double)propRow[Constant.PROJ_TREE_QUANTITY2];
+            if (propRow[ProjectTreeTable.QUANTITY2_FIELD] != DBNull.Value)
+                _quantity2 = (double)propRow[ProjectTreeTable.QUANTITY2_FIELD];
             else
                 _quantity2 = 0;
-            if (propRow[Constant.PROJ_TREE_SUM] != DBNull.Value)
-                _sum = (double)propRow[Constant.PROJ_TREE_SUM];
+            if (propRow[ProjectTreeTable.SUM_FIELD] != DBNull.Value)
+                _sum = (double)propRow[ProjectTreeTable.SUM_FIELD];
             else
                 _sum = 0;
-            if (propRow[Constant.PROJ_TREE_ECONOMY_INDEX] != DBNull.Value)
-                _economyIndex = propRow[Constant.PROJ_TREE_ECONOMY_INDEX].ToString();
+            if (propRow[ProjectTreeTable.ECONOMY_INDEX_FIELD] != DBNull.Value)
+                _economyIndex = propRow[ProjectTreeTable.ECONOMY_INDEX_FIELD].ToString();
             else
                 _economyIndex = "0.00";
-            if (propRow[Constant.PROJ_TREE_FEE_RATIO] != DBNull.Value)
-                _feeRatio = (double)propRow[Constant.PROJ_TREE_FEE_RATIO];
+            if (propRow[ProjectTreeTable.FEE_RATIO_FIELD] != DBNull.Value)
+                _feeRatio = (double)propRow[ProjectTreeTable.FEE_RATIO_FIELD];
             else
                 _feeRatio = 0;
-            if (propRow[Constant.PROJ_TREE_READONLY] != DBNull.Value)
-                _readOnly = (bool)propRow[Constant.PROJ_TREE_READONLY];
+            if (propRow[ProjectTreeTable.READ_ONLY_FIELD] != DBNull.Value)
+                _readOnly = (bool)propRow[ProjectTreeTable.READ_ONLY_FIELD];
             else
                 _readOnly = true;
-            if (propRow[Constant.PROJ_TREE_NOTE] != DBNull.Value)
-                _note = propRow[Constant.PROJ_TREE_NOTE].ToString();
+            if (propRow[ProjectTreeTable.NOTE_FIELD] != DBNull.Value)
+                _note = propRow[ProjectTreeTable.NOTE_FIELD].ToString();
             else
                 _note = "";
         }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Data;
-using CyvaNo.RoadBudgetApp.Controls.CalculatorControl;
+using static CyvaNo.RoadBudgetApp.Controls.CalculatorControl;
 
 namespace RoadBudget.BusinessObjects
 {

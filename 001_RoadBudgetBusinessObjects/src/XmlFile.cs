@@ -46,7 +46,7 @@ namespace RoadBudget.BusinessObjects
         {
             get
             {
-                return (FileDescriptorTable)Tables[FileDescriptorTable.TABLE_NAME];
+                return (FileDescriptorTable)Tables[FileDescriptorTable.FILE_DESCRIPTOR_TABLE];
             }
         }
         public string FileGuid
@@ -55,14 +55,14 @@ namespace RoadBudget.BusinessObjects
             {
                 // Reads the first descriptor row. On a file with no descriptor row this throws
                 // instead of returning an empty string.
-                return Tables[FileDescriptorTable.TABLE_NAME].Rows[0][FileDescriptorTable.ID_FIELD].ToString();
+                return Tables[FileDescriptorTable.FILE_DESCRIPTOR_TABLE].Rows[0][FileDescriptorTable.GUID_FIELD].ToString();
             }
         }
 
         public string FileType {
             get
             {
-                return Tables[FileDescriptorTable.TABLE_NAME].Rows[0][FileDescriptorTable.TYPE_FIELD].ToString();
+                return Tables[FileDescriptorTable.FILE_DESCRIPTOR_TABLE].Rows[0][FileDescriptorTable.TYPE_FIELD].ToString();
             }
         }
         public string FileVersion
@@ -71,11 +71,11 @@ namespace RoadBudget.BusinessObjects
             {
                 // Reads from the same first row as FileGuid, with the same need for that row to
                 // exist.
-                return Tables[FileDescriptorTable.TABLE_NAME].Rows[0][FileDescriptorTable.VERSION_FIELD].ToString();
+                return Tables[FileDescriptorTable.FILE_DESCRIPTOR_TABLE].Rows[0][FileDescriptorTable.VERSION_FIELD].ToString();
             }
             set
             {
-                Tables[FileDescriptorTable.TABLE_NAME].Rows[0][FileDescriptorTable.VERSION_FIELD] = value;
+                Tables[FileDescriptorTable.FILE_DESCRIPTOR_TABLE].Rows[0][FileDescriptorTable.VERSION_FIELD] = value;
             }
         }
         #endregion

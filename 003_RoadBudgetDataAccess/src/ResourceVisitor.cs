@@ -3,8 +3,6 @@ using System;
 using System.Data;
 using RoadBudget.BusinessObjects;
 using RoadBudget.DataAccess.Common;
-using SystemTracer=CyvaNo.SystemTracer.SystemTracer;
-using TracerItem = CyvaNo.SystemTracer.TracerItem;
 #endregion
 
 namespace RoadBudget.DataAccess

@@ -48,7 +48,6 @@ namespace CyvaNo.SystemTracer
 			}
 		}
 
-		[Conditional("DEBUG")]
 		private static void GenerateStackTrace(int lineNumber, out string currentTrace)
 		{
 			currentTrace = string.Empty;

@@ -43,7 +43,7 @@ namespace RoadBudget.BusinessServices
 			// Read-only is cleared so the file can be rewritten, then always set again afterwards,
 			// even if it was not set before.
 			if((int)(fa & FileAttributes.ReadOnly)	==	(int)FileAttributes.ReadOnly)
-				File.SetAttributes(_path, fa - FileAttributes.ReadOnly);
+				File.SetAttributes(_path, fa & ~FileAttributes.ReadOnly);
 			
 			FileCrypto fc	=	new FileCrypto();
 			fc.DecodeAccessData(_path, key, iv, hs);
@@ -56,7 +56,7 @@ namespace RoadBudget.BusinessServices
 				return;
 			FileAttributes fa	=	File.GetAttributes(_path);
 			if((int)(fa & FileAttributes.ReadOnly)	==	(int)FileAttributes.ReadOnly)
-				File.SetAttributes(_path, fa - FileAttributes.ReadOnly);
+				File.SetAttributes(_path, fa & ~FileAttributes.ReadOnly);
 			
 			FileCrypto fc	=	new FileCrypto();
 			fc.EncodeAccessData(_path, null, null, null);

@@ -3,7 +3,7 @@ using System.Data;
 using System.Collections;
 using RoadBudget.BusinessObjects;
 using CyvaNo.SystemTracer;
-using CyvaNo.RoadBudgetApp.Controls.CalculatorControl;
+using static CyvaNo.RoadBudgetApp.Controls.CalculatorControl;
 
 namespace RoadBudget.BusinessServices{
 	//建安估算费计算引擎
@@ -97,7 +97,7 @@ namespace RoadBudget.BusinessServices{
 					//获取行计算公式
 					formula = row["计算公式"].ToString();
 					//解析公式并返回价格
-					sum = Calculate(variableTable, formula, ref isError, ref errString);
+					sum = CyvaNo.RoadBudgetApp.Controls.CalculatorControl.Calculate(variableTable, formula, ref isError, ref errString);
 					// 把得到的价格放回数据行的金额字段
 					row["金额"] = sum;
 				}

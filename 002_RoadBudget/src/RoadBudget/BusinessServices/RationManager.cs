@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 
-using RoadBudget.CyvaNo;
 using RoadBudget.BusinessObjects;
 using RoadBudget.DataAccess;
 
@@ -68,7 +67,7 @@ namespace RoadBudget.BusinessServices
 
 					foreach (DataRow row in file.Tables["数据库连接表"].Rows)
 					{
-						if	(row["类型"].ToString() == DBFileType.RationFile.ToString())
+						if	(row["类型"].ToString() == DBFileType.Ration.ToString())
 						{
 							RationFileList.Values.Add(row["名称"].ToString());
 						}

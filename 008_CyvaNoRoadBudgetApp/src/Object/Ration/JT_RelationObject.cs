@@ -1,7 +1,6 @@
 using System;
 using CyvaNo.ApplicationFramework.Common;
 using CyvaNo.ApplicationFramework.Budget;
-using CyvaNo.ApplicationFramework.Component;
 using CyvaNo.RoadBudgetApp.Object;
 using CyvaNo.RoadBudgetApp.Data.Ration;
 
