@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using CyvaNo.SystemTracer;
 
+// The suite's configuration is static (tracer, data access, connection list), so tests run one
+// at a time and each sets what it needs.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RoadBudget.Tests
 {
 	/// <summary>
