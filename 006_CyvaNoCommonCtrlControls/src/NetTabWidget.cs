@@ -714,6 +714,36 @@ namespace CyvaNo.CommonCtrl.Controls
 
 		#region internal operating
 
+		protected override Rectangle MeasureTab(Graphics g, TabSheet t)
+		{
+			// Sizes _imageRect and _textRect for this sheet (each with its gaps), which DrawTab
+			// positions afterwards, and returns the tab's size at (0, 0). Side tabs stack image and
+			// text and draw the text vertically, so its measured width runs along the strip.
+			Size image = Size.Empty;
+			if (_tabLook != CyvaNo.CommonCtrl.Common.TabLook.Text && _imageList != null && t.ImageIndex != -1)
+			{
+				image = _imageList.ImageSize + new Size(_imageGap[0] + _imageGap[2], _imageGap[1] + _imageGap[3]);
+			}
+
+			Size text = Size.Empty;
+			if (_tabLook != CyvaNo.CommonCtrl.Common.TabLook.Image && (t.Selected || !_selectedTextOnly))
+			{
+				text = Size.Ceiling(g.MeasureString(t.Text, this.Font)) + new Size(_textGap[0] + _textGap[2], _textGap[1] + _textGap[3]);
+			}
+
+			if (_alignment == TabAlignment.Top || _alignment == TabAlignment.Bottom)
+			{
+				_imageRect = new Rectangle(Point.Empty, image);
+				_textRect = new Rectangle(Point.Empty, text);
+				return new Rectangle(0, 0, _tabGap[0] + image.Width + text.Width + _tabGap[2], Math.Max(image.Height, text.Height) + _tabGap[1] + _tabGap[3]);
+			}
+
+			text = new Size(text.Height, text.Width);
+			_imageRect = new Rectangle(Point.Empty, image);
+			_textRect = new Rectangle(Point.Empty, text);
+			return new Rectangle(0, 0, Math.Max(image.Width, text.Width) + _tabGap[0] + _tabGap[2], _tabGap[1] + image.Height + text.Height + _tabGap[3]);
+		}
+
 		protected override void SetRectangleGaps(TabAlignment alignment, Rectangle tabsRect)
 		{
 			switch (alignment)
