@@ -1114,7 +1114,7 @@ namespace CyvaNo.Command
 		protected void OnWM_VKRETURN()
 		{
 			// Test if is current
-			if(_trackCommander != null && _trackCommander.Enabled)
+			if(_trackCommander != null && _trackCommander.Enabled && _trackCommander.Text != "-")
 			{
 				if(_trackCommander.Commanders != null && _trackCommander.Commanders.Count > 0)
 				{

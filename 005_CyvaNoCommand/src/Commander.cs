@@ -26,6 +26,7 @@ namespace CyvaNo.Command
 		private bool _dropDown;
 		private Shortcut _shortcut = Shortcut.None;
 		private Font _font;
+		private static readonly Font _menuFont = SystemInformation.MenuFont;
 		private CommanderCollection _commanders = new CommanderCollection();
 
 		public event EventHandler Click;
@@ -121,7 +122,7 @@ namespace CyvaNo.Command
 		/// <summary>The menu font unless one is set.</summary>
 		public Font Font
 		{
-			get { return _font != null ? _font : SystemInformation.MenuFont; }
+			get { return _font != null ? _font : _menuFont; }
 			set { _font = value; }
 		}
 
