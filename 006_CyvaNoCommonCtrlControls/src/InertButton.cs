@@ -19,7 +19,8 @@ namespace CyvaNo.CommonCtrl.Controls
 			_imageList = imageList;
 			_imageIndex = imageIndex;
 
-			SetStyle(ControlStyles.Selectable, false);
+			// Not selectable, and a quick second click is a click, not a double click.
+			SetStyle(ControlStyles.Selectable | ControlStyles.StandardDoubleClick, false);
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
 		}
 

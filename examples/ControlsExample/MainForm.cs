@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using CyvaNo.Command;
+using CyvaNo.Command.Controls;
 using CyvaNo.CommonCtrl.Controls;
 using CyvaNo.RoadBudgetApp.Controls;
 using CyvaNo.RoadBudgetApp.Data.Project;
@@ -14,6 +16,7 @@ namespace ControlsExample
 	/// </summary>
 	public class MainForm : Form
 	{
+		private readonly NetCommandBar _commandBar = new NetCommandBar();
 		private readonly NetTabWidget _sheets = new NetTabWidget();
 
 		public MainForm()
@@ -26,17 +29,24 @@ namespace ControlsExample
 			_sheets.ShowBorder = true;
 			_sheets.HotTrack = true;
 			Controls.Add(_sheets);
+			_commandBar.Dock = DockStyle.Top;
+			Controls.Add(_commandBar);
 
 			// The commands in bar order; a part that brings a page adds its command here.
 			AddCommand("定额选择", CreateRationViewer);
 			AddCommand("养路费和使用税", CreateRoadFees);
 			AddCommand("计算器", CreateCalculator);
 			AddCommand("选项", CreateOptions);
+
+			OpenSheet("定额选择", CreateRationViewer);
 		}
 
 		private void AddCommand(string text, Func<Control> createPage)
 		{
-			OpenSheet(text, createPage);
+			Commander commander = new Commander();
+			commander.Text = text;
+			commander.Click += delegate { OpenSheet(text, createPage); };
+			_commandBar.Commanders.Add(commander);
 		}
 
 		public void OpenSheet(string text, Func<Control> createPage)

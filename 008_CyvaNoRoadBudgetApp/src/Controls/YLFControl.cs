@@ -415,9 +415,9 @@ namespace CyvaNo.RoadBudgetApp.Controls
 			private string GetYLFName(string fileName)
 			{
 				string result;
-				// If there is no backslash, LastIndexOf returns -1, so the whole string is kept.
-				// For example, "C:\d\卡车.csv" gives "卡车".
-				int startPos = fileName.LastIndexOf(@"\")+1;
+				// If there is no path separator, LastIndexOfAny returns -1, so the whole string is
+				// kept. For example, "C:\d\卡车.csv" or "/d/卡车.csv" gives "卡车".
+				int startPos = fileName.LastIndexOfAny(new char[]{'\\', '/'})+1;
 				result = fileName.Substring(startPos);
 
 				int endPos = result.LastIndexOf(".");
