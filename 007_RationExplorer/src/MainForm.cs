@@ -245,14 +245,14 @@ namespace RationExplorer
 			// _leftPanel
 			// 
 			this._leftPanel.Dock = System.Windows.Forms.DockStyle.Left;
-			this._leftPanel.Location = new System.Drawing.Point(4, 28);
+			this._leftPanel.Location = new System.Drawing.Point(0, 28);
 			this._leftPanel.Name = "_leftPanel";
 			this._leftPanel.Size = new System.Drawing.Size(256, 427);
 			this._leftPanel.TabIndex = 3;
 			// 
 			// splitter1
 			// 
-			this.splitter1.Location = new System.Drawing.Point(0, 28);
+			this.splitter1.Location = new System.Drawing.Point(256, 28);
 			this.splitter1.Name = "splitter1";
 			this.splitter1.Size = new System.Drawing.Size(4, 427);
 			this.splitter1.TabIndex = 4;
@@ -271,8 +271,8 @@ namespace RationExplorer
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
 			this.ClientSize = new System.Drawing.Size(800, 477);
 			this.Controls.Add(this._rightPanel);
-			this.Controls.Add(this._leftPanel);
 			this.Controls.Add(this.splitter1);
+			this.Controls.Add(this._leftPanel);
 			this.Controls.Add(this._status);
 			this.Controls.Add(this._toolBar);
 			this.Name = "MainForm";

@@ -17,6 +17,7 @@ namespace RationExplorer
             // Startup work waits for the first idle tick, once the message loop is already
             // running.
             Application.Idle +=new EventHandler(OnAppIdle);
+            Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
             _context = new ApplicationContext();
             _mainForm = new MainForm();
             Application.Run(_context);

@@ -41,7 +41,7 @@ namespace RationExplorer.Controls
 			this._company.Text = string.Empty;
 			this._notes.Text = string.Empty;
 			this._audit.Text = string.Empty;
-			this._date.Text = DateTime.Now.ToString();
+			this._date.Value = DateTime.Now;
 			this._maker.Text = string.Empty;
 		}
 
@@ -70,9 +70,7 @@ namespace RationExplorer.Controls
 			row["Company"] = this._company.Text;
 			row["Notes"] = this._notes.Text;
 			row["Audit"] = this._audit.Text;
-			// The picker text is parsed back with the current culture, so it must stay in a format
-			// Convert.ToDateTime accepts.
-			row["Date"] = Convert.ToDateTime(this._date.Text);
+			row["Date"] = this._date.Value;
 			row["Maker"] = this._maker.Text;
 			// AcceptChanges marks the row unchanged, so these edits do not appear as modifications
 			// in the row state.
@@ -96,7 +94,8 @@ namespace RationExplorer.Controls
 			this._company.Text = row["Company"].ToString();
 			this._notes.Text = row["Notes"].ToString();
 			this._audit.Text = row["Audit"].ToString();
-			this._date.Text = row["Date"].ToString();
+			// A head without a date shows today, as an empty picker text would.
+			this._date.Value = row["Date"] == DBNull.Value ? DateTime.Now : (DateTime)row["Date"];
 			this._maker.Text = row["Maker"].ToString();
 		}
 

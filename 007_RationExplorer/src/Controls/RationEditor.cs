@@ -1,0 +1,472 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Windows.Forms;
+using CyvaNo.RoadBudgetApp.Data.Ration;
+using RationExplorer.Objects;
+
+namespace RationExplorer.Controls
+{
+	/// <summary>
+	/// Edits a ration item: symbol, title, unit, factor and contents in its RationContext row, and
+	/// its resources with their quantities (Relations rows, LKEY = item, RKEY = resource). The
+	/// base price with its labour, material and machine shares is shown below the resources.
+	/// </summary>
+	public class RationEditor : System.Windows.Forms.UserControl
+	{
+		public event EventHandler SymbolChanged;
+
+		private System.Windows.Forms.Panel _fieldPanel;
+		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label label4;
+		private System.Windows.Forms.Label label5;
+		private System.Windows.Forms.Label label6;
+		private System.Windows.Forms.TextBox _symbol;
+		private System.Windows.Forms.TextBox _title;
+		private System.Windows.Forms.TextBox _unit;
+		private System.Windows.Forms.TextBox _factor;
+		private System.Windows.Forms.TextBox _contents;
+		private System.Windows.Forms.Panel _buttonPanel;
+		private System.Windows.Forms.ComboBox _resourceList;
+		private System.Windows.Forms.TextBox _quantity;
+		private System.Windows.Forms.Button _addResource;
+		private System.Windows.Forms.Button _removeResource;
+		private System.Windows.Forms.DataGrid _grid;
+		private System.Windows.Forms.Label _fee;
+		private System.ComponentModel.Container components = null;
+
+		private MainForm _parent = null;
+		private RationContextTable _contextTable = null;
+		private ResourceTable _resourceTable = null;
+		private RelationTable _relationTable = null;
+		private ResourceComputeTable _resources = new ResourceComputeTable();
+		private string _objectId = string.Empty;
+		private bool _loading = false;
+
+		public RationEditor(MainForm parent)
+		{
+			_parent = parent;
+			InitializeComponent();
+			_grid.TableStyles.Add(BuildResourceTableStyle());
+			_grid.DataSource = _resources.DefaultView;
+			_resources.ColumnChanged += new DataColumnChangeEventHandler(_resources_ColumnChanged);
+		}
+
+		public void SetData(RationContextTable contextTable, ResourceTable resourceTable, RelationTable relationTable)
+		{
+			_contextTable = contextTable;
+			_resourceTable = resourceTable;
+			_relationTable = relationTable;
+			Reset();
+		}
+
+		public void Reset()
+		{
+			_objectId = string.Empty;
+			_symbol.Text = string.Empty;
+			_title.Text = string.Empty;
+			_unit.Text = string.Empty;
+			_factor.Text = string.Empty;
+			_contents.Text = string.Empty;
+			_resources.Clear();
+			_fee.Text = string.Empty;
+		}
+
+		public string ObjectID
+		{
+			get{return _objectId;}
+		}
+
+		public void SaveObjects()
+		{
+			if(_contextTable == null || _objectId == string.Empty || _objectId == null)return;
+
+			DataRow row = _contextTable.Rows.Find(_objectId);
+			if(row == null)
+			{
+				Reset();
+				return;
+			}
+
+			// A quantity still being typed in the grid is committed (and written to Relations).
+			BindingContext[_grid.DataSource].EndCurrentEdit();
+
+			row[RationContextTable.FIELD_SYMBOL] = _symbol.Text;
+			row[RationContextTable.FIELD_TITLE] = _title.Text;
+			row[RationContextTable.FIELD_UNIT] = _unit.Text;
+			row[RationContextTable.FIELD_CONTENTS] = _contents.Text;
+			double factor;
+			// The factor column defaults to 1, and so does a factor that is not a number.
+			row[RationContextTable.FIELD_FACTOR] = double.TryParse(_factor.Text, out factor) ? factor : 1;
+			row.AcceptChanges();
+		}
+
+		public void InitializeObject(string objectID, bool saveBefore)
+		{
+			if(saveBefore)
+				SaveObjects();
+
+			_objectId = objectID;
+
+			DataRow row = _contextTable.Rows.Find(_objectId);
+			_symbol.Text = row[RationContextTable.FIELD_SYMBOL].ToString();
+			_title.Text = row[RationContextTable.FIELD_TITLE].ToString();
+			_unit.Text = row[RationContextTable.FIELD_UNIT].ToString();
+			_factor.Text = row[RationContextTable.FIELD_FACTOR].ToString();
+			_contents.Text = row[RationContextTable.FIELD_CONTENTS].ToString();
+			RefreshResources();
+		}
+
+		/// <summary>
+		/// Reloads the resource choices and the item's resources with their quantities and prices
+		/// from the file's tables, and recomputes the base price.
+		/// </summary>
+		public void RefreshResources()
+		{
+			_resourceList.Items.Clear();
+			if(_resourceTable != null)
+			{
+				foreach(DataRow res in _resourceTable.Rows)
+				{
+					_resourceList.Items.Add(new ResourceChoice(res));
+				}
+			}
+
+			_loading = true;
+			_resources.Clear();
+			if(_relationTable != null && _objectId != string.Empty)
+			{
+				foreach(DataRowView relation in _relationTable.GetRelations(_objectId))
+				{
+					DataRow res = _resourceTable.GetResource(relation[RelationTable.FIELD_RIGHTKEY].ToString());
+					if(res == null || _resources.Rows.Find(res[ResourceTable.FIELD_UUID]) != null)
+						continue;
+					// Copied column by column: the two tables order their columns differently.
+					DataRow row = _resources.NewRow();
+					row[ResourceComputeTable.UUID_FIELD] = res[ResourceTable.FIELD_UUID];
+					row[ResourceComputeTable.SYMBOL_FIELD] = res[ResourceTable.FIELD_SYMBOL];
+					row[ResourceComputeTable.NAME_FIELD] = res[ResourceTable.FIELD_NAME];
+					row[ResourceComputeTable.UNIT_FIELD] = res[ResourceTable.FIELD_UNIT];
+					row[ResourceComputeTable.PRICE_FIELD] = res[ResourceTable.FIELD_PRICE];
+					row[ResourceComputeTable.CATEGORY_FIELD] = res[ResourceTable.FIELD_CATEGORY];
+					row[ResourceComputeTable.QUANTITY_FIELD] = relation[RelationTable.FIELD_VALUE];
+					_resources.Rows.Add(row);
+				}
+			}
+			_resources.AcceptChanges();
+			_loading = false;
+			_fee.Text = _objectId == string.Empty ? string.Empty : _resources.FeeString();
+		}
+
+		/// <summary>Gives the item a resource with its quantity; a resource it already has is
+		/// left as it is.</summary>
+		public void AddResource(string resourceId, double quantity)
+		{
+			if(_objectId == string.Empty)
+				return;
+			_relationTable.AddRelation(_objectId, resourceId, quantity);
+			RefreshResources();
+		}
+
+		public void RemoveResource(string resourceId)
+		{
+			foreach(DataRowView relation in _relationTable.GetRelations(_objectId))
+			{
+				if(relation[RelationTable.FIELD_RIGHTKEY].ToString() == resourceId)
+				{
+					_relationTable.Rows.Remove(relation.Row);
+					break;
+				}
+			}
+			RefreshResources();
+		}
+
+		private void _resources_ColumnChanged(object sender, DataColumnChangeEventArgs e)
+		{
+			if(_loading || e.Column.ColumnName != ResourceComputeTable.QUANTITY_FIELD)
+				return;
+			double quantity = e.Row[ResourceComputeTable.QUANTITY_FIELD] == DBNull.Value ? 0 : (double)e.Row[ResourceComputeTable.QUANTITY_FIELD];
+			_relationTable.SetRelation(_objectId, e.Row[ResourceComputeTable.UUID_FIELD].ToString(), quantity);
+			_fee.Text = _resources.FeeString();
+		}
+
+		private void _addResource_Click(object sender, System.EventArgs e)
+		{
+			ResourceChoice choice = _resourceList.SelectedItem as ResourceChoice;
+			double quantity;
+			if(choice == null || !double.TryParse(_quantity.Text, out quantity))
+			{
+				MessageBox.Show("请选择资源并输入消耗量。", "定额管理器", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				return;
+			}
+			AddResource(choice.ID, quantity);
+		}
+
+		private void _removeResource_Click(object sender, System.EventArgs e)
+		{
+			int index = _grid.CurrentRowIndex;
+			if(index < 0 || index >= _resources.DefaultView.Count)
+				return;
+			RemoveResource(_resources.DefaultView[index][ResourceComputeTable.UUID_FIELD].ToString());
+		}
+
+		private void _symbol_TextChanged(object sender, System.EventArgs e)
+		{
+			if(SymbolChanged != null)
+				SymbolChanged(sender, e);
+		}
+
+		/// <summary>An entry of the resource drop-down: code, name and unit of a resource.</summary>
+		private class ResourceChoice
+		{
+			public readonly string ID;
+			private readonly string _text;
+
+			public ResourceChoice(DataRow res)
+			{
+				ID = res[ResourceTable.FIELD_UUID].ToString();
+				_text = res[ResourceTable.FIELD_SYMBOL] + " " + res[ResourceTable.FIELD_NAME] + " (" + res[ResourceTable.FIELD_UNIT] + ")";
+			}
+
+			public override string ToString()
+			{
+				return _text;
+			}
+		}
+
+		private DataGridTableStyle BuildResourceTableStyle()
+		{
+			DataGridTableStyle style = new DataGridTableStyle();
+			style.MappingName = ResourceComputeTable.TABLE_NAME;
+			style.AllowSorting = false;
+			AddColumn(style, ResourceComputeTable.SYMBOL_FIELD, "资源代号", 60, true);
+			AddColumn(style, ResourceComputeTable.NAME_FIELD, "名称和规格", 150, true);
+			AddColumn(style, ResourceComputeTable.UNIT_FIELD, "单位", 50, true);
+			AddColumn(style, ResourceComputeTable.PRICE_FIELD, "定额价", 70, true);
+			AddColumn(style, ResourceComputeTable.QUANTITY_FIELD, "消耗量", 70, false);
+			AddColumn(style, ResourceComputeTable.CATEGORY_FIELD, "类别", 50, true);
+			return style;
+		}
+
+		internal static void AddColumn(DataGridTableStyle style, string field, string header, int width, bool readOnly)
+		{
+			DataGridTextBoxColumn col = new DataGridTextBoxColumn();
+			col.MappingName = field;
+			col.HeaderText = header;
+			col.NullText = "";
+			col.Width = width;
+			col.ReadOnly = readOnly;
+			style.GridColumnStyles.Add(col);
+		}
+
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		private void InitializeComponent()
+		{
+			this._fieldPanel = new System.Windows.Forms.Panel();
+			this.label1 = new System.Windows.Forms.Label();
+			this.label2 = new System.Windows.Forms.Label();
+			this.label3 = new System.Windows.Forms.Label();
+			this.label4 = new System.Windows.Forms.Label();
+			this.label5 = new System.Windows.Forms.Label();
+			this.label6 = new System.Windows.Forms.Label();
+			this._symbol = new System.Windows.Forms.TextBox();
+			this._title = new System.Windows.Forms.TextBox();
+			this._unit = new System.Windows.Forms.TextBox();
+			this._factor = new System.Windows.Forms.TextBox();
+			this._contents = new System.Windows.Forms.TextBox();
+			this._buttonPanel = new System.Windows.Forms.Panel();
+			this._resourceList = new System.Windows.Forms.ComboBox();
+			this._quantity = new System.Windows.Forms.TextBox();
+			this._addResource = new System.Windows.Forms.Button();
+			this._removeResource = new System.Windows.Forms.Button();
+			this._grid = new System.Windows.Forms.DataGrid();
+			this._fee = new System.Windows.Forms.Label();
+			((System.ComponentModel.ISupportInitialize)(this._grid)).BeginInit();
+			this._fieldPanel.SuspendLayout();
+			this._buttonPanel.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// _fieldPanel
+			// 
+			this._fieldPanel.Controls.Add(this.label1);
+			this._fieldPanel.Controls.Add(this._symbol);
+			this._fieldPanel.Controls.Add(this.label2);
+			this._fieldPanel.Controls.Add(this._unit);
+			this._fieldPanel.Controls.Add(this.label3);
+			this._fieldPanel.Controls.Add(this._factor);
+			this._fieldPanel.Controls.Add(this.label4);
+			this._fieldPanel.Controls.Add(this._title);
+			this._fieldPanel.Controls.Add(this.label5);
+			this._fieldPanel.Controls.Add(this._contents);
+			this._fieldPanel.Dock = System.Windows.Forms.DockStyle.Top;
+			this._fieldPanel.Name = "_fieldPanel";
+			this._fieldPanel.Size = new System.Drawing.Size(540, 148);
+			// 
+			// label1
+			// 
+			this.label1.Location = new System.Drawing.Point(8, 12);
+			this.label1.Size = new System.Drawing.Size(72, 21);
+			this.label1.Text = "定额编号：";
+			this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			// 
+			// _symbol
+			// 
+			this._symbol.Location = new System.Drawing.Point(84, 12);
+			this._symbol.Name = "_symbol";
+			this._symbol.Size = new System.Drawing.Size(120, 21);
+			this._symbol.TabIndex = 0;
+			this._symbol.TextChanged += new System.EventHandler(this._symbol_TextChanged);
+			// 
+			// label2
+			// 
+			this.label2.Location = new System.Drawing.Point(210, 12);
+			this.label2.Size = new System.Drawing.Size(48, 21);
+			this.label2.Text = "单位：";
+			this.label2.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			// 
+			// _unit
+			// 
+			this._unit.Location = new System.Drawing.Point(262, 12);
+			this._unit.Name = "_unit";
+			this._unit.Size = new System.Drawing.Size(80, 21);
+			this._unit.TabIndex = 1;
+			// 
+			// label3
+			// 
+			this.label3.Location = new System.Drawing.Point(348, 12);
+			this.label3.Size = new System.Drawing.Size(72, 21);
+			this.label3.Text = "调整系数：";
+			this.label3.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			// 
+			// _factor
+			// 
+			this._factor.Location = new System.Drawing.Point(424, 12);
+			this._factor.Name = "_factor";
+			this._factor.Size = new System.Drawing.Size(60, 21);
+			this._factor.TabIndex = 2;
+			// 
+			// label4
+			// 
+			this.label4.Location = new System.Drawing.Point(8, 40);
+			this.label4.Size = new System.Drawing.Size(72, 21);
+			this.label4.Text = "项目名称：";
+			this.label4.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			// 
+			// _title
+			// 
+			this._title.Location = new System.Drawing.Point(84, 40);
+			this._title.Name = "_title";
+			this._title.Size = new System.Drawing.Size(400, 21);
+			this._title.TabIndex = 3;
+			// 
+			// label5
+			// 
+			this.label5.Location = new System.Drawing.Point(8, 68);
+			this.label5.Size = new System.Drawing.Size(72, 21);
+			this.label5.Text = "工作内容：";
+			this.label5.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			// 
+			// _contents
+			// 
+			this._contents.Location = new System.Drawing.Point(84, 68);
+			this._contents.Multiline = true;
+			this._contents.Name = "_contents";
+			this._contents.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+			this._contents.Size = new System.Drawing.Size(400, 72);
+			this._contents.TabIndex = 4;
+			// 
+			// _buttonPanel
+			// 
+			this._buttonPanel.Controls.Add(this._resourceList);
+			this._buttonPanel.Controls.Add(this.label6);
+			this._buttonPanel.Controls.Add(this._quantity);
+			this._buttonPanel.Controls.Add(this._addResource);
+			this._buttonPanel.Controls.Add(this._removeResource);
+			this._buttonPanel.Dock = System.Windows.Forms.DockStyle.Top;
+			this._buttonPanel.Name = "_buttonPanel";
+			this._buttonPanel.Size = new System.Drawing.Size(540, 32);
+			// 
+			// _resourceList
+			// 
+			this._resourceList.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this._resourceList.Location = new System.Drawing.Point(8, 5);
+			this._resourceList.Name = "_resourceList";
+			this._resourceList.Size = new System.Drawing.Size(196, 21);
+			this._resourceList.TabIndex = 5;
+			// 
+			// label6
+			// 
+			this.label6.Location = new System.Drawing.Point(206, 5);
+			this.label6.Size = new System.Drawing.Size(52, 21);
+			this.label6.Text = "消耗量：";
+			this.label6.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			// 
+			// _quantity
+			// 
+			this._quantity.Location = new System.Drawing.Point(262, 5);
+			this._quantity.Name = "_quantity";
+			this._quantity.Size = new System.Drawing.Size(60, 21);
+			this._quantity.TabIndex = 6;
+			// 
+			// _addResource
+			// 
+			this._addResource.Location = new System.Drawing.Point(328, 4);
+			this._addResource.Name = "_addResource";
+			this._addResource.Size = new System.Drawing.Size(72, 23);
+			this._addResource.TabIndex = 7;
+			this._addResource.Text = "添加资源";
+			this._addResource.Click += new System.EventHandler(this._addResource_Click);
+			// 
+			// _removeResource
+			// 
+			this._removeResource.Location = new System.Drawing.Point(404, 4);
+			this._removeResource.Name = "_removeResource";
+			this._removeResource.Size = new System.Drawing.Size(72, 23);
+			this._removeResource.TabIndex = 8;
+			this._removeResource.Text = "移除资源";
+			this._removeResource.Click += new System.EventHandler(this._removeResource_Click);
+			// 
+			// _grid
+			// 
+			this._grid.CaptionText = "资源消耗";
+			this._grid.DataMember = "";
+			this._grid.Dock = System.Windows.Forms.DockStyle.Fill;
+			this._grid.HeaderForeColor = System.Drawing.SystemColors.ControlText;
+			this._grid.Name = "_grid";
+			this._grid.TabIndex = 9;
+			// 
+			// _fee
+			// 
+			this._fee.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this._fee.Name = "_fee";
+			this._fee.Size = new System.Drawing.Size(540, 24);
+			this._fee.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			// 
+			// RationEditor
+			// 
+			this.Controls.Add(this._grid);
+			this.Controls.Add(this._fee);
+			this.Controls.Add(this._buttonPanel);
+			this.Controls.Add(this._fieldPanel);
+			this.Name = "RationEditor";
+			this.Size = new System.Drawing.Size(540, 427);
+			((System.ComponentModel.ISupportInitialize)(this._grid)).EndInit();
+			this._fieldPanel.ResumeLayout(false);
+			this._buttonPanel.ResumeLayout(false);
+			this.ResumeLayout(false);
+		}
+	}
+}
