@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using CyvaNo.ApplicationFramework.Common;
 using CyvaNo.RoadBudgetApp.Data.Ration;
-using RationExplorer.Controls;
 
 namespace RationExplorer
 {
@@ -16,7 +15,7 @@ namespace RationExplorer
 	{
 		private static readonly string[] CATEGORIES = { "人工", "材料", "机械" };
 
-		private System.Windows.Forms.DataGrid _grid;
+		private System.Windows.Forms.ListView _list;
 		private System.Windows.Forms.Panel _editPanel;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label2;
@@ -44,16 +43,7 @@ namespace RationExplorer
 			_category.Items.AddRange(CATEGORIES);
 			_category.SelectedIndex = 0;
 
-			DataGridTableStyle style = new DataGridTableStyle();
-			style.MappingName = ResourceTable.TABLE_NAME;
-			RationEditor.AddColumn(style, ResourceTable.FIELD_SYMBOL, "资源代号", 70, true);
-			RationEditor.AddColumn(style, ResourceTable.FIELD_NAME, "名称和规格", 180, true);
-			RationEditor.AddColumn(style, ResourceTable.FIELD_UNIT, "单位", 60, true);
-			RationEditor.AddColumn(style, ResourceTable.FIELD_PRICE, "定额价", 80, true);
-			RationEditor.AddColumn(style, ResourceTable.FIELD_CATEGORY, "类别", 60, true);
-			_grid.TableStyles.Add(style);
-			_grid.ReadOnly = true;
-			_grid.DataSource = _table.DefaultView;
+			FillList();
 		}
 
 		public DataRow AddResource(string symbol, string name, string unit, double price, string category)
@@ -62,6 +52,7 @@ namespace RationExplorer
 			row[ResourceTable.FIELD_UUID] = Guid.NewGuid().ToString();
 			Fill(row, symbol, name, unit, price, category);
 			_table.Rows.Add(row);
+			FillList();
 			return row;
 		}
 
@@ -71,6 +62,7 @@ namespace RationExplorer
 			if(_file.CheckResouceInUse(row[ResourceTable.FIELD_UUID].ToString()))
 				return false;
 			_table.Rows.Remove(row);
+			FillList();
 			return true;
 		}
 
@@ -83,15 +75,25 @@ namespace RationExplorer
 			row[ResourceTable.FIELD_CATEGORY] = category;
 		}
 
-		private DataRow CurrentRow()
+		private void FillList()
 		{
-			int index = _grid.CurrentRowIndex;
-			if(index < 0 || index >= _table.DefaultView.Count)
-				return null;
-			return _table.DefaultView[index].Row;
+			_list.Items.Clear();
+			foreach(DataRow row in _table.Rows)
+			{
+				ListViewItem item = new ListViewItem(new string[]{ row[ResourceTable.FIELD_SYMBOL].ToString(),
+					row[ResourceTable.FIELD_NAME].ToString(), row[ResourceTable.FIELD_UNIT].ToString(),
+					row[ResourceTable.FIELD_PRICE].ToString(), row[ResourceTable.FIELD_CATEGORY].ToString() });
+				item.Tag = row;
+				_list.Items.Add(item);
+			}
 		}
 
-		private void _grid_CurrentCellChanged(object sender, System.EventArgs e)
+		private DataRow CurrentRow()
+		{
+			return _list.SelectedItems.Count == 0 ? null : (DataRow)_list.SelectedItems[0].Tag;
+		}
+
+		private void _list_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			DataRow row = CurrentRow();
 			if(row == null)
@@ -111,8 +113,10 @@ namespace RationExplorer
 		private void _update_Click(object sender, System.EventArgs e)
 		{
 			DataRow row = CurrentRow();
-			if(row != null)
-				Fill(row, _symbol.Text, _name.Text, _unit.Text, AppHelper.ConvertToDouble(_price.Text), _category.Text);
+			if(row == null)
+				return;
+			Fill(row, _symbol.Text, _name.Text, _unit.Text, AppHelper.ConvertToDouble(_price.Text), _category.Text);
+			FillList();
 		}
 
 		private void _delete_Click(object sender, System.EventArgs e)
@@ -124,7 +128,7 @@ namespace RationExplorer
 
 		private void InitializeComponent()
 		{
-			this._grid = new System.Windows.Forms.DataGrid();
+			this._list = new System.Windows.Forms.ListView();
 			this._editPanel = new System.Windows.Forms.Panel();
 			this.label1 = new System.Windows.Forms.Label();
 			this.label2 = new System.Windows.Forms.Label();
@@ -140,19 +144,25 @@ namespace RationExplorer
 			this._update = new System.Windows.Forms.Button();
 			this._delete = new System.Windows.Forms.Button();
 			this._close = new System.Windows.Forms.Button();
-			((System.ComponentModel.ISupportInitialize)(this._grid)).BeginInit();
 			this._editPanel.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// _grid
+			// _list
 			// 
-			this._grid.CaptionText = "资源表";
-			this._grid.DataMember = "";
-			this._grid.Dock = System.Windows.Forms.DockStyle.Fill;
-			this._grid.HeaderForeColor = System.Drawing.SystemColors.ControlText;
-			this._grid.Name = "_grid";
-			this._grid.TabIndex = 0;
-			this._grid.CurrentCellChanged += new System.EventHandler(this._grid_CurrentCellChanged);
+			this._list.Columns.Add("资源代号", 70, System.Windows.Forms.HorizontalAlignment.Left);
+			this._list.Columns.Add("名称和规格", 180, System.Windows.Forms.HorizontalAlignment.Left);
+			this._list.Columns.Add("单位", 60, System.Windows.Forms.HorizontalAlignment.Left);
+			this._list.Columns.Add("定额价", 80, System.Windows.Forms.HorizontalAlignment.Right);
+			this._list.Columns.Add("类别", 60, System.Windows.Forms.HorizontalAlignment.Left);
+			this._list.Dock = System.Windows.Forms.DockStyle.Fill;
+			this._list.FullRowSelect = true;
+			this._list.GridLines = true;
+			this._list.HideSelection = false;
+			this._list.MultiSelect = false;
+			this._list.Name = "_list";
+			this._list.TabIndex = 0;
+			this._list.View = System.Windows.Forms.View.Details;
+			this._list.SelectedIndexChanged += new System.EventHandler(this._list_SelectedIndexChanged);
 			// 
 			// _editPanel
 			// 
@@ -285,14 +295,13 @@ namespace RationExplorer
 			// 
 			this.CancelButton = this._close;
 			this.ClientSize = new System.Drawing.Size(520, 400);
-			this.Controls.Add(this._grid);
+			this.Controls.Add(this._list);
 			this.Controls.Add(this._editPanel);
 			this.MinimizeBox = false;
 			this.Name = "ResourceManageForm";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "工料机管理";
-			((System.ComponentModel.ISupportInitialize)(this._grid)).EndInit();
 			this._editPanel.ResumeLayout(false);
 			this.ResumeLayout(false);
 		}

@@ -26,6 +26,7 @@ namespace CyvaNo.CustomUI
 			TopMost = true;
 			StartPosition = FormStartPosition.Manual;
 			BackColor = Color.LightYellow;
+			ResizeRedraw = true;
 			_timer.Interval = STEP;
 			_timer.Tick += new EventHandler(OnTick);
 			Click += new EventHandler(OnClicked);

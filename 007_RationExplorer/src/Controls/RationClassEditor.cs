@@ -155,7 +155,8 @@ namespace RationExplorer.Controls
 
 		private void _name_TextChanged(object sender, System.EventArgs e)
 		{
-			if(this.NameChanged != null)
+			// Only the class being edited renames its node: clearing the editor renames nothing.
+			if(this.NameChanged != null && this._objectId != string.Empty)
 				this.NameChanged(sender,e);
 		}
 	}

@@ -33,7 +33,7 @@ namespace RationExplorer.Controls
 		private System.Windows.Forms.TextBox _quantity;
 		private System.Windows.Forms.Button _addResource;
 		private System.Windows.Forms.Button _removeResource;
-		private System.Windows.Forms.DataGrid _grid;
+		private System.Windows.Forms.ListView _list;
 		private System.Windows.Forms.Label _fee;
 		private System.ComponentModel.Container components = null;
 
@@ -43,15 +43,11 @@ namespace RationExplorer.Controls
 		private RelationTable _relationTable = null;
 		private ResourceComputeTable _resources = new ResourceComputeTable();
 		private string _objectId = string.Empty;
-		private bool _loading = false;
 
 		public RationEditor(MainForm parent)
 		{
 			_parent = parent;
 			InitializeComponent();
-			_grid.TableStyles.Add(BuildResourceTableStyle());
-			_grid.DataSource = _resources.DefaultView;
-			_resources.ColumnChanged += new DataColumnChangeEventHandler(_resources_ColumnChanged);
 		}
 
 		public void SetData(RationContextTable contextTable, ResourceTable resourceTable, RelationTable relationTable)
@@ -71,6 +67,7 @@ namespace RationExplorer.Controls
 			_factor.Text = string.Empty;
 			_contents.Text = string.Empty;
 			_resources.Clear();
+			_list.Items.Clear();
 			_fee.Text = string.Empty;
 		}
 
@@ -89,9 +86,6 @@ namespace RationExplorer.Controls
 				Reset();
 				return;
 			}
-
-			// A quantity still being typed in the grid is committed (and written to Relations).
-			BindingContext[_grid.DataSource].EndCurrentEdit();
 
 			row[RationContextTable.FIELD_SYMBOL] = _symbol.Text;
 			row[RationContextTable.FIELD_TITLE] = _title.Text;
@@ -134,7 +128,6 @@ namespace RationExplorer.Controls
 				}
 			}
 
-			_loading = true;
 			_resources.Clear();
 			if(_relationTable != null && _objectId != string.Empty)
 			{
@@ -156,17 +149,28 @@ namespace RationExplorer.Controls
 				}
 			}
 			_resources.AcceptChanges();
-			_loading = false;
+
+			_list.Items.Clear();
+			foreach(DataRow row in _resources.Rows)
+			{
+				ListViewItem item = new ListViewItem(new string[]{ row[ResourceComputeTable.SYMBOL_FIELD].ToString(),
+					row[ResourceComputeTable.NAME_FIELD].ToString(), row[ResourceComputeTable.UNIT_FIELD].ToString(),
+					row[ResourceComputeTable.PRICE_FIELD].ToString(), row[ResourceComputeTable.QUANTITY_FIELD].ToString(),
+					row[ResourceComputeTable.CATEGORY_FIELD].ToString() });
+				item.Tag = row[ResourceComputeTable.UUID_FIELD].ToString();
+				_list.Items.Add(item);
+			}
 			_fee.Text = _objectId == string.Empty ? string.Empty : _resources.FeeString();
 		}
 
-		/// <summary>Gives the item a resource with its quantity; a resource it already has is
-		/// left as it is.</summary>
-		public void AddResource(string resourceId, double quantity)
+		/// <summary>Gives the item a resource with its quantity, or sets the quantity of a
+		/// resource it already has.</summary>
+		public void SetResource(string resourceId, double quantity)
 		{
 			if(_objectId == string.Empty)
 				return;
-			_relationTable.AddRelation(_objectId, resourceId, quantity);
+			if(!_relationTable.AddRelation(_objectId, resourceId, quantity))
+				_relationTable.SetRelation(_objectId, resourceId, quantity);
 			RefreshResources();
 		}
 
@@ -183,15 +187,6 @@ namespace RationExplorer.Controls
 			RefreshResources();
 		}
 
-		private void _resources_ColumnChanged(object sender, DataColumnChangeEventArgs e)
-		{
-			if(_loading || e.Column.ColumnName != ResourceComputeTable.QUANTITY_FIELD)
-				return;
-			double quantity = e.Row[ResourceComputeTable.QUANTITY_FIELD] == DBNull.Value ? 0 : (double)e.Row[ResourceComputeTable.QUANTITY_FIELD];
-			_relationTable.SetRelation(_objectId, e.Row[ResourceComputeTable.UUID_FIELD].ToString(), quantity);
-			_fee.Text = _resources.FeeString();
-		}
-
 		private void _addResource_Click(object sender, System.EventArgs e)
 		{
 			ResourceChoice choice = _resourceList.SelectedItem as ResourceChoice;
@@ -201,20 +196,34 @@ namespace RationExplorer.Controls
 				MessageBox.Show("请选择资源并输入消耗量。", "定额管理器", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
-			AddResource(choice.ID, quantity);
+			SetResource(choice.ID, quantity);
 		}
 
 		private void _removeResource_Click(object sender, System.EventArgs e)
 		{
-			int index = _grid.CurrentRowIndex;
-			if(index < 0 || index >= _resources.DefaultView.Count)
+			if(_list.SelectedItems.Count > 0)
+				RemoveResource(_list.SelectedItems[0].Tag.ToString());
+		}
+
+		/// <summary>A resource picked in the list comes back into the choice and quantity boxes,
+		/// where its quantity can be changed.</summary>
+		private void _list_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			if(_list.SelectedItems.Count == 0)
 				return;
-			RemoveResource(_resources.DefaultView[index][ResourceComputeTable.UUID_FIELD].ToString());
+			string id = _list.SelectedItems[0].Tag.ToString();
+			foreach(ResourceChoice choice in _resourceList.Items)
+			{
+				if(choice.ID == id)
+					_resourceList.SelectedItem = choice;
+			}
+			_quantity.Text = _list.SelectedItems[0].SubItems[4].Text;
 		}
 
 		private void _symbol_TextChanged(object sender, System.EventArgs e)
 		{
-			if(SymbolChanged != null)
+			// Only the item being edited renames its node: clearing the editor renames nothing.
+			if(SymbolChanged != null && _objectId != string.Empty)
 				SymbolChanged(sender, e);
 		}
 
@@ -234,31 +243,6 @@ namespace RationExplorer.Controls
 			{
 				return _text;
 			}
-		}
-
-		private DataGridTableStyle BuildResourceTableStyle()
-		{
-			DataGridTableStyle style = new DataGridTableStyle();
-			style.MappingName = ResourceComputeTable.TABLE_NAME;
-			style.AllowSorting = false;
-			AddColumn(style, ResourceComputeTable.SYMBOL_FIELD, "资源代号", 60, true);
-			AddColumn(style, ResourceComputeTable.NAME_FIELD, "名称和规格", 150, true);
-			AddColumn(style, ResourceComputeTable.UNIT_FIELD, "单位", 50, true);
-			AddColumn(style, ResourceComputeTable.PRICE_FIELD, "定额价", 70, true);
-			AddColumn(style, ResourceComputeTable.QUANTITY_FIELD, "消耗量", 70, false);
-			AddColumn(style, ResourceComputeTable.CATEGORY_FIELD, "类别", 50, true);
-			return style;
-		}
-
-		internal static void AddColumn(DataGridTableStyle style, string field, string header, int width, bool readOnly)
-		{
-			DataGridTextBoxColumn col = new DataGridTextBoxColumn();
-			col.MappingName = field;
-			col.HeaderText = header;
-			col.NullText = "";
-			col.Width = width;
-			col.ReadOnly = readOnly;
-			style.GridColumnStyles.Add(col);
 		}
 
 		protected override void Dispose( bool disposing )
@@ -292,9 +276,8 @@ namespace RationExplorer.Controls
 			this._quantity = new System.Windows.Forms.TextBox();
 			this._addResource = new System.Windows.Forms.Button();
 			this._removeResource = new System.Windows.Forms.Button();
-			this._grid = new System.Windows.Forms.DataGrid();
+			this._list = new System.Windows.Forms.ListView();
 			this._fee = new System.Windows.Forms.Label();
-			((System.ComponentModel.ISupportInitialize)(this._grid)).BeginInit();
 			this._fieldPanel.SuspendLayout();
 			this._buttonPanel.SuspendLayout();
 			this.SuspendLayout();
@@ -427,7 +410,7 @@ namespace RationExplorer.Controls
 			this._addResource.Name = "_addResource";
 			this._addResource.Size = new System.Drawing.Size(72, 23);
 			this._addResource.TabIndex = 7;
-			this._addResource.Text = "添加资源";
+			this._addResource.Text = "添加/修改";
 			this._addResource.Click += new System.EventHandler(this._addResource_Click);
 			// 
 			// _removeResource
@@ -439,14 +422,23 @@ namespace RationExplorer.Controls
 			this._removeResource.Text = "移除资源";
 			this._removeResource.Click += new System.EventHandler(this._removeResource_Click);
 			// 
-			// _grid
+			// _list
 			// 
-			this._grid.CaptionText = "资源消耗";
-			this._grid.DataMember = "";
-			this._grid.Dock = System.Windows.Forms.DockStyle.Fill;
-			this._grid.HeaderForeColor = System.Drawing.SystemColors.ControlText;
-			this._grid.Name = "_grid";
-			this._grid.TabIndex = 9;
+			this._list.Columns.Add("资源代号", 70, System.Windows.Forms.HorizontalAlignment.Left);
+			this._list.Columns.Add("名称和规格", 160, System.Windows.Forms.HorizontalAlignment.Left);
+			this._list.Columns.Add("单位", 50, System.Windows.Forms.HorizontalAlignment.Left);
+			this._list.Columns.Add("定额价", 70, System.Windows.Forms.HorizontalAlignment.Right);
+			this._list.Columns.Add("消耗量", 70, System.Windows.Forms.HorizontalAlignment.Right);
+			this._list.Columns.Add("类别", 50, System.Windows.Forms.HorizontalAlignment.Left);
+			this._list.Dock = System.Windows.Forms.DockStyle.Fill;
+			this._list.FullRowSelect = true;
+			this._list.GridLines = true;
+			this._list.HideSelection = false;
+			this._list.MultiSelect = false;
+			this._list.Name = "_list";
+			this._list.TabIndex = 9;
+			this._list.View = System.Windows.Forms.View.Details;
+			this._list.SelectedIndexChanged += new System.EventHandler(this._list_SelectedIndexChanged);
 			// 
 			// _fee
 			// 
@@ -457,13 +449,12 @@ namespace RationExplorer.Controls
 			// 
 			// RationEditor
 			// 
-			this.Controls.Add(this._grid);
+			this.Controls.Add(this._list);
 			this.Controls.Add(this._fee);
 			this.Controls.Add(this._buttonPanel);
 			this.Controls.Add(this._fieldPanel);
 			this.Name = "RationEditor";
 			this.Size = new System.Drawing.Size(540, 427);
-			((System.ComponentModel.ISupportInitialize)(this._grid)).EndInit();
 			this._fieldPanel.ResumeLayout(false);
 			this._buttonPanel.ResumeLayout(false);
 			this.ResumeLayout(false);
