@@ -209,6 +209,8 @@ namespace RoadBudget.BusinessServices
 					row.Delete();
 					//删除材料存货计算项
 					RemoveMaterialStopePriceComputeItem(file,name,unit);
+					//删除材料运费计算项
+					RemoveMaterialFreightComputeItem(file,name,unit);
 				}
 
 				table.AcceptChanges();

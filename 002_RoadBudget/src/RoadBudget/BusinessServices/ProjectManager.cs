@@ -815,12 +815,13 @@ namespace RoadBudget.BusinessServices
 				string itemName=clipRow["名称"].ToString().Trim();
 				string itemNo="";
 				string itemTitle=itemName;
-				// A name is split at its first space into number and title; a name with no space
-				// gives an empty number.
+				// A name is split at its first space into number and title, and the title is
+				// trimmed of the further spaces that import puts between the two; a name with no
+				// space gives an empty number.
 				if (itemName.IndexOf(" ")!=-1)
 				{
 					itemNo=itemName.Substring(0, itemName.IndexOf(" "));
-					itemTitle=itemName.Substring(itemName.IndexOf(" ") + 1);
+					itemTitle=itemName.Substring(itemName.IndexOf(" ") + 1).Trim();
 				}
 				string itemUnit=clipRow["单位"].ToString().Trim();
 
