@@ -36,6 +36,15 @@ namespace RoadBudget.Tests
 			return file;
 		}
 
+		/// <summary>A project holding ration 1, with an empty connection list.</summary>
+		public static ProjectFile ProjectWithRation()
+		{
+			UseConnections();
+			ProjectFile file = Project();
+			AddRation(file, 1, "1203005", 0);
+			return file;
+		}
+
 		/// <summary>
 		/// A ration "10 m3" with labour 10, cement 2, a mixer 0.5, a roller 0.2 and the 999 base-price
 		/// row, written into the file's ration tables (and a 定额计算表 row on treeId if given).

@@ -11,9 +11,7 @@ namespace RoadBudget.Tests
 		[Fact]
 		public void AdjustmentsChangeTheQuantitiesAndUndoRestoresThem()
 		{
-			UseConnections();
-			ProjectFile file = Project();
-			AddRation(file, 1, "1203005", 0);
+			ProjectFile file = ProjectWithRation();
 			RationManager manager = new RationManager("");
 			Ration ration = new ProjectManager().ReadRation(file, 1);
 
@@ -58,9 +56,7 @@ namespace RoadBudget.Tests
 		[Fact]
 		public void AssistantAndMixtureRationsAddTheirResources()
 		{
-			UseConnections();
-			ProjectFile file = Project();
-			AddRation(file, 1, "1203005", 0);
+			ProjectFile file = ProjectWithRation();
 			file.Tables["混合料配比视图"].Rows.Add(1, 2, "832", "水泥", "t", 10.0, null);
 			file.Tables["混合料定额视图"].Rows.Add(1, 3, "M1", "砂浆", "m3", 1.0);
 			RationManager manager = new RationManager("");
@@ -96,9 +92,7 @@ namespace RoadBudget.Tests
 		[Fact]
 		public void ResourcesAreAddedRemovedAndRenumbered()
 		{
-			UseConnections();
-			ProjectFile file = Project();
-			AddRation(file, 1, "1203005", 0);
+			ProjectFile file = ProjectWithRation();
 			RationManager manager = new RationManager("");
 			Ration ration = manager.ReadRation(file, 1);
 
