@@ -196,8 +196,8 @@ namespace RoadBudget.DataAccess
 
 		/// <summary>
 		/// The project id is the number minus its last three characters, so "1203005" looks up tree
-		/// node 1203. A short or non-numeric number, a missing node, a non-OLE DB connection or any
-		/// other failure returns an empty string.
+		/// node 1203. A short or non-numeric number, a missing node or any other failure returns an
+		/// empty string.
 		/// </summary>
 		public string GetRationProjectNameByNo(string no) {
 
@@ -207,10 +207,10 @@ namespace RoadBudget.DataAccess
 
 			try {
 				int id = Convert.ToInt32(no.Substring(0, no.Length - 3));
-				OleDbConnection connection = _dataAdapter.SelectCommand.Connection as OleDbConnection;
-				if (connection == null) return string.Empty;
-				string commandText = "SELECT [名称] FROM [定额树] WHERE [序号] =" + id;
-				OleDbCommand command = new OleDbCommand(commandText, connection);
+				IDbConnection connection = _dataAdapter.SelectCommand.Connection;
+				IDbCommand command = _dataProvider.CreateDbCommand();
+				command.Connection = connection;
+				command.CommandText = "SELECT [名称] FROM [定额树] WHERE [序号] =" + id;
 
 				connection.Open();
 				object value = command.ExecuteScalar();
