@@ -184,6 +184,7 @@ namespace RoadBudget.BusinessObjects
             this.Tables.Add(new MixtureRatioTable());
             this.Tables.Add(new RationMixtureRationTable());
             this.Tables.Add(new ResourceTable());
+            this.Tables.Add(new MixtureRationResourceTable());
 		}
 
         /// <summary>

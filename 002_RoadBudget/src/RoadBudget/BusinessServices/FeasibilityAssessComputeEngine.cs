@@ -749,17 +749,16 @@ namespace RoadBudget.BusinessServices
                     }
                 }
                 //更新单价计算表
-                ratiotable = Ratio.Tables["估算费率"];
-                ResetDefaultValue(ratiotable);
+                DataTable assessTable = Ratio.Tables["估算费率"];
+                ResetDefaultValue(assessTable);
                 foreach (DataRow row in table.Rows)
                 {
                     // Every ration row takes 其他工程指标 from the first row of the estimate-rate table;
                     // an empty table throws and is logged.
-                    DataRow found = ratiotable.Rows[0];
+                    DataRow found = assessTable.Rows[0];
                     row["其他工程指标"] = found["其他工程指标"];
                 }
-                // Quantity rows are looked up in the estimate-rate table 估算费率, not in 费率计算表 as the
-                // ration rows are.
+                // Quantity rows are looked up in 费率计算表, as the ration rows are.
                 table = Project.Tables["数量计算表"];
                 //更新数量计算费费率
                 foreach (DataRow row in table.Rows)
