@@ -2,7 +2,12 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Windows.Forms;
+using CyvaNo.RoadBudgetApp.Controls;
 using CyvaNo.Security.FileServices;
+using RationExplorer;
+using RationExplorer.Controls;
+using RationExplorer.Objects.Commands;
 using RoadBudget.BusinessObjects;
 using RoadBudget.BusinessServices;
 using RoadBudget.DataAccess;
@@ -120,6 +125,52 @@ namespace RoadBudget.Tests
 			RationManager wrongDatabase = new RationManager(new DBConnectionManager().GetConnectionString("Machine"));
 			SqlException e = Assert.Throws<SqlException>(() => wrongDatabase.GetAllRations());
 			Assert.Contains("定额", e.Message);
+		}
+	
+		[Fact]
+		public void TheFindersChoiceLandsInARationFile()
+		{
+			ConfigureDatabases();
+			string path = Path.Combine(TestRoot.NewFolder(), "定额.xml");
+			string labour, iron;
+			using (MainForm form = RationExplorerTests.NewFile())
+			{
+				TreeNodeEx item = RationExplorerTests.Add(form, RationExplorerTests.Tree(form).Nodes[0], "1-1-1", NodeType.PageNode);
+				RationEditor editor = RationExplorerTests.Field<RationEditor>(form, "_editor");
+				ResourceManageForm resources = new ResourceManageForm(form.File);
+				labour = resources.AddResource("1", "人工", "工日", 50, "人工")["GUID"].ToString();
+				iron = resources.AddResource("651", "铁件", "kg", 4.4, "材料")["GUID"].ToString();
+				editor.SetResource(iron, 1);
+
+				using (RationSelectorForm finder = new RationSelectorForm(form))
+				{
+					finder.Show();
+					TreeView chapters = (TreeView)finder.Controls.Find("_indexTree", true)[0];
+					chapters.SelectedNode = chapters.Nodes[0].Nodes[1];
+					((DataGrid)finder.Controls.Find("_index_dataGrid", true)[0]).Select(0);
+					editor.FillFromRation(finder);
+				}
+				Assert.Equal("2101001", item.Text);
+				new CommandSaveFile(form).Save(path);
+			}
+
+			using (MainForm form = RationExplorerTests.Shown())
+			{
+				new CommandOpenFile(form).Open(path);
+				CyvaNo.ApplicationFramework.Budget.RationObject ration = form.File.GetObjectBySymbol("2101001");
+				Assert.Equal("厂拌水泥稳定碎石 水泥剂量5% 压实厚度15cm", ration.Context.Name);
+				Assert.Equal("1000m2", ration.Context.Unit);
+				Assert.Equal("装载机上料、配运料、拌和、出料", ration.Context.Description);
+				Assert.Equal(14.6, ration.GetResourceQuantity(labour));
+				Assert.Equal(0, ration.GetResourceQuantity(iron));
+				CyvaNo.RoadBudgetApp.Data.Ration.ResourceTable table = form.File.GetResourceTable();
+				Assert.Equal(7, table.Rows.Count);
+				Assert.Equal(50.0, table.GetResource(labour)["定额价"]);
+				DataRow plant = Assert.Single(table.GetResource("300t/h以内稳定土厂拌设备", "台班"));
+				Assert.Equal("机械", plant["类别"]);
+				Assert.Equal(1785.65, plant["定额价"]);
+				Assert.Equal(0.45, ration.GetResourceQuantity(plant["GUID"].ToString()));
+			}
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace RoadBudget.Tests
 	/// </summary>
 	public class RationExplorerTests
 	{
-		private static T Field<T>(object owner, string name)
+		internal static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 		}
@@ -31,27 +31,27 @@ namespace RoadBudget.Tests
 
 		/// <summary>A shown window: the tree selects nodes (and so opens the editors) once it has
 		/// its handle.</summary>
-		private static MainForm Shown()
+		internal static MainForm Shown()
 		{
 			MainForm form = new MainForm();
 			form.Show();
 			return form;
 		}
 
-		private static MainForm NewFile()
+		internal static MainForm NewFile()
 		{
 			MainForm form = Shown();
 			new CommandNewFile(form, Path.Combine(TestRoot.Path, "Lib", "System.Data.xml")).Execute();
 			return form;
 		}
 
-		private static RationTree Tree(MainForm form)
+		internal static RationTree Tree(MainForm form)
 		{
 			return Field<RationTreeControl>(form, "_tree").GetTreeObject();
 		}
 
 		/// <summary>What the tree control does once the add dialog is confirmed.</summary>
-		private static TreeNodeEx Add(MainForm form, TreeNode parent, string text, int type)
+		internal static TreeNodeEx Add(MainForm form, TreeNode parent, string text, int type)
 		{
 			RationTreeControl control = Field<RationTreeControl>(form, "_tree");
 			TreeNodeEx node = new TreeNodeEx();

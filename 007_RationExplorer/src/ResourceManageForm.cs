@@ -13,7 +13,7 @@ namespace RationExplorer
 	/// </summary>
 	public class ResourceManageForm : System.Windows.Forms.Form
 	{
-		private static readonly string[] CATEGORIES = { "人工", "材料", "机械" };
+		internal static readonly string[] CATEGORIES = { "人工", "材料", "机械" };
 
 		private System.Windows.Forms.ListView _list;
 		private System.Windows.Forms.Panel _editPanel;

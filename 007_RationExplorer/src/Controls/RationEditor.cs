@@ -28,6 +28,7 @@ namespace RationExplorer.Controls
 		private System.Windows.Forms.TextBox _unit;
 		private System.Windows.Forms.TextBox _factor;
 		private System.Windows.Forms.TextBox _contents;
+		private System.Windows.Forms.Button _findRation;
 		private System.Windows.Forms.Panel _buttonPanel;
 		private System.Windows.Forms.ComboBox _resourceList;
 		private System.Windows.Forms.TextBox _quantity;
@@ -220,6 +221,61 @@ namespace RationExplorer.Controls
 			_quantity.Text = _list.SelectedItems[0].SubItems[4].Text;
 		}
 
+		/// <summary>
+		/// Fills the item from the first ration chosen in the ration finder: symbol, title, unit
+		/// and contents, and its resources with their quantities (read with RationManager.GetRation)
+		/// in place of the ones it had. A resource the file lacks (by name and unit) joins its 资源表.
+		/// </summary>
+		public void FillFromRation(RationSelectorForm selector)
+		{
+			RoadBudget.BusinessObjects.RationTable rations = selector.GetSelectedRations();
+			if(_objectId == string.Empty || rations.Rows.Count == 0)
+				return;
+			RoadBudget.BusinessObjects.Ration ration = new RoadBudget.BusinessServices.RationManager(selector.GetCurrentConnectionString())
+				.GetRation(rations.Rows[0]["定额代号"].ToString());
+			if(ration.Tables["定额"].Rows.Count == 0)
+				return;
+			DataRow head = ration.Tables["定额"].Rows[0];
+			_symbol.Text = head["定额代号"].ToString();
+			_title.Text = head["名称"].ToString();
+			_unit.Text = head["单位"].ToString();
+			_contents.Text = head["描述"].ToString();
+			SaveObjects();
+
+			_relationTable.RemoveRelatons(_objectId);
+			foreach(DataRow use in ration.Tables["定额资源"].Rows)
+			{
+				DataRow res = ration.Tables["资源"].Rows.Find(use["资源序号"]);
+				DataRow[] rows = _resourceTable.GetResource(res["名称"].ToString(), res["单位"].ToString());
+				DataRow row = rows.Length > 0 ? rows[0] : _resourceTable.NewRow();
+				if(rows.Length == 0)
+				{
+					row[ResourceTable.FIELD_UUID] = Guid.NewGuid().ToString();
+					row[ResourceTable.FIELD_SYMBOL] = res["资源代号"];
+					row[ResourceTable.FIELD_NAME] = res["名称"];
+					row[ResourceTable.FIELD_UNIT] = res["单位"];
+					row[ResourceTable.FIELD_PRICE] = res["定额单价"];
+					// 资源类别序号 1, 2, 3 are labour, material and machine.
+					row[ResourceTable.FIELD_CATEGORY] = ResourceManageForm.CATEGORIES[(int)res["资源类别序号"] - 1];
+					_resourceTable.Rows.Add(row);
+				}
+				_relationTable.AddRelation(_objectId, row[ResourceTable.FIELD_UUID].ToString(), (double)use["资源数量"]);
+			}
+			RefreshResources();
+		}
+
+		/// <summary>Opens the ration finder (定额检索器) for the item.</summary>
+		private void _findRation_Click(object sender, System.EventArgs e)
+		{
+			if(_objectId == string.Empty)
+				return;
+			using(RationSelectorForm selector = new RationSelectorForm(_parent))
+			{
+				if(selector.ShowDialog(this) == DialogResult.OK)
+					FillFromRation(selector);
+			}
+		}
+
 		private void _symbol_TextChanged(object sender, System.EventArgs e)
 		{
 			// Only the item being edited renames its node: clearing the editor renames nothing.
@@ -271,6 +327,7 @@ namespace RationExplorer.Controls
 			this._unit = new System.Windows.Forms.TextBox();
 			this._factor = new System.Windows.Forms.TextBox();
 			this._contents = new System.Windows.Forms.TextBox();
+			this._findRation = new System.Windows.Forms.Button();
 			this._buttonPanel = new System.Windows.Forms.Panel();
 			this._resourceList = new System.Windows.Forms.ComboBox();
 			this._quantity = new System.Windows.Forms.TextBox();
@@ -294,6 +351,7 @@ namespace RationExplorer.Controls
 			this._fieldPanel.Controls.Add(this._title);
 			this._fieldPanel.Controls.Add(this.label5);
 			this._fieldPanel.Controls.Add(this._contents);
+			this._fieldPanel.Controls.Add(this._findRation);
 			this._fieldPanel.Dock = System.Windows.Forms.DockStyle.Top;
 			this._fieldPanel.Name = "_fieldPanel";
 			this._fieldPanel.Size = new System.Drawing.Size(540, 148);
@@ -370,6 +428,15 @@ namespace RationExplorer.Controls
 			this._contents.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this._contents.Size = new System.Drawing.Size(400, 72);
 			this._contents.TabIndex = 4;
+			// 
+			// _findRation
+			// 
+			this._findRation.Location = new System.Drawing.Point(8, 104);
+			this._findRation.Name = "_findRation";
+			this._findRation.Size = new System.Drawing.Size(72, 23);
+			this._findRation.TabIndex = 10;
+			this._findRation.Text = "定额检索";
+			this._findRation.Click += new System.EventHandler(this._findRation_Click);
 			// 
 			// _buttonPanel
 			// 
