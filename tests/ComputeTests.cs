@@ -179,6 +179,24 @@ namespace RoadBudget.Tests
 		}
 
 		[Fact]
+		public void QuarryRationWithAMixtureRationIsReadAndPriced()
+		{
+			DatabaseTests.ConfigureDatabases();
+			PriceFile price = new PriceFile();
+			price.Tables["价格属性"].Rows.Add("p", "部颁预算定额", 1.0, 0.0, 0.0, "", "");
+			PriceManager manager = new PriceManager();
+			Assert.True(manager.AddRation(price, 1, "2102001"));
+			// 2102001 lays the mixture of 2101001, whose six resources come with it
+			Assert.Equal(6, manager.ReadRation(price, 1).Tables["混合料定额资源"].Rows.Count);
+			DataRow quarry = price.Tables["料场价格定额计算表"].NewRow();
+			quarry["序号"] = 1;
+			quarry["工程量"] = 1.0;
+			price.Tables["料场价格定额计算表"].Rows.Add(quarry);
+			Assert.True(new PriceFileComputeEngine().RefreshPrices(price));
+			Assert.Equal(6.2 * 49.2, (double)quarry["人工费"], 6);
+		}
+
+		[Fact]
 		public void EngineAnalysesChosenNodesAndPricesProjectResources()
 		{
 			Solution solution = OpenSample("Budget");
