@@ -1,31 +1,12 @@
 using System.Data;
-using System.IO;
-using CyvaNo.Security.FileServices;
 using RoadBudget.BusinessObjects;
 using RoadBudget.BusinessServices;
-using RoadBudget.DataAccess;
 
 namespace RoadBudget.Tests
 {
 	/// <summary>Small in-memory files for the manager tests.</summary>
 	static class ManagerData
 	{
-		/// <summary>Writes, encodes and loads Data\DBConnection.xml with rows of name, type, source.</summary>
-		public static void UseConnections(params string[] nameTypeSource)
-		{
-			DBConnectionFile conn = new DBConnectionFile();
-			for (int i = 0; i < nameTypeSource.Length; i += 3)
-				conn.Tables["数据库连接表"].Rows.Add(nameTypeSource[i], nameTypeSource[i + 1], "", nameTypeSource[i + 2], "", "");
-			string file = Path.Combine(TestRoot.Path, "Data", "DBConnection.xml");
-			Directory.CreateDirectory(Path.GetDirectoryName(file));
-			if (File.Exists(file))
-				File.SetAttributes(file, FileAttributes.Normal);
-			conn.WriteXml(file);
-			new FileCrypto().EncodeFile(file, "KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
-			DataAccessConfiguration.Configure();
-			BusinessServicesConfiguration.Configure();
-		}
-
 		public static ProjectFile Project()
 		{
 			ProjectFile file = new ProjectFile();
@@ -36,10 +17,10 @@ namespace RoadBudget.Tests
 			return file;
 		}
 
-		/// <summary>A project holding ration 1, with an empty connection list.</summary>
+		/// <summary>A project holding ration 1, with the stand-in's connection list.</summary>
 		public static ProjectFile ProjectWithRation()
 		{
-			UseConnections();
+			DatabaseTests.ConfigureDatabases();
 			ProjectFile file = Project();
 			AddRation(file, 1, "1203005", 0);
 			return file;

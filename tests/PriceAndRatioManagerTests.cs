@@ -35,7 +35,7 @@ namespace RoadBudget.Tests
 		[Fact]
 		public void RemovingAMaterialRemovesItsQuarryAndFreightRations()
 		{
-			UseConnections();
+			DatabaseTests.ConfigureDatabases();
 			PriceFile file = Price("价格");
 			file.Tables["资源"].Rows.Add(Resource(6).ItemArray);
 			AddMaterial(file, 1, "832", "水泥", "t");
@@ -63,7 +63,7 @@ namespace RoadBudget.Tests
 		[Fact]
 		public void PriceFileRationsAreReadWrittenAndDeleted()
 		{
-			UseConnections();
+			DatabaseTests.ConfigureDatabases();
 			PriceFile file = Price("价格");
 			AddRation(file, 7, "8001", 0);
 			PriceManager manager = new PriceManager();
@@ -84,9 +84,35 @@ namespace RoadBudget.Tests
 		}
 
 		[Fact]
+		public void ResourcesComeFromTheRationAndMachineDatabases()
+		{
+			DatabaseTests.ConfigureDatabases();
+			PriceFile file = Price("价格");
+			PriceManager manager = new PriceManager();
+			manager.AddResource(file, "832");
+			manager.AddResource(file, "832");
+			manager.AddResource(file, "1272");
+			Assert.Equal(2, file.Tables["资源"].Rows.Count);
+			Assert.Equal(2, file.Tables["资源类别"].Rows.Count);
+			manager.RemoveResource(file, "832");
+			Assert.Equal("机械", Assert.Single(file.Tables["资源类别"].Select())["名称"]);
+
+			RationManager rations = new RationManager(new DBConnectionManager().GetConnectionString("部颁预算定额"));
+			manager.Merge(file, rations.GetResources());
+			Assert.Equal(9, file.Tables["价格汇总表"].Rows.Count);
+			Assert.Single(file.Tables["人工价格计算表"].Rows);
+			Assert.Equal(4, file.Tables["材料价格计算表"].Rows.Count);
+			DataRow plant = file.Tables["机械价格计算表"].Select("资源代号='1272'")[0];
+			Assert.Equal(865.0, plant["电"]);
+			Assert.Equal(1211.5, plant["不变费用"]);
+			Assert.Equal(file.Tables["价格汇总表"].Select("资源代号='1272'")[0]["序号"], plant["序号"]);
+			Assert.Equal(0.0, file.Tables["机械价格计算表"].Select("资源代号='1998'")[0]["不变费用"]);
+		}
+
+		[Fact]
 		public void PriceAndRatioFilesAreImportedAndExported()
 		{
-			UseConnections();
+			DatabaseTests.ConfigureDatabases();
 			PriceFile source = Price("源");
 			source.Tables["价格汇总表"].Rows.Add(1, "832", "水泥", 2, "t", 300.0, 320.0);
 			PriceFile price = Price("目标");
@@ -127,9 +153,49 @@ namespace RoadBudget.Tests
 		}
 
 		[Fact]
+		public void RateFileIsFilledFromTheRateDatabase()
+		{
+			DatabaseTests.ConfigureDatabases();
+			RatioManager.InitializeRatioPropertyList(1);
+			Assert.Equal(new object[] { "部颁标准" }, RatioStandardList.Values.ToArray());
+			Assert.Equal(new object[] { "50公里", "100公里", "每增加100" }, BuildingSiteTransferList.Values.ToArray());
+			Assert.Equal(new object[] { "基本费用" }, EnterpriseManagementList.Values.ToArray());
+			Assert.Equal(2, LeaderManagementFeeList.Values.Count);
+
+			RatioFile file = new RatioFile();
+			file.Tables["费率属性"].Rows.Add("费率", "部颁标准");
+			file.Tables["估算费率"].Rows.Add(file.Tables["估算费率"].NewRow());
+			foreach (string item in new[] { "人工土方", "机械土方", "其他路面" })
+				file.Tables["费率计算表"].Rows.Add(file.Tables["费率计算表"].Rows.Count + 1, item);
+			DataRow[] rows = file.Tables["费率计算表"].Select("", "序号");
+			RatioManager manager = new RatioManager();
+
+			manager.FillRatioComputeTable(file, "部颁标准", "冬季施工", "冬一区I");
+			Assert.Equal(0.43, rows[1]["冬季施工"]);
+			Assert.Equal(0.16, rows[2]["其他直接费费率"]);
+			manager.FillBuildingSiteTransferByInterpolation(file, "部颁标准", "75公里");
+			Assert.Equal(0.21, (double)rows[0]["工地转移"], 6);
+			Assert.Equal(0.45, (double)rows[1]["工地转移"], 6);
+			Assert.Equal(0.0, rows[2]["工地转移"]);
+			manager.FillFoodFreightByInterpolation(file, "部颁标准", "70公里");   // 50公里 + 2 x 每增加10
+			Assert.Equal(0.34, (double)rows[0]["食品运费"], 6);
+
+			file.Property.工程所在地 = "河北";
+			file.Property.工程类型 = "路线工程";
+			file.Property.公路等级 = "二级公路";
+			file.Property.建设情况 = "改建";
+			file.Property.地形 = "山岭重丘";
+			manager.UpdateAssessRatioComputeTable(file, file.Property.ChangedCategory, file.Property.ChangedName);
+			DataRow assess = file.Tables["估算费率"].Rows[0];
+			Assert.Equal(7.9, assess["综合费率"]);
+			Assert.Equal(0.5, assess["设备购置费率"]);
+			Assert.Equal(DataRowState.Unchanged, assess.RowState);
+		}
+
+		[Fact]
 		public void RatesAreInterpolatedWithinTheirSection()
 		{
-			UseConnections();
+			DatabaseTests.ConfigureDatabases();
 			RatioManager manager = new RatioManager();
 			Assert.Equal(3, manager.ComputeByInterpolation(10, 15, 20, 2, 4), 6);
 			Assert.Equal(2, manager.ComputeByInterpolation(10, 10, 10, 2, 4), 6);

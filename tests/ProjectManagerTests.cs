@@ -78,7 +78,7 @@ namespace RoadBudget.Tests
 		[Fact]
 		public void RationRowsAreCutCopiedAndPastedThroughTheClipboard()
 		{
-			UseConnections();
+			DatabaseTests.ConfigureDatabases();
 			ProjectFile file = Project();
 			SolutionFile solution = new SolutionFile();
 			AddRation(file, 1, "1203005", 2);
@@ -134,16 +134,70 @@ namespace RoadBudget.Tests
 		}
 
 		[Fact]
-		public void ItemTemplateListsTheNodesRationCodes()
+		public void RationCodeIsLookedUpInTheDatabaseTheLengthOfTheCodeNames()
 		{
-			UseConnections();
+			DatabaseTests.ConfigureDatabases();
 			ProjectFile file = Project();
-			AddRation(file, 1, "1203005", 2);
-			AddRation(file, 2, "1203006", 3);
-			AddRation(file, 3, "2001001", 2);
+			SolutionFile solution = new SolutionFile();
+			DataRow row = file.Tables["定额计算表"].NewRow();
+			row["树节点序号"] = 2;
+			row["定额代号"] = "1101001";
+			file.Tables["定额计算表"].Rows.Add(row);
+			int id = (int)row["定额序号"];
+			ProjectManager manager = new ProjectManager();
+
+			manager.HandleRationComputeTableChangedData(solution, file, row);
+			Assert.Equal("人工挖运普通土 第一个20m", row["工程名称"]);
+			Assert.Equal("1000m3", row["单位"]);
+			Assert.Equal("人工挖运土方", row["项目"]);
+			Assert.Equal(181.1, Quantity(file, id, 1), 6);
+			row["定额代号"] = "1102001";
+			manager.HandleRationComputeTableChangedData(solution, file, row);
+			Assert.Equal("1102001", Assert.Single(file.Tables["定额"].Select()) ["定额代号"]);
+			Assert.Equal(3, file.Tables["资源"].Rows.Count);
+			Assert.Equal(3, solution.Tables["资源"].Rows.Count);
+
+			Assert.Equal(new[] { "部颁预算定额", "部颁概算定额", "部颁分项指标", "部颁综合指标", "" },
+				new[] { "1101001", "110100", "11010", "1101", "110" }.Select(manager.SenseRationNo));
+			row["定额代号"] = "110100";                 // 部颁概算定额 is not connected: nothing changes
+			manager.HandleRationComputeTableChangedData(solution, file, row);
+			Assert.Equal("2.0m3以内挖掘机挖装普通土", row["工程名称"]);
+			ProjectManager.IntelliSenseRationNo = false;  // then 定额文件 names the database
+			try
+			{
+				row["定额代号"] = "1101001";
+				file.Tables["工程属性"].Rows[0]["定额文件"] = "部颁概算定额";
+				manager.HandleRationComputeTableChangedData(solution, file, row);
+				Assert.Equal("2.0m3以内挖掘机挖装普通土", row["工程名称"]);
+				file.Tables["工程属性"].Rows[0]["定额文件"] = "部颁预算定额";
+				manager.HandleRationComputeTableChangedData(solution, file, row);
+				Assert.Equal("人工挖运普通土 第一个20m", row["工程名称"]);
+			}
+			finally
+			{
+				ProjectManager.IntelliSenseRationNo = true;
+			}
+		}
+
+		[Fact]
+		public void ItemTemplateCarriesTheNodesRationCodesToAnotherNode()
+		{
+			DatabaseTests.ConfigureDatabases();
+			ProjectFile file = Project();
+			foreach (string nodeCode in new[] { "2:1101001", "3:2102001", "2:2101001" })
+				file.Tables["定额计算表"].Rows.Add(null, int.Parse(nodeCode.Substring(0, 1)), null, nodeCode.Substring(2));
 			string path = Path.Combine(TestRoot.NewFolder(), "items.txt");
-			Assert.True(new ProjectManager().ExportItemTemplate(file, 2, path));
-			Assert.Equal(new[] { "1203005", "2001001" }, File.ReadAllLines(path, Encoding.Default));
+			ProjectManager manager = new ProjectManager();
+			Assert.True(manager.ExportItemTemplate(file, 2, path));
+			Assert.Equal(new[] { "1101001", "2101001" }, File.ReadAllLines(path, Encoding.Default));
+
+			Assert.True(manager.ImportItemTemplate(new SolutionFile(), file, 3, path));
+			DataRow[] rows = file.Tables["定额计算表"].Select("树节点序号=3", "序号");
+			Assert.Equal(new object[] { "2102001", "1101001", "2101001" }, rows.Select(r => r["定额代号"]));
+			Assert.Equal(new object[] { 2, 3 }, rows.Skip(1).Select(r => r["序号"]));
+			Assert.Equal("厂拌水泥稳定碎石 水泥剂量5% 压实厚度15cm", rows[2]["工程名称"]);
+			Assert.Equal(218.4, Quantity(file, (int)rows[2]["定额序号"], 4), 6);
+			Assert.False(manager.ImportItemTemplate(new SolutionFile(), file, 3, path + ".none"));
 		}
 	}
 }

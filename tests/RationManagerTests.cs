@@ -133,9 +133,9 @@ namespace RoadBudget.Tests
 		[Fact]
 		public void RationFileListHoldsTheRationDatabases()
 		{
-			UseConnections("部颁预算定额", "Ration", "", "Ratio", "Ratio", "", "部颁概算定额", "Ration", "");
+			DatabaseTests.ConfigureDatabases();       // one Ration row beside the Ratio and Machine rows
 			RationManager.InitializeRationFileList();
-			Assert.Equal(new object[] { "部颁预算定额", "部颁概算定额" }, RationFileList.Values.ToArray());
+			Assert.Equal(new object[] { "部颁预算定额" }, RationFileList.Values.ToArray());
 		}
 	}
 }
