@@ -37,6 +37,7 @@ namespace ControlsExample
 			AddCommand("养路费和使用税", CreateRoadFees);
 			AddCommand("计算器", CreateCalculator);
 			AddCommand("选项", CreateOptions);
+			AddCommand("检查更新", CreateUpdateCheck);
 
 			OpenSheet("定额选择", CreateRationViewer);
 		}
@@ -109,6 +110,11 @@ namespace ControlsExample
 		private Control CreateOptions()
 		{
 			return new ExampleOptions(_sheets);
+		}
+
+		private Control CreateUpdateCheck()
+		{
+			return new UpdateCheck();
 		}
 	}
 }
