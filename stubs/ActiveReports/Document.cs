@@ -1,0 +1,130 @@
+// A plain stand-in for the third-party reporting engine DataDynamics.ActiveReports: a document is
+// a named list of pages; a page keeps what was drawn on it (text in its box, lines), in inches
+// from the paper's top left corner, so it can be moved to another document, drawn on after the
+// run, shown, saved and read back as text.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace DataDynamics.ActiveReports.Document
+{
+    public enum PageOrientation { Portrait, Landscape }
+
+    public class Document
+    {
+        public Document() { Pages = new PagesCollection(); }
+
+        public string Name { get; set; }
+        public PagesCollection Pages { get; }
+
+        /// <summary>Writes the pages as tab-separated records: Page, then its T(ext) and L(ine) items.</summary>
+        public void Save(string fileName)
+        {
+            using (var w = new StreamWriter(fileName, false, System.Text.Encoding.UTF8))
+            {
+                w.WriteLine("Document\t" + Name);
+                foreach (Page p in Pages)
+                {
+                    w.WriteLine(string.Format(CultureInfo.InvariantCulture, "Page\t{0}\t{1}", p.Width, p.Height));
+                    foreach (Page.Item i in p.Items)
+                        w.WriteLine(i.Text == null
+                            ? string.Format(CultureInfo.InvariantCulture, "L\t{0}\t{1}\t{2}\t{3}\t{4}", i.Box.Left, i.Box.Top, i.Box.Right, i.Box.Bottom, i.PenWidth)
+                            : string.Format(CultureInfo.InvariantCulture, "T\t{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}", i.Box.X, i.Box.Y, i.Box.Width, i.Box.Height, i.Font?.Name, i.Font?.SizeInPoints, i.Text.Replace('\t', ' ').Replace('\n', ' ')));
+                }
+            }
+        }
+    }
+
+    public class PagesCollection : IEnumerable
+    {
+        private readonly List<Page> _list = new List<Page>();
+
+        public int Count { get { return _list.Count; } }
+        public Page this[int index] { get { return _list[index]; } }
+        public void Add(Page page) { _list.Add(page); }
+        public void AddRange(PagesCollection pages) { _list.AddRange(pages._list); }
+        internal void Clear() { _list.Clear(); }
+        public IEnumerator GetEnumerator() { return _list.GetEnumerator(); }
+    }
+
+    public class Page
+    {
+        internal class Item
+        {
+            public string Text;
+            public RectangleF Box;
+            public Font Font;
+            public Color Color;
+            public DataDynamics.ActiveReports.TextAlignment Align;
+            public DataDynamics.ActiveReports.VerticalTextAlignment VAlign;
+            public float PenWidth;
+        }
+
+        internal readonly List<Item> Items = new List<Item>();
+
+        internal Page(float width, float height)
+        {
+            Width = width;
+            Height = height;
+            ForeColor = Color.Black;
+            PenWidth = 1;
+        }
+
+        internal float Width { get; }
+        internal float Height { get; }
+
+        // Drawing state, applied to the DrawText and DrawLine calls that follow.
+        public Color ForeColor { get; set; }
+        public Font Font { get; set; }
+        public DataDynamics.ActiveReports.TextAlignment TextAlignment { get; set; }
+        public DataDynamics.ActiveReports.VerticalTextAlignment VerticalTextAlignment { get; set; }
+        public float PenWidth { get; set; }
+
+        public void DrawText(string text, RectangleF rect)
+        {
+            Items.Add(new Item { Text = text ?? "", Box = rect, Font = Font, Color = ForeColor, Align = TextAlignment, VAlign = VerticalTextAlignment });
+        }
+
+        public void DrawLine(float x1, float y1, float x2, float y2)
+        {
+            Items.Add(new Item { Box = RectangleF.FromLTRB(x1, y1, x2, y2), Color = ForeColor, PenWidth = PenWidth });
+        }
+
+        /// <summary>The page's texts, a line per row (same top), left to right, blanks left out.</summary>
+        public string GetText()
+        {
+            return string.Join(Environment.NewLine, Items.Where(i => !string.IsNullOrWhiteSpace(i.Text))
+                .GroupBy(i => Math.Round(i.Box.Top, 2)).OrderBy(g => g.Key)
+                .Select(g => string.Join("  ", g.OrderBy(i => i.Box.Left).Select(i => i.Text.Trim()))));
+        }
+
+        /// <summary>Draws the page at the graphics' origin; the caller sets the scale (GraphicsUnit.Inch at 1:1 is true size).</summary>
+        public void Draw(Graphics g)
+        {
+            var state = g.Save();
+            g.PageUnit = GraphicsUnit.Inch;
+            g.FillRectangle(Brushes.White, 0, 0, Width, Height);
+            foreach (Item i in Items)
+            {
+                if (i.Text == null)
+                {
+                    using (var pen = new Pen(i.Color, i.PenWidth / 72f))
+                        g.DrawLine(pen, i.Box.Left, i.Box.Top, i.Box.Right, i.Box.Bottom);
+                    continue;
+                }
+                using (var brush = new SolidBrush(i.Color))
+                using (var format = new StringFormat(StringFormatFlags.NoWrap))
+                {
+                    format.Alignment = (StringAlignment)(int)i.Align;
+                    format.LineAlignment = (StringAlignment)(int)i.VAlign;
+                    g.DrawString(i.Text, i.Font ?? SystemFonts.DefaultFont, brush, i.Box, format);
+                }
+            }
+            g.Restore(state);
+        }
+    }
+}
