@@ -23,6 +23,12 @@ namespace RoadBudget.BusinessObjects
 		None = 0,
 		Road,
 		Bridge,
+		主体工程,
+		投资估算,
+		单位工程,
+		建设项目,
+		路基,
+		路面,
 	}
 
 	/// <summary>

@@ -3,8 +3,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using AccessLayer;
-using BusinessServices.Manager;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Toc;

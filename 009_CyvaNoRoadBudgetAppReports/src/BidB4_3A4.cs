@@ -2,8 +2,6 @@
 
 using System;
 using System.Drawing.Drawing2D;
-using AccessLayer;
-using BusinessServices.Manager;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Toc;

@@ -1,6 +1,5 @@
 using System;
 using DataDynamics.ActiveReports;
-using CyvaNo.RoadBudgetApp.BusinessServices;
 
 namespace CyvaNo.RoadBudgetApp.Reports
 {

@@ -157,7 +157,7 @@ namespace CyvaNo.RoadBudgetApp.Reports
         /// A null bag leaves the project, preparer and auditor labels as loaded from the layout. It
         /// also leaves the print date's visibility untouched.
         /// </summary>
-        public void SetProjectInfo(CyvaNo.RoadBudgetApp.BusinessObjects.ProjectPropertyBag bag)
+        public void SetProjectInfo(ProjectPropertyBag bag)
         {
             if (bag == null)
             {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DataDynamics.ActiveReports;
-using CyvaNo.RoadBudgetApp.BusinessServices;
 using DataDynamics.ActiveReports.Document;
 
 namespace CyvaNo.RoadBudgetApp.Reports

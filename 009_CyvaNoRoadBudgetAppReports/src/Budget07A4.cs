@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
-using CyvaNo.RoadBudgetApp.BusinessObjects.BudgetEntities;
 
 namespace CyvaNo.RoadBudgetApp.Reports
 {

@@ -5,9 +5,6 @@ using System.Windows.Forms;
 
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
-using CyvaNo.SystemBase;
-using CyvaNo.BusinessObjects.CostManager;
-using CyvaNo.RoadBudgetApp.BusinessServices.CostManager;
 
 namespace CyvaNo.RoadBudgetApp.Reports
 {	
@@ -16,7 +13,7 @@ namespace CyvaNo.RoadBudgetApp.Reports
 	/// grouped reports, so its page numbers and total page count cover the whole set, not just its
 	/// own pages.
 	/// </summary>
-	public class Budget10A4 : CyvaNo.SystemBase.ActiveReportEx
+	public class Budget10A4 : ActiveReportEx
 	{
 		#region Groups & Records Define
 		private int _groupNo;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
-using CyvaNo.RoadBudgetApp.Forms;
 using CyvaNo.RoadBudgetApp;
 
 namespace CyvaNo.RoadBudgetApp.Reports {

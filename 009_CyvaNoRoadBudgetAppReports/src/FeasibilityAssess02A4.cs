@@ -1,7 +1,5 @@
 using System;
 using CyvaNo.SystemTracer;
-using BusinessService;
-using CyvaNo.RoadBudgetApp.Controler;
 
 namespace CyvaNo.RoadBudgetApp.Reports {
     public class FeasibilityAssess02A4 : ActiveReportEx {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
-using BusinessServices;
 
 namespace CyvaNo.RoadBudgetApp.Reports
 {

@@ -1,5 +1,4 @@
 using System;
-using CyvaNo.RoadBudgetApp.Lib;
 
 namespace CyvaNo.RoadBudgetApp.Reports
 {

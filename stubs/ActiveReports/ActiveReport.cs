@@ -150,14 +150,20 @@ namespace DataDynamics.ActiveReports
         public int ColumnCount { get; set; }
         public ColumnDirection ColumnDirection { get; set; }
 
-        /// <summary>Puts the record's values into the text boxes bound by DataField; an unknown field gives blank text.</summary>
+        /// <summary>
+        /// Puts the record's values into the text boxes bound by DataField, numbers in the box's
+        /// output format where the layout gives one; an unknown field gives blank text.
+        /// </summary>
         internal void Fill(DataRow row)
         {
             foreach (ARControl c in Controls)
             {
                 var box = c as TextBox;
-                if (box != null && box.DataField != null)
-                    box.Text = row.Table.Columns.Contains(box.DataField) ? Convert.ToString(row[box.DataField]) : "";
+                if (box == null || box.DataField == null)
+                    continue;
+                object value = row.Table.Columns.Contains(box.DataField) ? row[box.DataField] : "";
+                var number = value as IFormattable;
+                box.Text = number != null && box.OutputFormat != null && !(value is DateTime) ? number.ToString(box.OutputFormat, null) : Convert.ToString(value);
             }
         }
     }

@@ -53,6 +53,9 @@ namespace DataDynamics.ActiveReports
     {
         /// <summary>The column of the DataSource whose value the box shows; null leaves it unbound.</summary>
         public string DataField { get; set; }
+
+        /// <summary>The format of a number the box shows, from the layout; null shows it as it is.</summary>
+        internal string OutputFormat { get; set; }
     }
 
     public class Line : ARControl

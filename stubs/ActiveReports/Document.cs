@@ -74,8 +74,8 @@ namespace DataDynamics.ActiveReports.Document
             PenWidth = 1;
         }
 
-        internal float Width { get; }
-        internal float Height { get; }
+        public float Width { get; }
+        public float Height { get; }
 
         // Drawing state, applied to the DrawText and DrawLine calls that follow.
         public Color ForeColor { get; set; }

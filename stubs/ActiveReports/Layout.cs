@@ -3,7 +3,8 @@
 //   Page    <PaperKind> <width> <height> <left> <top> <right> <bottom> <print width> <Portrait|Landscape>
 //   Style   <name> <font name> <size in points> <bold 0|1>
 //   Section <PageHeader|Detail|PageFooter> <height>
-//   Lb|Tb   <name> <left> <top> <width> <height> [<L|C|R> [<style> [<text>]]]   (label, text box)
+//   Lb|Tb   <name> <left> <top> <width> <height> [<L|C|R> [<style> [<text> [<number format>]]]]
+//                                                                      (label, text box)
 //   Ln      <name> <x1> <y1> <x2> <y2>                                          (line)
 // The controls of a section follow its Section record in the order the report takes them.
 using System;
@@ -61,6 +62,8 @@ namespace DataDynamics.ActiveReports
                         c.Alignment = f.Length > 6 && f[6] == "C" ? TextAlignment.Center : f.Length > 6 && f[6] == "R" ? TextAlignment.Right : TextAlignment.Left;
                         c.Style = f.Length > 7 ? f[7] : null;
                         c.Text = f.Length > 8 ? f[8] : "";
+                        if (f.Length > 9 && c is TextBox)
+                            ((TextBox)c).OutputFormat = f[9];
                         section.Controls.Add(c);
                         break;
                 }
