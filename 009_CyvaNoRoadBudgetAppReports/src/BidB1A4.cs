@@ -58,6 +58,7 @@ namespace CyvaNo.RoadBudgetApp.Reports
 			// in the layout.
 			if(bag == null)	return;
 			
+			this._lblProjectRange.Text = bag.Range;
 			// Footer
 			this._lblPrintDate.Visible = this.ShowPrintDate;
 		}

@@ -87,11 +87,10 @@ namespace CyvaNo.RoadBudgetApp.Reports
 			// section field stays null until the layout is loaded.
 			InitializeReport();
 			SetDataFields();
-			// Two columns filled DownAcross: the left column fills to the bottom of the page
-			// before the right one starts. The row count in Budget07A4_PageEnd assumes this
-			// pairing.
+			// Two columns filled AcrossDown: records go left, right, then the next row. The row
+			// count in Budget07A4_PageEnd assumes this pairing.
 			Detail.ColumnCount = 2;
-			Detail.ColumnDirection = ColumnDirection.DownAcross;
+			Detail.ColumnDirection = ColumnDirection.AcrossDown;
 
 			_dataLines = 0;
 			_pageLines = new ArrayList();

@@ -13,6 +13,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.Controls
 
 		public ActiveReportViewerEx()
 		{
+            InitializeComponent();
             InternalConstruct();
 		}
 

@@ -326,6 +326,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
             }
             doc.Name = "01-1";
             prj.ActiveReports.Add(doc);
+            this.OnReportProcess(new RoadBudget.BusinessObjects.ReportEventArgs(_count, ++_cur, "01-1表生成完毕...", 1, 1, "报表生成完毕..."));
             return true;
         }
 
@@ -465,6 +466,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
             }
             doc.Name = "02-1";
             prj.ActiveReports.Add(doc);
+            this.OnReportProcess(new RoadBudget.BusinessObjects.ReportEventArgs(_count, ++_cur, "02-1表生成完毕...", 1, 1, "报表生成完毕..."));
             return true;
         }
 
