@@ -1,0 +1,98 @@
+using System;
+using System.Data;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using CyvaNo.RoadBudgetApp.Reports;
+using CyvaNo.RoadBudgetApp.Reports.Controls;
+using CyvaNo.RoadBudgetApp.Reports.Data;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.Document;
+using Xunit;
+
+namespace RoadBudget.Tests
+{
+	public class ReportTests
+	{
+		/// <summary>Every report class loads its embedded layout and takes each control by index with its type.</summary>
+		[Fact]
+		public void EveryReportClassLoadsItsLayout()
+		{
+			var classes = typeof(ActiveReportEx).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(ActiveReportEx)) && t.GetConstructors().Length > 0).ToList();
+			Assert.Equal(39, classes.Count);
+			foreach (Type type in classes)
+			{
+				var ctor = type.GetConstructors().OrderBy(c => c.GetParameters().Length).First();
+				object[] args = ctor.GetParameters().Select(p => p.ParameterType == typeof(string[]) ? new string[12]
+					: p.ParameterType == typeof(double[]) ? (object)new double[5] : null).ToArray();
+				var report = (ActiveReport)ctor.Invoke(args);
+				Assert.IsType<PageHeader>(report.Sections["PageHeader"]);
+				Assert.IsType<Detail>(report.Sections["Detail"]);
+				Assert.IsType<PageFooter>(report.Sections["PageFooter"]);
+			}
+		}
+
+		/// <summary>
+		/// Run fills each row's text boxes from their DataFields, breaks pages where the detail
+		/// rows reach the page footer, and the page total is drawn on every page once all exist.
+		/// </summary>
+		[Fact]
+		public void RunFillsRowsOntoPagesAndNumbersThem()
+		{
+			var table = new TableBudgetR04();
+			for (int i = 1; i <= 60; i++)
+				table.Rows.Add(i, "费率项目" + i, 0.125 * i, 0);
+			var report = new Budget04A4();
+			report.ReportName = "04";
+			report.DataSource = table;
+			report.Run();
+
+			Page[] pages = report.Document.Pages.Cast<Page>().ToArray();
+			Assert.Equal(3, pages.Length);
+			string[] rows = pages.SelectMany(p => p.GetText().Split('\n')).Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, "费率项目\\d")).ToArray();
+			Assert.Equal(60, rows.Length);
+			// 0.125 in the layout's number format; the zero prints blank.
+			Assert.Equal("1  费率项目1  0.13", rows[0].Trim());
+			for (int i = 0; i < pages.Length; i++)
+				Assert.Contains(string.Format("第  {0}  页  共  3  页", i + 1), pages[i].GetText());
+		}
+
+		/// <summary>Zoom scales the page and every control to another paper; SetMargins rescales them to new margins.</summary>
+		[Fact]
+		public void ZoomAndMarginsScaleThePage()
+		{
+			var report = new Budget04A4();
+			float width = report.PageSettings.PaperWidth, height = report.PageSettings.PaperHeight, printWidth = report.PrintWidth;
+			var total = report.PageTotalRect;
+
+			report.Zoom(PaperKind.A3);
+			float zoom = report.PageSettings.PaperWidth / width;
+			Assert.Equal(16.54f, report.PageSettings.PaperWidth, 2);
+			// In landscape the print width follows the paper's height ratio.
+			Assert.Equal(printWidth * report.PageSettings.PaperHeight / height, report.PrintWidth, 2);
+			Assert.Equal(total.Left * zoom, report.PageTotalRect.Left, 2);
+
+			float margin = report.PageSettings.Margins.Left;
+			printWidth = report.PrintWidth;
+			report.SetMargins(1f, 1f, 1f, 1f);
+			Assert.Equal(printWidth - 2f + 2 * margin, report.PrintWidth, 3);
+			Assert.Equal(1f, report.PageSettings.Margins.Left);
+			Assert.True(report.PageTotalRect.Right <= report.PageSettings.PaperWidth - 1f + 0.01f);
+		}
+
+		/// <summary>The export dialog writes the document's pages as text.</summary>
+		[Fact]
+		public void ExportWritesThePagesText()
+		{
+			var table = new TableBudgetR04();
+			table.Rows.Add(1, "人工土方", 0.12);
+			var report = new Budget04A4();
+			report.DataSource = table;
+			report.Run();
+			string file = Path.Combine(TestRoot.NewFolder(), "04.txt");
+			using (var form = new ExportForm(report.Document))
+				form.Export(file, false);
+			Assert.Contains("1  人工土方  0.12", File.ReadAllText(file));
+		}
+	}
+}
