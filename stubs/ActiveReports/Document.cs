@@ -102,29 +102,29 @@ namespace DataDynamics.ActiveReports.Document
                 .Select(g => string.Join("  ", g.OrderBy(i => i.Box.Left).Select(i => i.Text.Trim()))));
         }
 
-        /// <summary>Draws the page at the graphics' origin; the caller sets the scale (GraphicsUnit.Inch at 1:1 is true size).</summary>
-        public void Draw(Graphics g)
+        /// <summary>Draws the page at the graphics' origin in pixels, pixelsPerInch of them to an inch.</summary>
+        public void Draw(Graphics g, float pixelsPerInch)
         {
-            var state = g.Save();
-            g.PageUnit = GraphicsUnit.Inch;
-            g.FillRectangle(Brushes.White, 0, 0, Width, Height);
+            float k = pixelsPerInch;
+            g.FillRectangle(Brushes.White, 0, 0, Width * k, Height * k);
             foreach (Item i in Items)
             {
                 if (i.Text == null)
                 {
-                    using (var pen = new Pen(i.Color, i.PenWidth / 72f))
-                        g.DrawLine(pen, i.Box.Left, i.Box.Top, i.Box.Right, i.Box.Bottom);
+                    using (var pen = new Pen(i.Color, Math.Max(1f, i.PenWidth * k / 96f)))
+                        g.DrawLine(pen, i.Box.Left * k, i.Box.Top * k, i.Box.Right * k, i.Box.Bottom * k);
                     continue;
                 }
+                Font font = i.Font ?? SystemFonts.DefaultFont;
+                using (var scaled = new Font(font.FontFamily, Math.Max(1f, font.SizeInPoints * k / 72f), font.Style, GraphicsUnit.Pixel))
                 using (var brush = new SolidBrush(i.Color))
                 using (var format = new StringFormat(StringFormatFlags.NoWrap))
                 {
                     format.Alignment = (StringAlignment)(int)i.Align;
                     format.LineAlignment = (StringAlignment)(int)i.VAlign;
-                    g.DrawString(i.Text, i.Font ?? SystemFonts.DefaultFont, brush, i.Box, format);
+                    g.DrawString(i.Text, scaled, brush, new RectangleF(i.Box.X * k, i.Box.Y * k, i.Box.Width * k, i.Box.Height * k), format);
                 }
             }
-            g.Restore(state);
         }
     }
 }

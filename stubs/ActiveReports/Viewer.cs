@@ -195,14 +195,13 @@ namespace DataDynamics.ActiveReports.Viewer
             if (_document == null)
                 return;
             Graphics g = e.Graphics;
-            g.PageUnit = GraphicsUnit.Inch;
-            g.PageScale = _zoom;
+            float dpi = 96 * _zoom;
             var scroll = _pages.AutoScrollPosition;
             for (int i = 0; i < _document.Pages.Count; i++)
             {
                 var state = g.Save();
-                g.TranslateTransform(scroll.X / (96f * _zoom) + Gap, scroll.Y / (96f * _zoom) + PageTop(i));
-                _document.Pages[i].Draw(g);
+                g.TranslateTransform(scroll.X + Gap * dpi, scroll.Y + PageTop(i) * dpi);
+                _document.Pages[i].Draw(g, dpi);
                 g.Restore(state);
             }
         }

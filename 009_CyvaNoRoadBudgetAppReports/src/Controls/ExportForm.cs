@@ -86,7 +86,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.Controls
                 {
                     bitmap.SetResolution(96, 96);
                     using (Graphics g = Graphics.FromImage(bitmap))
-                        page.Draw(g);
+                        page.Draw(g, 96);
                     bitmap.Save(stem + "_" + (i + 1) + ".png", System.Drawing.Imaging.ImageFormat.Png);
                 }
             }
