@@ -17,7 +17,7 @@ namespace RoadBudget.Tests
 	public class ComputeTests
 	{
 		/// <summary>Opens a fresh copy of Samples\folder through the example's host class.</summary>
-		private static Solution OpenSample(string folder)
+		internal static Solution OpenSample(string folder)
 		{
 			string dir = TestRoot.NewFolder();
 			foreach (string file in Directory.GetFiles(Path.Combine(TestRoot.Path, "Samples", folder)))

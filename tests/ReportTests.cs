@@ -5,15 +5,68 @@ using System.IO;
 using System.Linq;
 using CyvaNo.RoadBudgetApp.Reports;
 using CyvaNo.RoadBudgetApp.Reports.Controls;
+using BudgetExample;
 using CyvaNo.RoadBudgetApp.Reports.Data;
+using CyvaNo.RoadBudgetApp.Reports.ReportEngines;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
+using RoadBudget.BusinessObjects;
 using Xunit;
 
 namespace RoadBudget.Tests
 {
 	public class ReportTests
 	{
+		private static string[] Text(Document document)
+		{
+			return document.Pages.Cast<Page>().Select(p => p.GetText()).ToArray();
+		}
+
+		/// <summary>
+		/// The budget engine builds its 15 reports of the sample, reports its progress to the end,
+		/// and numbers the merged 08 pages across the whole document.
+		/// </summary>
+		[Fact]
+		public void BudgetEngineBuildsEveryReport()
+		{
+			Solution solution = ComputeTests.OpenSample("Budget");
+			ProjectFile project = (ProjectFile)solution.ProjectFiles[0];
+			var engine = new ReportEngineBudget(solution) { ReportFileId = project.FileGuid, ReportNo = "" };
+			ReportEventArgs last = null;
+			engine.ReportProcess += (s, e) => last = e;
+			Assert.True(engine.BuildReports());
+
+			var documents = project.ActiveReports.Cast<Document>().ToDictionary(d => d.Name);
+			Assert.Equal("01 02 03 04 05 06 07 08 09 10 11 12 01-1 02-1 03-1", string.Join(" ", documents.Keys));
+			Assert.All(documents.Values, d => Assert.NotEqual(0, d.Pages.Count));
+			Assert.Equal(last.MainLength, last.MainIndex);
+			Assert.Contains("1  挖土方  m3  52000  104638.56  18369", Text(documents["03"])[0]);
+			Assert.Contains("1  人工土方  0.12", Text(documents["04"])[0]);
+			string[] pages = Text(documents["08"]);
+			Assert.Equal(3, pages.Length);
+			for (int i = 0; i < pages.Length; i++)
+				Assert.Contains(string.Format("第  {0}  页  共  3  页", i + 1), pages[i]);
+			Assert.Contains("1  人工  工日  78.5  4.5  234  18369", pages[0]);
+		}
+
+		/// <summary>The bid, feasibility and proposal engines build every report of their sample with its rows.</summary>
+		[Theory]
+		[InlineData("Standard", "01 02 03 04 04-1 07 08 09 10 11 12 01-1 02-1 03-1 B1 B1-1 B2 B3 B3-1 B3-2 B3-3 B4-1 B4-2 B4-3 B4-4", "B1", "6  投标报价  825635.85")]
+		[InlineData("Feasibility", "01 02 03 04 05 06 07 08", "06", "1  人工  工日  78.5")]
+		[InlineData("Propose", "01 02 03 04 05 06", "05", "直接费  145112.78  145112.78")]
+		public void EngineOfTheSampleBuildsEveryReport(string folder, string codes, string code, string row)
+		{
+			Solution solution = ComputeTests.OpenSample(folder);
+			ProjectFile project = (ProjectFile)solution.ProjectFiles[0];
+			Assert.True(BudgetHost.BuildReports(solution, project));
+
+			var documents = project.ActiveReports.Cast<Document>().ToDictionary(d => d.Name);
+			Assert.Equal(codes, string.Join(" ", documents.Keys));
+			// The sample's bid list has no chapters under the template's node 433, which B2 lists.
+			Assert.All(documents.Values.Where(d => d.Name != "B2"), d => Assert.NotEqual(0, d.Pages.Count));
+			Assert.Contains(row, Text(documents[code])[0]);
+		}
+
 		/// <summary>Every report class loads its embedded layout and takes each control by index with its type.</summary>
 		[Fact]
 		public void EveryReportClassLoadsItsLayout()

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using CyvaNo.RoadBudgetApp.Reports.ReportEngines;
 using CyvaNo.SystemTracer;
 using RoadBudget.BusinessObjects;
 using RoadBudget.BusinessServices;
@@ -91,6 +92,34 @@ namespace BudgetExample
 				default:
 					return new ComputeEngine(project, price, ratio);
 			}
+		}
+
+		/// <summary>
+		/// Builds every report of the project with the report engine of its 测算体系 (the bid
+		/// reports for the standard one); the documents land in the project's ActiveReports.
+		/// </summary>
+		public static bool BuildReports(Solution solution, ProjectFile project)
+		{
+			string system = project.Tables[ProjectFile.PROJECT_PROPERTY_TABLE].Rows[0][ProjectFile.BUDGET_SYSTEM_FIELD].ToString();
+			IReportEngine engine;
+			switch ((BudgetSystem)Enum.Parse(typeof(BudgetSystem), system))
+			{
+				case BudgetSystem.BudgetStandard:
+					engine = new ReportEngineBid(solution);
+					break;
+				case BudgetSystem.BudgetFeasibilityAssess:
+					engine = new ReportEngineFeasibilityAssess(solution);
+					break;
+				case BudgetSystem.BudgetProposeAssess:
+					engine = new ReportEngineProposeAssess(solution);
+					break;
+				default:
+					engine = new ReportEngineBudget(solution);
+					break;
+			}
+			engine.ReportFileId = project.FileGuid;
+			engine.ReportNo = "";
+			return engine.BuildReports();
 		}
 
 		/// <summary>

@@ -1,13 +1,14 @@
 using System;
 using System.Data;
 using System.Text;
+using DataDynamics.ActiveReports.Document;
 using RoadBudget.BusinessObjects;
 
 namespace BudgetExample
 {
 	/// <summary>
 	/// Opens a solution file (.rbs), computes each of its projects and prints the price file's
-	/// computed prices and the project tree with its amounts.
+	/// computed prices, the project tree with its amounts and the text of every report page.
 	/// </summary>
 	public static class Program
 	{
@@ -39,6 +40,13 @@ namespace BudgetExample
 				Console.WriteLine("工程 {0} [{1}, {2}, 费率文件 {3}]", project.Property.名称, project.Property.测算类型,
 					solution.ComputeEngine.GetType().Name, project.Property.费率文件);
 				PrintTree(project.Tables["工程树"], 0, 1);
+				computed &= BudgetHost.BuildReports(solution, project);
+				foreach (Document document in project.ActiveReports)
+				{
+					Console.WriteLine("报表 {0}: {1} 页", document.Name, document.Pages.Count);
+					foreach (Page page in document.Pages)
+						Console.WriteLine(page.GetText());
+				}
 			}
 			return computed ? 0 : 1;
 		}
