@@ -122,7 +122,7 @@ namespace DataDynamics.ActiveReports
     {
         internal Section(string name) { Name = name; Controls = new ControlCollection(); }
 
-        public string Name { get; }
+        internal string Name { get; }
         public float Height { get; set; }
         public ControlCollection Controls { get; }
         public event EventHandler Format;
@@ -205,7 +205,7 @@ namespace DataDynamics.ActiveReports
         public float PaperWidth { get; set; }
         public float PaperHeight { get; set; }
         public PageMargins Margins { get; }
-        public PageOrientation Orientation { get; set; }
+        public PageOrientation Orientation { get; internal set; }
 
         /// <summary>A standard kind brings its paper size (swapped in landscape); Custom keeps the size.</summary>
         public System.Drawing.Printing.PaperKind PaperKind

@@ -10,7 +10,7 @@ namespace DataDynamics.ActiveReports
     {
         protected ARControl() { Visible = true; }
 
-        public string Name { get; internal set; }
+        internal string Name { get; set; }
         public float Left { get; set; }
         public float Top { get; set; }
         public float Width { get; set; }
