@@ -7,6 +7,9 @@ using CyvaNo.Command.Controls;
 using CyvaNo.CommonCtrl.Controls;
 using CyvaNo.RoadBudgetApp.Controls;
 using CyvaNo.RoadBudgetApp.Data.Project;
+using CyvaNo.RoadBudgetApp.Reports;
+using CyvaNo.RoadBudgetApp.Reports.Controls;
+using CyvaNo.RoadBudgetApp.Reports.Data;
 
 namespace ControlsExample
 {
@@ -37,6 +40,7 @@ namespace ControlsExample
 			AddCommand("养路费和使用税", CreateRoadFees);
 			AddCommand("计算器", CreateCalculator);
 			AddCommand("选项", CreateOptions);
+			AddCommand("报表", CreateReportViewer);
 
 			OpenSheet("定额选择", CreateRationViewer);
 		}
@@ -104,6 +108,22 @@ namespace ControlsExample
 			calculator.InitializeValueTable(values);
 			calculator.CalculateFailed += delegate(string error) { MessageBox.Show(this, error, "计算器"); };
 			return calculator;
+		}
+
+		/// <summary>A report built on a few rate rows (009's 04表), shown in the report viewer.</summary>
+		private Control CreateReportViewer()
+		{
+			TableBudgetR04 rates = new TableBudgetR04();
+			rates.Rows.Add(1, "人工土方", 0.12, 0, 0, 0, 0, 0.89, 0, 1.01, 1.42, 3.18, 0.1, 0.1, 0.21, 0, 5.01, 4.6, 0.23, 4.83);
+			rates.Rows.Add(2, "机械土方", 0.25, 0.23, 0, 0, 0, 0.49, 0, 0.97, 1.42, 2.97, 0.13, 0.1, 0.5, 0, 5.12, 3.36, 0.35, 3.71);
+			Budget04A4 report = new Budget04A4();
+			report.ReportName = "04";
+			report.SetProjectInfo(new ProjectPropertyBag { Name = "K0～K5+200路基桥涵", Range = "K0+000～K5+200", Maker = "王工", Auditor = "李工" });
+			report.DataSource = rates;
+			report.Run();
+			ActiveReportViewerEx viewer = new ActiveReportViewerEx();
+			viewer.Document = report.Document;
+			return viewer;
 		}
 
 		private Control CreateOptions()
