@@ -40,7 +40,10 @@ namespace RoadBudget.Tests
 			Assert.Equal("01 02 03 04 05 06 07 08 09 10 11 12 01-1 02-1 03-1", string.Join(" ", documents.Keys));
 			Assert.All(documents.Values, d => Assert.NotEqual(0, d.Pages.Count));
 			Assert.Equal(last.MainLength, last.MainIndex);
+			// The titles come from the sample's report-tree file; 01-1 lists the main project.
+			Assert.StartsWith("建筑安装工程费计算表" + Environment.NewLine, Text(documents["03"])[0]);
 			Assert.Contains("1  挖土方  m3  52000  104638.56  18369", Text(documents["03"])[0]);
+			Assert.Contains("建设项目总造价  839191.64  100", Text(documents["01-1"]).Last());
 			Assert.Contains("1  人工土方  0.12", Text(documents["04"])[0]);
 			string[] pages = Text(documents["08"]);
 			Assert.Equal(3, pages.Length);
@@ -49,12 +52,18 @@ namespace RoadBudget.Tests
 			Assert.Contains("1  人工  工日  78.5  4.5  234  18369", pages[0]);
 		}
 
-		/// <summary>The bid, feasibility and proposal engines build every report of their sample with its rows.</summary>
+		/// <summary>
+		/// The bid, feasibility and proposal engines build every report of their sample with its
+		/// rows and its title: the bid list under node 433 in B2 and 04-1, the project in 01.
+		/// </summary>
 		[Theory]
-		[InlineData("Standard", "01 02 03 04 04-1 07 08 09 10 11 12 01-1 02-1 03-1 B1 B1-1 B2 B3 B3-1 B3-2 B3-3 B4-1 B4-2 B4-3 B4-4", "B1", "6  投标报价  825635.85")]
-		[InlineData("Feasibility", "01 02 03 04 05 06 07 08", "06", "1  人工  工日  78.5")]
-		[InlineData("Propose", "01 02 03 04 05 06", "05", "直接费  145112.78  145112.78")]
-		public void EngineOfTheSampleBuildsEveryReport(string folder, string codes, string code, string row)
+		[InlineData("Standard", "01 02 03 04 04-1 07 08 09 10 11 12 01-1 02-1 03-1 B1 B1-1 B2 B3 B3-1 B3-2 B3-3 B4-1 B4-2 B4-3 B4-4", "04-1", "挖土方  261.6  240.67  512.73  1014.99",
+			"B2", "工程量清单", "挖土方  m3  52000  3.32  172697.63")]
+		[InlineData("Feasibility", "01 02 03 04 05 06 07 08", "06", "1  人工  工日  78.5",
+			"01", "总估算汇总表", "1-1  挖土方  m3  52000  16.65")]
+		[InlineData("Propose", "01 02 03 04 05 06", "05", "直接费  145112.78  145112.78",
+			"01", "总估算汇总表", "1-1  挖土方  m3  52000  19.8")]
+		public void EngineOfTheSampleBuildsEveryReport(string folder, string codes, string code, string row, string titled, string title, string titledRow)
 		{
 			Solution solution = ComputeTests.OpenSample(folder);
 			ProjectFile project = (ProjectFile)solution.ProjectFiles[0];
@@ -62,9 +71,10 @@ namespace RoadBudget.Tests
 
 			var documents = project.ActiveReports.Cast<Document>().ToDictionary(d => d.Name);
 			Assert.Equal(codes, string.Join(" ", documents.Keys));
-			// The sample's bid list has no chapters under the template's node 433, which B2 lists.
-			Assert.All(documents.Values.Where(d => d.Name != "B2"), d => Assert.NotEqual(0, d.Pages.Count));
+			Assert.All(documents.Values, d => Assert.NotEqual(0, d.Pages.Count));
 			Assert.Contains(row, Text(documents[code])[0]);
+			Assert.StartsWith(title + Environment.NewLine, Text(documents[titled])[0]);
+			Assert.Contains(titledRow, string.Concat(Text(documents[titled])));
 		}
 
 		/// <summary>Every report class loads its embedded layout and takes each control by index with its type.</summary>
