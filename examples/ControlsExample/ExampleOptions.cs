@@ -24,8 +24,16 @@ namespace ControlsExample
 			AddCheck(buttons, "上一个/下一个", tabs.ShowPrevNext, delegate(bool v) { tabs.ShowPrevNext = v; });
 			AddCheck(buttons, "第一个/最后一个", tabs.ShowFirstLast, delegate(bool v) { tabs.ShowFirstLast = v; });
 			AddCheck(buttons, "按钮在标签前", tabs.ForwardButtons, delegate(bool v) { tabs.ForwardButtons = v; });
+		}
 
-			PropertyTree.SelectedNode = PropertyTree.Nodes[0];
+		/// <summary>
+		/// The first sheet is selected once the widget is on screen: under Mono a sheet brought to
+		/// the front before is not painted.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			BeginInvoke((MethodInvoker)delegate { PropertyTree.SelectedNode = PropertyTree.Nodes[0]; });
 		}
 
 		private OptionSheet AddSheet(string text)
