@@ -56,14 +56,17 @@ namespace RoadBudget.Tests
 		private sealed class DialogAnswer : IDisposable
 		{
 			private readonly Timer _timer = new Timer();
+			private int _ticks;
 
 			public DialogAnswer(string fileName, Action<Form> act = null)
 			{
 				_timer.Interval = 100;
 				_timer.Tick += delegate
 				{
+					// A dialog is answered after half a second: Mono's file dialog deadlocks when it
+					// is closed while it still makes the thumbnails of its folder.
 					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-					if (dialog == null)
+					if (dialog == null || ++_ticks < 5)
 						return;
 					_timer.Stop();
 					if (fileName != null)
