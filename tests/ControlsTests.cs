@@ -19,6 +19,15 @@ namespace RoadBudget.Tests
 {
 	public class ControlsTests
 	{
+		/// <summary>
+		/// Mono's file dialog opens in the folder it last used (~/.mono/mwf_config) and, where that
+		/// is gone, on the desktop folder; where that too is missing, a message box stops it.
+		/// </summary>
+		static ControlsTests()
+		{
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+		}
+
 		/// <summary>The host's NetTabWidget, with its rectangles and buttons in reach.</summary>
 		private class HostedTabs : NetTabWidget
 		{
