@@ -22,9 +22,10 @@ namespace CyvaNo.CommonCtrl.Common
 			images.ColorDepth = ColorDepth.Depth32Bit;
 
 			using (Stream stream = assemblyType.Assembly.GetManifestResourceStream(resourceName))
+			using (Bitmap loaded = new Bitmap(stream))
 			{
 				// Copied so that the strip outlives the resource stream.
-				Bitmap strip = new Bitmap(new Bitmap(stream));
+				Bitmap strip = new Bitmap(loaded);
 				strip.MakeTransparent(strip.GetPixel(transparentPixel.X, transparentPixel.Y));
 				images.Images.AddStrip(strip);
 			}
