@@ -107,6 +107,71 @@ namespace RoadBudget.Tests
 			}
 		}
 
+		/// <summary>Gives each modal dialog that comes up the next result, half a second after it
+		/// shows (Mono's file dialog deadlocks when closed while it still makes thumbnails).</summary>
+		private static Timer Answer(params DialogResult[] results)
+		{
+			Timer timer = new Timer();
+			int answered = 0, ticks = 0;
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				Form dialog = null;
+				foreach (Form f in Application.OpenForms)
+					if (f.Modal)
+						dialog = f;
+				if (dialog == null || ++ticks < 5)
+					return;
+				ticks = 0;
+				dialog.DialogResult = results[answered++];
+				if (answered == results.Length)
+					timer.Stop();
+			};
+			timer.Start();
+			return timer;
+		}
+
+		[Fact]
+		public void AClosingWhoseSaveIsCancelledKeepsTheWindowAndItsFile()
+		{
+			using (MainForm form = NewFile())
+			{
+				RationFile file = form.File;
+				Add(form, Tree(form).Nodes[0], "第一章", NodeType.ClassNode);
+				using (Answer(DialogResult.Yes, DialogResult.Cancel))
+					form.Close();
+				Assert.True(form.Visible);
+				Assert.Same(file, form.File);
+				Assert.Equal("第一章", Tree(form).Nodes[0].Nodes[0].Text);
+			}
+		}
+
+		[Fact]
+		public void AFileThatIsNotARationFileLeavesTheOpenOneAsItWas()
+		{
+			string folder = TestRoot.NewFolder();
+			string path = Path.Combine(folder, "定额.xml"), foreign = Path.Combine(folder, "其他.xml");
+			File.WriteAllText(foreign, "<root><item>1</item></root>");
+			using (MainForm form = NewFile())
+			{
+				new CommandSaveFile(form).Save(path);
+				RationFile file = form.File;
+				Add(form, Tree(form).Nodes[0], "第一章", NodeType.ClassNode);
+
+				Assert.ThrowsAny<Exception>(() => new CommandOpenFile(form).Open(foreign));
+				Assert.Same(file, form.File);
+				Assert.Equal(path, form.FileName);
+				Assert.Equal("第一章", Tree(form).Nodes[0].Nodes[0].Text);
+				new CommandSaveFile(form).Execute();
+			}
+			Assert.Equal("<root><item>1</item></root>", File.ReadAllText(foreign));
+			using (MainForm form = Shown())
+			{
+				new CommandOpenFile(form).Open(path);
+				Assert.Equal("第一章", Tree(form).Nodes[0].Nodes[0].Text);
+			}
+		}
+
 		[Fact]
 		public void DeletingAClassTakesItsItemsAndTheirRelations()
 		{

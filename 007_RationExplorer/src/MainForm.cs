@@ -497,6 +497,8 @@ namespace RationExplorer
 				//保存
 				CommandSaveFile save = new CommandSaveFile(this);
 				save.Execute();
+				// A save whose name dialog was cancelled left the file unsaved: the window stays.
+				e.Cancel = _fileName == string.Empty;
 			}
 		}
 

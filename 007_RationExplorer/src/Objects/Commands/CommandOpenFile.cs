@@ -36,14 +36,34 @@ namespace RationExplorer.Objects.Commands
 		}
 
 		/// <summary>Makes the file the window's document: tree and editors are loaded and the root
-		/// node is selected.</summary>
+		/// node is selected. A file that can't be shown leaves the document as it was.</summary>
 		internal static void ShowFile(MainForm parent, RationFile file, string fileName)
 		{
+			RationFile oldFile = parent.File;
+			string oldFileName = parent.FileName;
+			bool hadFile = parent.HasFile;
+			if (hadFile)
+				parent.SaveAllToFile();
 			parent.File = file;
 			parent.FileName = fileName;
 			parent.HasFile = true;
-			parent.SetData();
-			parent.SetTopNode();
+			try
+			{
+				parent.SetData();
+				parent.SetTopNode();
+			}
+			catch
+			{
+				parent.File = oldFile;
+				parent.FileName = oldFileName;
+				parent.HasFile = hadFile;
+				if (hadFile)
+				{
+					parent.SetData();
+					parent.SetTopNode();
+				}
+				throw;
+			}
 		}
 	}
 }
