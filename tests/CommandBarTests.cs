@@ -45,6 +45,30 @@ namespace RoadBudget.Tests
 			public void Leave() { OnMouseLeave(System.EventArgs.Empty); }
 		}
 
+		/// <summary>
+		/// A menu not shown, whose keys run without the Win32 loop; as it has no window to draw
+		/// on, a change of selection is only recorded.
+		/// </summary>
+		private class KeyedMenu : CommandMenu
+		{
+			public Commander Track { get { return _trackCommander; } }
+			public void Up() { ProcessKeyUp(); }
+			public void Down() { ProcessKeyDown(); }
+
+			protected override void SwitchSelection(Commander oldCommander, Commander newCommander)
+			{
+				_trackCommander = newCommander;
+			}
+
+			public Commander Add(string text)
+			{
+				Commander c = new Commander();
+				c.Text = text;
+				Commanders.Add(c);
+				return c;
+			}
+		}
+
 		private static Point Center(Rectangle r)
 		{
 			return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
@@ -151,6 +175,28 @@ namespace RoadBudget.Tests
 				bar.ClickAt(new Point(region.X + 2, region.Y + region.Height / 2));
 				Assert.Equal(1, clicks[0]);
 			}
+		}
+
+		[Fact]
+		public void UpAndDownInAMenuPassOverSeparatorsAndDisabledCommandersAndWrapAround()
+		{
+			KeyedMenu menu = new KeyedMenu();
+			Commander open = menu.Add("Open");
+			menu.Add("-");
+			menu.Add("Disabled").Enabled = false;
+			menu.Add("Hidden").Visible = false;
+			Commander save = menu.Add("Save");
+
+			menu.Up();
+			Assert.Same(save, menu.Track);
+			menu.Up();
+			Assert.Same(open, menu.Track);
+			menu.Up();
+			Assert.Same(save, menu.Track);
+			menu.Down();
+			Assert.Same(open, menu.Track);
+			menu.Down();
+			Assert.Same(save, menu.Track);
 		}
 	}
 }

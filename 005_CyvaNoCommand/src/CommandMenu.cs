@@ -658,21 +658,61 @@ namespace CyvaNo.Command
 
 		protected bool ProcessKeyUp()
 		{
-			return true;
+			return MoveSelection(-1);
 		}
 
 		protected bool ProcessKeyDown()
 		{
-			return true;
+			return MoveSelection(1);
 		}
 
+		/// <summary>
+		/// A submenu closes back to its parent menu, whose item stays selected; a top menu has no
+		/// parent to go back to (true).
+		/// </summary>
 		protected bool ProcessKeyLeft()
 		{
+			if(_parentMenu == null)
+				return true;
+			_exitLoop = true;
+			return false;
+		}
+
+		/// <summary>
+		/// Opens the selected item's submenu, posted as the operate timer does, so it opens once
+		/// the key is off the queue; with no submenu to open the key is left for the bar.
+		/// </summary>
+		protected bool ProcessKeyRight()
+		{
+			if(_trackCommander != null && _trackCommander.Enabled &&
+				_trackCommander.Commanders != null && _trackCommander.Commanders.Count > 0)
+			{
+				_operateTimer.Stop();
+				User32.PostMessage(Handle, WM_OPERATECHILDMENU, 0, 0);
+				return false;
+			}
 			return true;
 		}
 
-		protected bool ProcessKeyRight()
+		/// <summary>
+		/// Selects the previous (step -1) or next (step 1) visible, enabled item that is not a
+		/// separator, wrapping around; true when there is none.
+		/// </summary>
+		private bool MoveSelection(int step)
 		{
+			int count = _commanders.Count;
+			int index = _commanders.IndexOf(_trackCommander);
+			if(index < 0 && step < 0)
+				index = 0;
+			for(int i = 1; i <= count; i++)
+			{
+				Commander c = _commanders[(index + step * i + count) % count];
+				if(c.Visible && c.Enabled && c.Text != "-")
+				{
+					SwitchSelection(_trackCommander, c);
+					return false;
+				}
+			}
 			return true;
 		}
 
@@ -1004,7 +1044,7 @@ namespace CyvaNo.Command
 		/// Redraws the old and new items straight onto the window; disabled items stay
 		/// unhighlighted, but _trackCommander still becomes newCommander.
 		/// </summary>
-		protected void SwitchSelection(Commander oldCommander, Commander newCommander)
+		protected virtual void SwitchSelection(Commander oldCommander, Commander newCommander)
 		{
 			// Setup
 			if(oldCommander != null && oldCommander.Enabled)
