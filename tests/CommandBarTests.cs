@@ -52,8 +52,10 @@ namespace RoadBudget.Tests
 		private class KeyedMenu : CommandMenu
 		{
 			public Commander Track { get { return _trackCommander; } }
+			public Commander Returned { get { return _returnCommander; } }
 			public void Up() { ProcessKeyUp(); }
 			public void Down() { ProcessKeyDown(); }
+			public bool Mnemonic(char key) { return ProcessMnemonicKey(key); }
 
 			protected override void SwitchSelection(Commander oldCommander, Commander newCommander)
 			{
@@ -197,6 +199,17 @@ namespace RoadBudget.Tests
 			Assert.Same(open, menu.Track);
 			menu.Down();
 			Assert.Same(save, menu.Track);
+		}
+
+		[Fact]
+		public void ALowerCaseMnemonicInAMenuMatchesItsKey()
+		{
+			KeyedMenu menu = new KeyedMenu();
+			menu.Add("&open");
+			Commander file = menu.Add("&file");
+
+			Assert.True(menu.Mnemonic((char)Keys.F));
+			Assert.Same(file, menu.Returned);
 		}
 	}
 }

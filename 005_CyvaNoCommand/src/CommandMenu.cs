@@ -550,9 +550,8 @@ namespace CyvaNo.Command
 									_exitLoop = true;
 									break;
 								default:
-									// The virtual key code is cast straight to char, so matching
-									// works only where Mnemonic holds the same value as the key
-									// code (upper-case letters, digits).
+									// The virtual key code is cast straight to char; Mnemonic
+									// gives a letter in upper case, as the key code has it.
 									requireHandleMnemonics = ProcessMnemonicKey((char)msg.wParam);
 									break;
 							}

@@ -94,7 +94,10 @@ namespace CyvaNo.Command
 			set { _dropDown = value; }
 		}
 
-		/// <summary>The character after the first single '&amp;' of the text, as written; '\0' if none.</summary>
+		/// <summary>
+		/// The character after the first single '&amp;' of the text, in upper case as the menu
+		/// compares it with the virtual-key code; '\0' if none.
+		/// </summary>
 		[Browsable(false)]
 		public char Mnemonic
 		{
@@ -105,7 +108,7 @@ namespace CyvaNo.Command
 					if (_text[i] != '&')
 						continue;
 					if (_text[i + 1] != '&')
-						return _text[i + 1];
+						return char.ToUpperInvariant(_text[i + 1]);
 					i++;
 				}
 				return '\0';
