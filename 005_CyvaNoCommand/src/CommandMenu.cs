@@ -1447,9 +1447,8 @@ namespace CyvaNo.Command
 				case (int)WindowMessages.WM_PRINTCLIENT:
 					OnWM_PRINTCLIENT(ref m);
 					break;
-				// For points over the shadow the result is set before base.WndProc runs.
 				case (int)WindowMessages.WM_NCHITTEST:
-					if(OnWM_NCHITTEST(ref m))
+					if(!OnWM_NCHITTEST(ref m))
 					{
 						base.WndProc (ref m);
 					}
