@@ -66,8 +66,8 @@ namespace DataDynamics.ActiveReports
         /// <summary>
         /// Lays the report onto pages: per page PageStart, the page header, as many detail rows
         /// (a FetchData, the DataField values, Format and BeforePrint each) as fit above the page
-        /// footer, the footer and PageEnd; then a last FetchData with EOF and, once all pages are
-        /// in Document.Pages, ReportEnd.
+        /// footer, the footer and PageEnd; then a last FetchData with EOF, the page count in the
+        /// page-count boxes and, once all pages are in Document.Pages, ReportEnd.
         /// </summary>
         public void Run()
         {
@@ -114,6 +114,10 @@ namespace DataDynamics.ActiveReports
                 PageEnd?.Invoke(this, EventArgs.Empty);
             } while (next < count);
             FetchData?.Invoke(this, new FetchEventArgs(true));
+            foreach (Page page in Document.Pages)
+                foreach (Page.Item item in page.Items)
+                    if (item.PageCount)
+                        item.Text = PageNumber.ToString();
             ReportEnd?.Invoke(this, EventArgs.Empty);
         }
     }

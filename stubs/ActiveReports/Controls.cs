@@ -56,6 +56,19 @@ namespace DataDynamics.ActiveReports
 
         /// <summary>The format of a number the box shows, from the layout; null shows it as it is.</summary>
         internal string OutputFormat { get; set; }
+
+        /// <summary>PageNumber or PageCount where the layout marks the box so; null otherwise.</summary>
+        internal string PageSummary { get; set; }
+
+        /// <summary>A page-number box shows the page's number; a page-count box is filled once the run ends.</summary>
+        internal override void Print(Page page, float x, float y)
+        {
+            if (PageSummary == "PageNumber")
+                Text = Report.PageNumber.ToString();
+            base.Print(page, x, y);
+            if (PageSummary == "PageCount")
+                page.Items[page.Items.Count - 1].PageCount = true;
+        }
     }
 
     public class Line : ARControl

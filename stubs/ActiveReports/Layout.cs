@@ -3,10 +3,12 @@
 //   Page    <PaperKind> <width> <height> <left> <top> <right> <bottom> <print width> <Portrait|Landscape>
 //   Style   <name> <font name> <size in points> <bold 0|1>
 //   Section <PageHeader|Detail|PageFooter> <height>
-//   Lb|Tb   <name> <left> <top> <width> <height> [<L|C|R> [<style> [<text> [<number format>]]]]
-//                                                                      (label, text box)
+//   Lb|Tb   <name> <left> <top> <width> <height> [<L|C|R> [<style> [<text> [<number format>
+//           [<PageNumber|PageCount>]]]]]                                (label, text box)
 //   Ln      <name> <x1> <y1> <x2> <y2>                                          (line)
-// The controls of a section follow its Section record in the order the report takes them.
+// The controls of a section follow its Section record in the order the report takes them. A text
+// box marked PageNumber or PageCount shows, on each page, the number of the page or the count of
+// the pages of its run.
 using System;
 using System.Globalization;
 using System.IO;
@@ -64,6 +66,8 @@ namespace DataDynamics.ActiveReports
                         c.Text = f.Length > 8 ? f[8] : "";
                         if (f.Length > 9 && c is TextBox)
                             ((TextBox)c).OutputFormat = f[9];
+                        if (f.Length > 10 && c is TextBox)
+                            ((TextBox)c).PageSummary = f[10];
                         section.Controls.Add(c);
                         break;
                 }
