@@ -62,6 +62,7 @@ namespace DataDynamics.ActiveReports.Document
             public DataDynamics.ActiveReports.TextAlignment Align;
             public DataDynamics.ActiveReports.VerticalTextAlignment VAlign;
             public float PenWidth;
+            public bool PageCount;
         }
 
         internal readonly List<Item> Items = new List<Item>();
@@ -84,9 +85,30 @@ namespace DataDynamics.ActiveReports.Document
         public DataDynamics.ActiveReports.VerticalTextAlignment VerticalTextAlignment { get; set; }
         public float PenWidth { get; set; }
 
+        /// <summary>Draws text in rect on one line, in a smaller size of the font where it is wider than rect.</summary>
         public void DrawText(string text, RectangleF rect)
         {
-            Items.Add(new Item { Text = text ?? "", Box = rect, Font = Font, Color = ForeColor, Align = TextAlignment, VAlign = VerticalTextAlignment });
+            Items.Add(new Item { Text = text ?? "", Box = rect, Font = Fit(text ?? "", Font, rect.Width), Color = ForeColor, Align = TextAlignment, VAlign = VerticalTextAlignment });
+        }
+
+        private static readonly Graphics Measure = Graphics.FromImage(new Bitmap(1, 1));
+
+        /// <summary>The font, or a smaller size of it, in which text is no wider than width inches as Draw lays it at 96 pixels an inch.</summary>
+        private static Font Fit(string text, Font font, float width)
+        {
+            float size = font == null ? 0 : font.SizeInPoints;
+            for (int i = 0; i < 5 && font != null && width > 0 && text.Length > 0; i++)
+            {
+                float wide;
+                lock (Measure)
+                    using (var scaled = new Font(font.FontFamily, Math.Max(1f, size * 96 / 72f), font.Style, GraphicsUnit.Pixel))
+                    using (var format = new StringFormat(StringFormatFlags.NoWrap))
+                        wide = Measure.MeasureString(text, scaled, PointF.Empty, format).Width / 96;
+                if (wide <= width)
+                    break;
+                size *= width / wide * 0.98f;
+            }
+            return font == null || size == font.SizeInPoints ? font : new Font(font.FontFamily, size, font.Style, GraphicsUnit.Point);
         }
 
         public void DrawLine(float x1, float y1, float x2, float y2)
