@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using CyvaNo.RoadBudgetApp.Reports;
@@ -22,9 +24,20 @@ namespace RoadBudget.Tests
 			return document.Pages.Cast<Page>().Select(p => p.GetText()).ToArray();
 		}
 
+		/// <summary>Whether text, as the saved document keeps it, fits its box when drawn at 96 pixels an inch.</summary>
+		private static bool Whole(Document document, string text)
+		{
+			string file = Path.Combine(TestRoot.NewFolder(), document.Name + ".rdf");
+			document.Save(file);
+			string[] item = File.ReadAllLines(file).Select(l => l.Split('\t')).First(f => f[0] == "T" && f[7] == text);
+			using (var g = Graphics.FromImage(new Bitmap(1, 1)))
+			using (var font = new Font(item[5], float.Parse(item[6], CultureInfo.InvariantCulture) * 96 / 72, GraphicsUnit.Pixel))
+				return g.MeasureString(text, font, PointF.Empty, new StringFormat(StringFormatFlags.NoWrap)).Width <= float.Parse(item[3], CultureInfo.InvariantCulture) * 96;
+		}
+
 		/// <summary>
 		/// The budget engine builds its 15 reports of the sample, reports its progress to the end,
-		/// and numbers the merged 08 pages across the whole document.
+		/// numbers the merged 08 pages across the whole document and draws 01's amounts whole.
 		/// </summary>
 		[Fact]
 		public void BudgetEngineBuildsEveryReport()
@@ -50,15 +63,18 @@ namespace RoadBudget.Tests
 			for (int i = 0; i < pages.Length; i++)
 				Assert.Contains(string.Format("第  {0}  页  共  3  页", i + 1), pages[i]);
 			Assert.Contains("1  人工  工日  78.5  4.5  234  18369", pages[0]);
+			string amount = ((double)project.Tables["工程树"].Select("名称='第一部分 建筑安装工程费'")[0]["金额"]).ToString("0.##");
+			Assert.True(Whole(documents["01"], amount));
 		}
 
 		/// <summary>
 		/// The bid, feasibility and proposal engines build every report of their sample with its
-		/// rows and its title: the bid list under node 433 in B2 and 04-1, the project in 01.
+		/// rows and its title: the bid list under node 433 in B2 (with its item numbers) and 04-1,
+		/// the project in 01.
 		/// </summary>
 		[Theory]
 		[InlineData("Standard", "01 02 03 04 04-1 07 08 09 10 11 12 01-1 02-1 03-1 B1 B1-1 B2 B3 B3-1 B3-2 B3-3 B4-1 B4-2 B4-3 B4-4", "04-1", "挖土方  261.6  240.67  512.73  1014.99",
-			"B2", "工程量清单", "挖土方  m3  52000  3.32  172697.63")]
+			"B2", "工程量清单", "203-1-a  挖土方  m3  52000  3.32  172697.63")]
 		[InlineData("Feasibility", "01 02 03 04 05 06 07 08", "06", "1  人工  工日  78.5",
 			"01", "总估算汇总表", "1-1  挖土方  m3  52000  16.65")]
 		[InlineData("Propose", "01 02 03 04 05 06", "05", "直接费  145112.78  145112.78",
@@ -97,25 +113,25 @@ namespace RoadBudget.Tests
 
 		/// <summary>
 		/// Run fills each row's text boxes from their DataFields, breaks pages where the detail
-		/// rows reach the page footer, and the page total is drawn on every page once all exist.
+		/// rows reach the page footer, and the header's page-number and page-count boxes number
+		/// every page of the run.
 		/// </summary>
 		[Fact]
 		public void RunFillsRowsOntoPagesAndNumbersThem()
 		{
-			var table = new TableBudgetR04();
-			for (int i = 1; i <= 60; i++)
-				table.Rows.Add(i, "费率项目" + i, 0.125 * i, 0);
-			var report = new Budget04A4();
-			report.ReportName = "04";
+			var table = new TableBudgetR01();
+			for (int i = 1; i <= 80; i++)
+				table.Rows.Add(i, "", "", "费用项目" + i, "km", "5.2", 0.125 * i, "", 1, "");
+			var report = new Budget01A4();
 			report.DataSource = table;
 			report.Run();
 
 			Page[] pages = report.Document.Pages.Cast<Page>().ToArray();
 			Assert.Equal(3, pages.Length);
-			string[] rows = pages.SelectMany(p => p.GetText().Split('\n')).Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, "费率项目\\d")).ToArray();
-			Assert.Equal(60, rows.Length);
-			// 0.125 in the layout's number format; the zero prints blank.
-			Assert.Equal("1  费率项目1  0.13", rows[0].Trim());
+			string[] rows = pages.SelectMany(p => p.GetText().Split('\n')).Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, "费用项目\\d")).ToArray();
+			Assert.Equal(80, rows.Length);
+			// 0.125 in the layout's number format.
+			Assert.Equal("1  费用项目1  km  5.2  0.13  1", rows[0].Trim());
 			for (int i = 0; i < pages.Length; i++)
 				Assert.Contains(string.Format("第  {0}  页  共  3  页", i + 1), pages[i].GetText());
 		}
