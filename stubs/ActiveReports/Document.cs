@@ -88,27 +88,34 @@ namespace DataDynamics.ActiveReports.Document
         /// <summary>Draws text in rect on one line, in a smaller size of the font where it is wider than rect.</summary>
         public void DrawText(string text, RectangleF rect)
         {
-            Items.Add(new Item { Text = text ?? "", Box = rect, Font = Fit(text ?? "", Font, rect.Width), Color = ForeColor, Align = TextAlignment, VAlign = VerticalTextAlignment });
+            Font font = Font;
+            if (font != null)
+                lock (Measure)
+                {
+                    float size = FitSize(Measure, 96, text ?? "", font, rect.Width);
+                    if (size < font.SizeInPoints)
+                        font = new Font(font.FontFamily, size, font.Style, GraphicsUnit.Point);
+                }
+            Items.Add(new Item { Text = text ?? "", Box = rect, Font = font, Color = ForeColor, Align = TextAlignment, VAlign = VerticalTextAlignment });
         }
 
         private static readonly Graphics Measure = Graphics.FromImage(new Bitmap(1, 1));
 
-        /// <summary>The font, or a smaller size of it, in which text is no wider than width inches as Draw lays it at 96 pixels an inch.</summary>
-        private static Font Fit(string text, Font font, float width)
+        /// <summary>The size in points, at most font's, in which text is no wider than width inches as g draws it at ppi pixels an inch.</summary>
+        private static float FitSize(Graphics g, float ppi, string text, Font font, float width)
         {
-            float size = font == null ? 0 : font.SizeInPoints;
-            for (int i = 0; i < 5 && font != null && width > 0 && text.Length > 0; i++)
+            float size = font.SizeInPoints;
+            for (int i = 0; i < 5 && width > 0 && text.Length > 0; i++)
             {
                 float wide;
-                lock (Measure)
-                    using (var scaled = new Font(font.FontFamily, Math.Max(1f, size * 96 / 72f), font.Style, GraphicsUnit.Pixel))
-                    using (var format = new StringFormat(StringFormatFlags.NoWrap))
-                        wide = Measure.MeasureString(text, scaled, PointF.Empty, format).Width / 96;
+                using (var scaled = new Font(font.FontFamily, Math.Max(1f, size * ppi / 72f), font.Style, GraphicsUnit.Pixel))
+                using (var format = new StringFormat(StringFormatFlags.NoWrap))
+                    wide = g.MeasureString(text, scaled, PointF.Empty, format).Width / ppi;
                 if (wide <= width)
                     break;
                 size *= width / wide * 0.98f;
             }
-            return font == null || size == font.SizeInPoints ? font : new Font(font.FontFamily, size, font.Style, GraphicsUnit.Point);
+            return size;
         }
 
         public void DrawLine(float x1, float y1, float x2, float y2)
@@ -138,7 +145,8 @@ namespace DataDynamics.ActiveReports.Document
                     continue;
                 }
                 Font font = i.Font ?? SystemFonts.DefaultFont;
-                using (var scaled = new Font(font.FontFamily, Math.Max(1f, font.SizeInPoints * k / 72f), font.Style, GraphicsUnit.Pixel))
+                // Fitted again at this resolution, where glyphs may come out wider than at 96 pixels an inch.
+                using (var scaled = new Font(font.FontFamily, Math.Max(1f, FitSize(g, k, i.Text, font, i.Box.Width) * k / 72f), font.Style, GraphicsUnit.Pixel))
                 using (var brush = new SolidBrush(i.Color))
                 using (var format = new StringFormat(StringFormatFlags.NoWrap))
                 {
