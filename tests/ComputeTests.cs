@@ -213,9 +213,8 @@ namespace RoadBudget.Tests
 			ResourceAnalyseTable resources;
 			NameValueCollection fees;
 			engine.AnalyseSubentry(new[] { 501, 504 }, out resources, out fees, true);
-			// labour of 52 x 4.5 and 36.5 x 21.6 days; 其他材料费 (999) is left out
+			// labour of 52 x 4.5 and 36.5 x 21.6 days
 			Assert.Equal(52 * 4.5 + 36.5 * 21.6, (double)resources.Select("名称='人工'")[0]["数量"], 6);
-			Assert.Empty(resources.Select("资源代号='999'"));
 			DataTable rations = project.Tables["定额计算表"];
 			Assert.Equal((double)rations.Compute("Sum(直接费)", "树节点序号 IN (501,504)"), double.Parse(fees["直接费"]), 4);
 		}

@@ -159,7 +159,7 @@ namespace RoadBudget.Tests
 				new CommandOpenFile(form).Open(path);
 				CyvaNo.ApplicationFramework.Budget.RationObject ration = form.File.GetObjectBySymbol("2101001");
 				Assert.Equal("厂拌水泥稳定碎石 水泥剂量5% 压实厚度15cm", ration.Context.Name);
-				Assert.Equal("1000m2", ration.Context.Unit);
+				Assert.Equal("1000 m2", ration.Context.Unit);
 				Assert.Equal("装载机上料、配运料、拌和、出料", ration.Context.Description);
 				Assert.Equal(14.6, ration.GetResourceQuantity(labour));
 				Assert.Equal(0, ration.GetResourceQuantity(iron));

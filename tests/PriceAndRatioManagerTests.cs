@@ -92,6 +92,7 @@ namespace RoadBudget.Tests
 			manager.AddResource(file, "832");
 			manager.AddResource(file, "832");
 			manager.AddResource(file, "1272");
+			manager.AddResource(file, "A01");	// a code that is no number, and no resource of the library
 			Assert.Equal(2, file.Tables["资源"].Rows.Count);
 			Assert.Equal(2, file.Tables["资源类别"].Rows.Count);
 			manager.RemoveResource(file, "832");

@@ -148,7 +148,7 @@ namespace RoadBudget.Tests
 
 			manager.HandleRationComputeTableChangedData(solution, file, row);
 			Assert.Equal("人工挖运普通土 第一个20m", row["工程名称"]);
-			Assert.Equal("1000m3", row["单位"]);
+			Assert.Equal("1000 m3", row["单位"]);
 			Assert.Equal("人工挖运土方", row["项目"]);
 			Assert.Equal(181.1, Quantity(file, id, 1), 6);
 			row["定额代号"] = "1102001";

@@ -54,6 +54,27 @@ namespace RoadBudget.Tests
 		}
 
 		[Fact]
+		public void PressOnASampleRationAddsLabourByItsUnit()
+		{
+			DatabaseTests.ConfigureDatabases();
+			ProjectFile file = Project();
+			DataRow row = file.Tables["定额计算表"].NewRow();
+			row["定额代号"] = "2101001";
+			file.Tables["定额计算表"].Rows.Add(row);
+			ProjectManager projects = new ProjectManager();
+			projects.HandleRationComputeTableChangedData(new SolutionFile(), file, row);
+			int id = (int)row["定额序号"];
+			Ration ration = projects.ReadRation(file, id);
+			RationManager manager = new RationManager("");
+			// 1000 m2: 压实 1.2 adds 3 x 0.2 days of labour, going on to 1.5 another 3 x 0.3
+			manager.MixAndPress(ration, 1.2, false);
+			manager.MixAndPress(ration, 1.5, false);
+			Assert.Equal(14.6 + 1.5, Quantity(ration, id, 1), 6);
+			// 其他材料费 keeps its quantity: only the base-price code 999 is recomputed
+			Assert.Equal(12.3, Quantity(ration, id, 5), 6);
+		}
+
+		[Fact]
 		public void AssistantAndMixtureRationsAddTheirResources()
 		{
 			ProjectFile file = ProjectWithRation();

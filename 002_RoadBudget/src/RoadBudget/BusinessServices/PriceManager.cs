@@ -78,9 +78,9 @@ namespace RoadBudget.BusinessServices
 			TracerAssert.CheckCondition(file != null,"PriceFile instance is required.",0);
 
 			DataView view = file.Tables["资源"].DefaultView;
-			// The value is not quoted, so `no` must be a valid filter literal. The filter stays
-			// set on the table's DefaultView after this call.
-			view.RowFilter = "资源代号=" + no;
+			// The code is quoted in the filter, so a quote inside `no` breaks the expression. The
+			// filter stays set on the table's DefaultView after this call.
+			view.RowFilter = "资源代号='" + no + "'";
 			if(view.Count == 0)	//资源文件中无此项资源
 			{
 				try

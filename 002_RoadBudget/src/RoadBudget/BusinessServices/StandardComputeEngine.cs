@@ -1125,9 +1125,9 @@ namespace RoadBudget.BusinessServices
 									num = ConvertDoubleType(drNum[0]["资源数量"]);
 								}
 								string resCode = drRes["资源代号"].ToString();
-								// Other-material-fee resources are left out of the quantity
-								// analysis.
-								if (resCode != "999")	//“999”为其他材料费的资源代号
+								// Code 999 is the ration's base-price row (定额基价), no resource;
+								// it is left out of the quantity analysis.
+								if (resCode != "999")
 								{
 									DataRow drRes2 = resources.Rows.Find(resID);
 									if (drRes2 == null)
