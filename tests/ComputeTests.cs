@@ -31,7 +31,7 @@ namespace RoadBudget.Tests
 			return (ProjectFile)solution.ProjectFiles[0];
 		}
 
-		/// <summary>Wipes what a compute writes: prices, freight, quarry price, amounts and rates.</summary>
+		/// <summary>Wipes what a compute writes: prices, freight, quarry price, fees, amounts and rates.</summary>
 		private static void ClearResults(Solution solution)
 		{
 			PriceFile price = (PriceFile)solution.PriceFiles[0];
@@ -48,6 +48,8 @@ namespace RoadBudget.Tests
 				row["金额"] = 0.0;
 			foreach (DataRow row in project.Tables["数量计算表"].Rows)
 				row["其他直接费费率"] = row["现场经费费率"] = row["间接费费率"] = 0.0;
+			foreach (DataRow row in project.Tables["定额计算表"].Rows)
+				row["人工费"] = row["材料费"] = row["机械使用费"] = 0.0;
 		}
 
 		/// <summary>The management-fee rates as the library ships them.</summary>
@@ -103,9 +105,6 @@ namespace RoadBudget.Tests
 		{
 			Solution solution = OpenSample(folder);
 			ClearResults(solution);
-			// The variable table sums the rows as the last compute left them, so the totals stand
-			// after the second compute.
-			Assert.True(BudgetHost.Compute(solution, Project(solution)));
 			Assert.True(BudgetHost.Compute(solution, Project(solution)));
 			Assert.Equal(engine, solution.ComputeEngine.GetType().Name);
 			Assert.Equal(expected, Amount(Project(solution), total), 2);

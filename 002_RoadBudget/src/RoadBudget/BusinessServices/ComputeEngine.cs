@@ -40,14 +40,17 @@ namespace RoadBudget.BusinessServices
             CalculateProjectTreeQuantity(Project.Tables["工程树"]);
 
             // The variable table is rebuilt from the template before the ration pass, because
-            // ComputeRationTable adds each ration's HumanQuantity onto row 9 of that table.
-            FillVariableTable();
+            // ComputeRationTable adds each ration's HumanQuantity onto row 9 of that table; its
+            // sums are taken after the ration and quantity passes, from the rows they priced.
+            FillVariableTable(false);
             RefreshRatios();
             if (!ComputeRationTable())
                 return false;
 
             if (!ComputeQuantityTable())
                 return false;
+
+            FillVariableTable(true);
 
             // Formulas and the tree run twice. ComputeProjectTree writes sums[3] into row 8 of
             // ValueTable, and formulas that read that row get the current total only on the second
@@ -204,11 +207,11 @@ namespace RoadBudget.BusinessServices
         }
 
         /// <summary>
-        /// Reloads ValueTable from the template, then writes part-one totals, the management fee
-        /// and the price-escalation allowance into fixed row positions. Formulas refer to these
-        /// rows by index, so the template's row order must not change.
+        /// Without sums, reloads ValueTable from the template; with sums, writes part-one totals,
+        /// the management fee and the price-escalation allowance into fixed row positions.
+        /// Formulas refer to these rows by index, so the template's row order must not change.
         /// </summary>
-        private void FillVariableTable()
+        private void FillVariableTable(bool sums)
         {
             if (Project == null)
             {
@@ -222,12 +225,16 @@ namespace RoadBudget.BusinessServices
                 XmlFile file = manager.Open(new RoadBudget.BusinessObjects.VariableTableFile(),fileName);
                 valueTable = file.Tables["ValueTable"] as CalculatorControl.ValueTable;
                 DataTable table = this.Project.Tables["ValueTable"];
-                table.Rows.Clear();
-                foreach (DataRow row in valueTable.Rows)
+                if (!sums)
                 {
-                    table.Rows.Add(row.ItemArray);
+                    table.Rows.Clear();
+                    foreach (DataRow row in valueTable.Rows)
+                    {
+                        table.Rows.Add(row.ItemArray);
+                    }
+                    table.AcceptChanges();
+                    return;
                 }
-                table.AcceptChanges();
 
                 DataTable rationTable = this.Project.Tables["定额计算表"];
                 DataTable quantityTable = this.Project.Tables["数量计算表"];
@@ -241,9 +248,7 @@ namespace RoadBudget.BusinessServices
                 double workconditionTable = 0;
 
 
-                // Only rows whose tree node lies under the GUID1 top-level node count. These sums
-                // read the amounts already stored on the rows, since the ration and quantity
-                // passes run after this method.
+                // Only rows whose tree node lies under the GUID1 top-level node count.
                 foreach (DataRow row in rationTable.Rows)
                 {
                     int itemId = (int)row["树节点序号"];

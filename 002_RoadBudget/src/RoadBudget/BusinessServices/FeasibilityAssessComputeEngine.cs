@@ -214,9 +214,9 @@ namespace RoadBudget.BusinessServices
 
         #region ---更新第一部分变量表信息---
         /// <summary>
-        /// 计算可行性研究估算报告表的的第一部分费用
+        /// 计算可行性研究估算报告表的的第一部分费用: without sums the template rows, with sums the totals
         /// </summary>
-        private void FillVariableTable()
+        private void FillVariableTable(bool sums)
         {
             if (Project == null)
             {
@@ -234,12 +234,16 @@ namespace RoadBudget.BusinessServices
                 DataTable table = Project.Tables["ValueTable"];
                 // The template rows replace the project's variable table positionally; every later
                 // index (0-11) assumes the template keeps that row order.
-                table.Rows.Clear();
-                foreach (DataRow row in ValueTable.Rows)
+                if (!sums)
                 {
-                    table.Rows.Add(row.ItemArray);
+                    table.Rows.Clear();
+                    foreach (DataRow row in ValueTable.Rows)
+                    {
+                        table.Rows.Add(row.ItemArray);
+                    }
+                    table.AcceptChanges();
+                    return;
                 }
-                table.AcceptChanges();
                 //从各种费用表中读取数据显示到第一部分费用计算表
                 DataTable rationtable = Project.Tables["定额计算表"];
                 DataTable quantitytable = Project.Tables["数量计算表"];
@@ -806,8 +810,8 @@ namespace RoadBudget.BusinessServices
             CalculateProjectTreeQuantity(Project.Tables["工程树"]);//增加计算工程数量
             // The variable table is rebuilt from the template before the ration table is priced,
             // so row 9 starts from its template value and ComputeRationTable then adds each
-            // ration's labour quantity to it.
-            FillVariableTable(); //第一部分计算。
+            // ration's labour quantity to it; its sums are taken after the quantity pass.
+            FillVariableTable(false);
             RefreshRatios();
             if (!ComputeRationTable())
             {
@@ -817,6 +821,7 @@ namespace RoadBudget.BusinessServices
             {
                 return false;
             }
+            FillVariableTable(true); //第一部分计算。
             if (!ComputeFormulaTable())
             {
                 return false;

@@ -110,8 +110,8 @@ namespace RoadBudget.BusinessServices{
 			}
 			return true;
 		}
-		//计算第一部分：建筑安装工程费
-		private void FillVariableTable()
+		//计算第一部分：建筑安装工程费 (without sums the template rows, with sums the totals)
+		private void FillVariableTable(bool sums)
 		{
 			if (Project == null)
 			{
@@ -131,12 +131,16 @@ namespace RoadBudget.BusinessServices{
 				DataTable dtValueTable = Project.Tables["ValueTable"];
 				// The ValueTable is rebuilt from the template on every run, so any values left
 				// from an earlier calculation, including slot 9, start again from the template.
-				dtValueTable.Rows.Clear();
-				foreach (DataRow rowValueItem in variablesTable.Rows)
+				if (!sums)
 				{
-					dtValueTable.Rows.Add(rowValueItem.ItemArray);
+					dtValueTable.Rows.Clear();
+					foreach (DataRow rowValueItem in variablesTable.Rows)
+					{
+						dtValueTable.Rows.Add(rowValueItem.ItemArray);
+					}
+					dtValueTable.AcceptChanges();
+					return;
 				}
-				dtValueTable.AcceptChanges();
 
 				DataTable dtRation = Project.Tables["定额计算表"];
 				DataTable dtFormula = Project.Tables["数量计算表"];
@@ -620,13 +624,14 @@ namespace RoadBudget.BusinessServices{
 			Project.SwitchEvents(false);
 			//统计树的节点数量
 			CalculateProjectTreeQuantity(Project.Tables["工程树"] );
-			//填充变量表,在这里 关联到费率重计算
-			FillVariableTable();
+			//填充变量表,在这里 关联到费率重计算; its sums are taken after the ration pass
+			FillVariableTable(false);
 			// Ratios must be refreshed before the work lines are priced, so that they use the
 			// current rates.
 			RefreshRatios();
 			//计算定额计算表和公式计算表
 			if (!ComputeRationTable()) { return false; }
+			FillVariableTable(true);
 			if (!ComputeFormulaTable()) { return false; }
 			//计算工程树
 			ComputeProjectTree();

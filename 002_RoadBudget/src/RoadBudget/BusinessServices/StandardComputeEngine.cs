@@ -521,9 +521,9 @@ namespace RoadBudget.BusinessServices
 		}
 
 		/// <summary>
-		/// 填充变量表
+		/// 填充变量表: without sums the template rows, with sums the part-one totals
 		/// </summary>
-		private void FillVariableTable()
+		private void FillVariableTable(bool sums)
 		{
 			if (Project == null)
 				return;
@@ -539,12 +539,16 @@ namespace RoadBudget.BusinessServices
 
 				// 把定义表复制到工程数据库的计算表中
 				DataTable tableValue = ((ProjectFile)Project).Tables["ValueTable"];
-				tableValue.Rows.Clear();
-				foreach (DataRow dataRow in valueTable.Rows)
+				if (!sums)
 				{
-					tableValue.Rows.Add(dataRow.ItemArray);
+					tableValue.Rows.Clear();
+					foreach (DataRow dataRow in valueTable.Rows)
+					{
+						tableValue.Rows.Add(dataRow.ItemArray);
+					}
+					tableValue.AcceptChanges();
+					return;
 				}
-				tableValue.AcceptChanges();
 
 
 				// 读取工程树，统计变量所需要的数值
@@ -1033,7 +1037,7 @@ namespace RoadBudget.BusinessServices
 
 			// 读取变量表
 			// 有的公式计算表引用了变量，所以在这里提前填充变量表.但在变量表中填充各项数值必须在计算所有表的费用之后.
-			FillVariableTable();
+			FillVariableTable(false);
 
 			// 根据计算前的费率计算模式重新读取费率表
 			RefreshRatios();
@@ -1045,6 +1049,9 @@ namespace RoadBudget.BusinessServices
 			// 计算数量计算表
 			if ((ComputeQuantityTable()) == false)
 				return false;
+
+			// 填充变量表的各项数值
+			FillVariableTable(true);
 
 			// 计算公式计算表
 			if ((ComputeFormulaTable()) == false)
