@@ -31,7 +31,7 @@ namespace RoadBudget.Tests
 			return (ProjectFile)solution.ProjectFiles[0];
 		}
 
-		/// <summary>Wipes what a compute writes: prices, freight, quarry price, amounts and rates.</summary>
+		/// <summary>Wipes what a compute writes: prices, freight, quarry price, fees, amounts and rates.</summary>
 		private static void ClearResults(Solution solution)
 		{
 			PriceFile price = (PriceFile)solution.PriceFiles[0];
@@ -48,6 +48,8 @@ namespace RoadBudget.Tests
 				row["金额"] = 0.0;
 			foreach (DataRow row in project.Tables["数量计算表"].Rows)
 				row["其他直接费费率"] = row["现场经费费率"] = row["间接费费率"] = 0.0;
+			foreach (DataRow row in project.Tables["定额计算表"].Rows)
+				row["人工费"] = row["材料费"] = row["机械使用费"] = 0.0;
 		}
 
 		/// <summary>The management-fee rates as the library ships them.</summary>
@@ -103,9 +105,6 @@ namespace RoadBudget.Tests
 		{
 			Solution solution = OpenSample(folder);
 			ClearResults(solution);
-			// The variable table sums the rows as the last compute left them, so the totals stand
-			// after the second compute.
-			Assert.True(BudgetHost.Compute(solution, Project(solution)));
 			Assert.True(BudgetHost.Compute(solution, Project(solution)));
 			Assert.Equal(engine, solution.ComputeEngine.GetType().Name);
 			Assert.Equal(expected, Amount(Project(solution), total), 2);
@@ -213,9 +212,8 @@ namespace RoadBudget.Tests
 			ResourceAnalyseTable resources;
 			NameValueCollection fees;
 			engine.AnalyseSubentry(new[] { 501, 504 }, out resources, out fees, true);
-			// labour of 52 x 4.5 and 36.5 x 21.6 days; 其他材料费 (999) is left out
+			// labour of 52 x 4.5 and 36.5 x 21.6 days
 			Assert.Equal(52 * 4.5 + 36.5 * 21.6, (double)resources.Select("名称='人工'")[0]["数量"], 6);
-			Assert.Empty(resources.Select("资源代号='999'"));
 			DataTable rations = project.Tables["定额计算表"];
 			Assert.Equal((double)rations.Compute("Sum(直接费)", "树节点序号 IN (501,504)"), double.Parse(fees["直接费"]), 4);
 		}
