@@ -221,12 +221,12 @@ namespace RoadBudget.BusinessServices
             try
             {
                 string fileName = TracerConfiguration.AppRoot+ "\\Templates\\VariableTable.xml";
-                CalculatorControl.ValueTable valueTable = null;
-                XmlFile file = manager.Open(new RoadBudget.BusinessObjects.VariableTableFile(),fileName);
-                valueTable = file.Tables["ValueTable"] as CalculatorControl.ValueTable;
+                XmlFile file = null;
                 DataTable table = this.Project.Tables["ValueTable"];
                 if (!sums)
                 {
+                    file = manager.Open(new RoadBudget.BusinessObjects.VariableTableFile(),fileName);
+                    CalculatorControl.ValueTable valueTable = file.Tables["ValueTable"] as CalculatorControl.ValueTable;
                     table.Rows.Clear();
                     foreach (DataRow row in valueTable.Rows)
                     {

@@ -227,15 +227,15 @@ namespace RoadBudget.BusinessServices
             try
             {
                 string FilePath = TracerConfiguration.AppRoot + "\\Templates\\VariableTable.xml";
-                CalculatorControl.ValueTable ValueTable = null;
-                XmlFile file = manager.Open(new VariableTableFile(), FilePath);
-                ValueTable = file.Tables["ValueTable"] as CalculatorControl.ValueTable;
+                XmlFile file = null;
                 //保存第一部分费用计算表到工程数据集
                 DataTable table = Project.Tables["ValueTable"];
                 // The template rows replace the project's variable table positionally; every later
                 // index (0-11) assumes the template keeps that row order.
                 if (!sums)
                 {
+                    file = manager.Open(new VariableTableFile(), FilePath);
+                    CalculatorControl.ValueTable ValueTable = file.Tables["ValueTable"] as CalculatorControl.ValueTable;
                     table.Rows.Clear();
                     foreach (DataRow row in ValueTable.Rows)
                     {

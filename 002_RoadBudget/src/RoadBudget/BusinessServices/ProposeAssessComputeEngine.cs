@@ -121,18 +121,19 @@ namespace RoadBudget.BusinessServices{
 			try
 			{
 				string filePath = TracerConfiguration.AppRoot + @"\Templates\VariableTable.xml";
-				ValueTable variablesTable = null;
-				XmlFile xmlFile = xmlMgr.Open(new VariableTableFile(), filePath);
-				if (xmlFile != null)
-				{
-					variablesTable = xmlFile.Tables["ValueTable"] as ValueTable;
-				}
+				XmlFile xmlFile = null;
 				//复制参数表
 				DataTable dtValueTable = Project.Tables["ValueTable"];
 				// The ValueTable is rebuilt from the template on every run, so any values left
 				// from an earlier calculation, including slot 9, start again from the template.
 				if (!sums)
 				{
+					ValueTable variablesTable = null;
+					xmlFile = xmlMgr.Open(new VariableTableFile(), filePath);
+					if (xmlFile != null)
+					{
+						variablesTable = xmlFile.Tables["ValueTable"] as ValueTable;
+					}
 					dtValueTable.Rows.Clear();
 					foreach (DataRow rowValueItem in variablesTable.Rows)
 					{

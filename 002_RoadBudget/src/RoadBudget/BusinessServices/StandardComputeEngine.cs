@@ -533,14 +533,14 @@ namespace RoadBudget.BusinessServices
 			try
 			{
 				string strFile = TracerConfiguration.AppRoot + @"\Templates\VariableTable.xml";
-				CalculatorControl.ValueTable valueTable = null;
-				XmlFile dataFile = xmlFile.Open(new VariableTableFile(), strFile);
-				valueTable = dataFile.Tables["ValueTable"] as CalculatorControl.ValueTable;
+				XmlFile dataFile = null;
 
 				// 把定义表复制到工程数据库的计算表中
 				DataTable tableValue = ((ProjectFile)Project).Tables["ValueTable"];
 				if (!sums)
 				{
+					dataFile = xmlFile.Open(new VariableTableFile(), strFile);
+					CalculatorControl.ValueTable valueTable = dataFile.Tables["ValueTable"] as CalculatorControl.ValueTable;
 					tableValue.Rows.Clear();
 					foreach (DataRow dataRow in valueTable.Rows)
 					{
