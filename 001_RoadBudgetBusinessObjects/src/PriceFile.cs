@@ -220,6 +220,10 @@ namespace RoadBudget.BusinessObjects
 		{
 			// A deleted row only has its Original version, so the name must be read from that
 			// version.
+			// A row added and deleted before AcceptChanges has no Original version and was never
+			// summarised, so there is nothing to remove.
+			if(!changedRow.HasVersion(DataRowVersion.Original))
+				return;
 			string code = changedRow[NAME_FIELD,DataRowVersion.Original].ToString();
 
 			DataRow matchedRow = null;
