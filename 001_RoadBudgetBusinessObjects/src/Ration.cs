@@ -54,6 +54,7 @@ namespace RoadBudget.BusinessObjects
 
         protected Ration(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
+            this._observers = new ArrayList();
         }
 
         /// <summary>
