@@ -123,7 +123,7 @@ namespace RoadBudget.BusinessObjects
                 {
                     lowerLimit = RationConstructFeeStd[i];
                     upperLimit = RationConstructFeeStd[i + 1];
-                    ratio = (double)rowss[0][i + 1];
+                    ratio = rowss[0].IsNull(i + 1) ? (double)0 : (double)rowss[0][i + 1];
                     // Bracket i reads column i+2, so F01 serves 0–500 and F00 is not used by this
                     // loop.
                     ratio = (double)rowss[0][i + 2];
