@@ -149,6 +149,7 @@ namespace RoadBudget.BusinessServices
 			}
 			catch(Exception ex)
 			{
+				_ratio.SwitchEvents(true);
 				string tempMessage="更新定额计算表和数量单价表中的取费综合费率发生错误,错误信息：";
 				TracerLog.WriteError(tempMessage+ex.Message);
 			}
@@ -436,6 +437,8 @@ namespace RoadBudget.BusinessServices
                 _project.SwitchEvents(true);
                 string tempMessage="从价格文件获取价格更新指定项目文件的预算价格发生错误,错误信息：";
                 TracerLog.WriteError(tempMessage+ex.Message);
+                resourcesNoPrice=unMatch;
+                return false;
             }            
             resourcesNoPrice=unMatch;
             _project.SwitchEvents(true);
