@@ -28,8 +28,15 @@ namespace RoadBudget.BusinessServices
 			fc.DecodeFile(fullName, "KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
 			// The data is read into memory here, so the returned XmlFile stays usable after the
 			// file is re-encoded.
-			XmlFile dbConnectionFile = new XmlFileManager().Open(new DBConnectionFile(), fullName);
-			fc.EncodeFile(fullName, "KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
+			XmlFile dbConnectionFile;
+			try
+			{
+				dbConnectionFile = new XmlFileManager().Open(new DBConnectionFile(), fullName);
+			}
+			finally
+			{
+				fc.EncodeFile(fullName, "KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
+			}
 			return dbConnectionFile;
 		}
 		public static XmlFile DBConnectionFile
