@@ -445,7 +445,8 @@ namespace RoadBudget.BusinessServices
         /// <summary>
         /// Picks the pair of neighbouring values in sortedVals that encloses x. The first matching
         /// pair wins, so a value equal to a boundary falls in the lower segment. Example: with {5,
-        /// 10, 20}, x = 12 gives 10 and 20, and x = 10 gives 5 and 10. If no pair matches, x1 is
+        /// 10, 20}, x = 12 gives 10 and 20, and x = 10 gives 5 and 10. If x lies below the first
+        /// value, both are the first value. If x lies above every pair, x1 is
         /// the last value and x2 is int.MaxValue, which callers read as "extrapolate past the
         /// table". An empty array returns int.MinValue for both.
         /// </summary>
@@ -455,6 +456,12 @@ namespace RoadBudget.BusinessServices
             {
                 x1 = int.MinValue;
                 x2 = int.MinValue;
+                return;
+            }
+            if (x < sortedVals[0])
+            {
+                x1 = sortedVals[0];
+                x2 = sortedVals[0];
                 return;
             }
             for (int i = 0; i < sortedVals.Length - 1; i++)
