@@ -25,11 +25,17 @@ namespace RoadBudget.BusinessServices
             // Decode before each query is paired with Encode after it in every accessor.
             _coder.Decode(@"<coder-user>", @"<coder-password>", @"<coder-key>");
             RatioStandardTable standards = null;
-            using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+            try
             {
-                standards = visitor.GetRatioStandards();
+                using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+                {
+                    standards = visitor.GetRatioStandards();
+                }
             }
-            _coder.Encode();
+            finally
+            {
+                _coder.Encode();
+            }
             return standards;
         }
 
@@ -42,22 +48,28 @@ namespace RoadBudget.BusinessServices
             _coder.Decode(@"<coder-user>", @"<coder-password>", @"<coder-key>");
             int idx = -1;
             RatioStandardTable table = null;
-            using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+            try
             {
-                table = visitor.GetRatioStandards();
-            }
-            if (table != null)
-            {
-                foreach (DataRow r in table.Rows)
+                using (RatioVisitor visitor = new RatioVisitor(_connectionString))
                 {
-                    if (r["名称"].ToString() == name)
+                    table = visitor.GetRatioStandards();
+                }
+                if (table != null)
+                {
+                    foreach (DataRow r in table.Rows)
                     {
-                        idx = (int)r["序号"];
-                        break;
+                        if (r["名称"].ToString() == name)
+                        {
+                            idx = (int)r["序号"];
+                            break;
+                        }
                     }
                 }
             }
-            _coder.Encode();
+            finally
+            {
+                _coder.Encode();
+            }
             return idx;
         }
 
@@ -65,11 +77,17 @@ namespace RoadBudget.BusinessServices
         {
             _coder.Decode(@"<coder-user>", @"<coder-password>", @"<coder-key>");
             RatioCategoryTable categories = null;
-            using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+            try
             {
-                categories = visitor.GetRatioCategories();
+                using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+                {
+                    categories = visitor.GetRatioCategories();
+                }
             }
-            _coder.Encode();
+            finally
+            {
+                _coder.Encode();
+            }
             return categories;
         }
 
@@ -77,11 +95,17 @@ namespace RoadBudget.BusinessServices
         {
             _coder.Decode(@"<coder-user>", @"<coder-password>", @"<coder-key>");
             RatioProjectTable projects = null;
-            using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+            try
             {
-                projects = visitor.GetRatioProjects();
+                using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+                {
+                    projects = visitor.GetRatioProjects();
+                }
             }
-            _coder.Encode();
+            finally
+            {
+                _coder.Encode();
+            }
             return projects;
         }
 
@@ -89,11 +113,17 @@ namespace RoadBudget.BusinessServices
         {
             _coder.Decode(@"<coder-user>", @"<coder-password>", @"<coder-key>");
             NameFieldTable names = null;
-            using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+            try
             {
-                names = visitor.GetDistinctRatioName(standardId);
+                using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+                {
+                    names = visitor.GetDistinctRatioName(standardId);
+                }
             }
-            _coder.Encode();
+            finally
+            {
+                _coder.Encode();
+            }
             return names;
         }
 
@@ -101,22 +131,34 @@ namespace RoadBudget.BusinessServices
         {
             _coder.Decode(@"<coder-user>", @"<coder-password>", @"<coder-key>");
             RatioTable ratios = null;
-            using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+            try
             {
-                ratios = visitor.GetRatios(ratioStandard, ratioCategory, ratioName);
+                using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+                {
+                    ratios = visitor.GetRatios(ratioStandard, ratioCategory, ratioName);
+                }
             }
-            _coder.Encode();
+            finally
+            {
+                _coder.Encode();
+            }
             return ratios;
         }
         public AssessRatioDBTable GetAssessRatios(string area, string projectType, string roadClass, string constructCondition, string terrain)
         {
             _coder.Decode(@"<coder-user>", @"<coder-password>", @"<coder-key>");
             AssessRatioDBTable table = null;
-            using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+            try
             {
-                table = visitor.GetAssessRatios(area, projectType, roadClass, constructCondition, terrain);
+                using (RatioVisitor visitor = new RatioVisitor(_connectionString))
+                {
+                    table = visitor.GetAssessRatios(area, projectType, roadClass, constructCondition, terrain);
+                }
             }
-            _coder.Encode();
+            finally
+            {
+                _coder.Encode();
+            }
             return table;
         }
 	    /// <summary>

@@ -119,13 +119,17 @@ namespace RoadBudget.BusinessServices
 
 			string	projectName	=	string.Empty;
 
-			using (RationVisitor visitor = new RationVisitor(_connectionString))
+			try
 			{
-				projectName	=	visitor.GetRationProjectNameByNo(rationNo);
+				using (RationVisitor visitor = new RationVisitor(_connectionString))
+				{
+					projectName	=	visitor.GetRationProjectNameByNo(rationNo);
+				}
 			}
-
-
-			_coder.Encode();
+			finally
+			{
+				_coder.Encode();
+			}
 
 			return	projectName;
 		}
@@ -136,13 +140,17 @@ namespace RoadBudget.BusinessServices
 
 			Ration			ration	=	null;
 
-			using (RationVisitor visitor = new RationVisitor(_connectionString))
+			try
 			{
-				ration		=	visitor.GetRation(rationNo);
+				using (RationVisitor visitor = new RationVisitor(_connectionString))
+				{
+					ration		=	visitor.GetRation(rationNo);
+				}
 			}
-
-
-			_coder.Encode();
+			finally
+			{
+				_coder.Encode();
+			}
 
 			return	ration;
 
@@ -154,13 +162,17 @@ namespace RoadBudget.BusinessServices
 
 			bool			isFind	=	false;
 
-			using (RationVisitor visitor = new RationVisitor(_connectionString))
+			try
 			{
-				isFind	=	visitor.FindRation(rationNo);
+				using (RationVisitor visitor = new RationVisitor(_connectionString))
+				{
+					isFind	=	visitor.FindRation(rationNo);
+				}
 			}
-
-
-			_coder.Encode();
+			finally
+			{
+				_coder.Encode();
+			}
 
 			return	isFind;
 		}
@@ -171,13 +183,17 @@ namespace RoadBudget.BusinessServices
 
 			RationTable		rations	=	null;
 
-			using (RationVisitor visitor = new RationVisitor(_connectionString))
+			try
 			{
-				rations			=	visitor.GetRations();
+				using (RationVisitor visitor = new RationVisitor(_connectionString))
+				{
+					rations			=	visitor.GetRations();
+				}
 			}
-
-
-			_coder.Encode();
+			finally
+			{
+				_coder.Encode();
+			}
 
 			return	rations;
 		}
@@ -188,13 +204,17 @@ namespace RoadBudget.BusinessServices
 
 			RationResourceTable resources	=	null;
 
-			using (RationVisitor visitor = new RationVisitor(_connectionString))
+			try
 			{
-				resources		=	visitor.GetRationResourceById(id);
+				using (RationVisitor visitor = new RationVisitor(_connectionString))
+				{
+					resources		=	visitor.GetRationResourceById(id);
+				}
 			}
-
-
-			_coder.Encode();
+			finally
+			{
+				_coder.Encode();
+			}
 
 			return	resources;
 		}
@@ -205,13 +225,17 @@ namespace RoadBudget.BusinessServices
 
 			ResourceTable resources	=	null;
 
-			using (ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+			try
 			{
-				resources		=	visitor.GetResources();
+				using (ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+				{
+					resources		=	visitor.GetResources();
+				}
 			}
-
-
-			_coder.Encode();
+			finally
+			{
+				_coder.Encode();
+			}
 
 			return	resources;
 		}
@@ -222,13 +246,17 @@ namespace RoadBudget.BusinessServices
 
 			ResourceTable resources	=	null;
 
-			using (ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+			try
 			{
-				resources		=	visitor.GetResourceByNo(no);
+				using (ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+				{
+					resources		=	visitor.GetResourceByNo(no);
+				}
 			}
-
-
-			_coder.Encode();
+			finally
+			{
+				_coder.Encode();
+			}
 
 			return	resources;
 		}
@@ -239,13 +267,17 @@ namespace RoadBudget.BusinessServices
 
 			RationIndexTable indexes	=	null;
 
-			using (RationVisitor visitor = new RationVisitor(_connectionString))
+			try
 			{
-				indexes			=	visitor.GetRationIndex();
+				using (RationVisitor visitor = new RationVisitor(_connectionString))
+				{
+					indexes			=	visitor.GetRationIndex();
+				}
 			}
-
-
-			_coder.Encode();
+			finally
+			{
+				_coder.Encode();
+			}
 
 			return	indexes;
 		}
@@ -256,13 +288,17 @@ namespace RoadBudget.BusinessServices
 
 			RationTable		rations	=	null;
 
-			using (RationVisitor visitor = new RationVisitor(_connectionString))
+			try
 			{
-				rations			=	visitor.GetAllRations();
+				using (RationVisitor visitor = new RationVisitor(_connectionString))
+				{
+					rations			=	visitor.GetAllRations();
+				}
 			}
-
-
-			_coder.Encode();
+			finally
+			{
+				_coder.Encode();
+			}
 
 			return	rations;
 		}

@@ -45,13 +45,19 @@ namespace RoadBudget.BusinessServices
 		#region public methods
 		public ResourceTable GetResources()
 		{
-			// The file is decoded before the visitor opens it and re-encoded after; if the query
-			// throws, Encode is skipped and the file stays decoded.
+			// The file is decoded before the visitor opens it and re-encoded after, even if the
+			// query throws.
 			_coder.Decode("KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
 			ResourceTable resources	=	null;
-			using(ResourceVisitor visitor = new ResourceVisitor(_connectionString))
-				resources	=	visitor.GetResources();
-			_coder.Encode();
+			try
+			{
+				using(ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+					resources	=	visitor.GetResources();
+			}
+			finally
+			{
+				_coder.Encode();
+			}
 			return resources;
 		}
 
@@ -59,9 +65,15 @@ namespace RoadBudget.BusinessServices
 		{
 			_coder.Decode("KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
 			ResourceTable resources	=	null;
-			using(ResourceVisitor visitor = new ResourceVisitor(_connectionString))
-				resources	=	visitor.GetResourceByNo(no);
-			_coder.Encode();
+			try
+			{
+				using(ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+					resources	=	visitor.GetResourceByNo(no);
+			}
+			finally
+			{
+				_coder.Encode();
+			}
 			return resources;
 		}
 
@@ -69,23 +81,35 @@ namespace RoadBudget.BusinessServices
 		{
 			_coder.Decode("KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
 			ResourceTable resources	=	null;
-			using(ResourceVisitor visitor = new ResourceVisitor(_connectionString))
-				resources	=	visitor.GetResourceByName(name);
-			_coder.Encode();
+			try
+			{
+				using(ResourceVisitor visitor = new ResourceVisitor(_connectionString))
+					resources	=	visitor.GetResourceByName(name);
+			}
+			finally
+			{
+				_coder.Encode();
+			}
 			return resources;
 		}
 		public MachinePriceTable GetMachinePriceByNo(string no)
 		{
-			_coder.Decode("KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
 			MachinePriceTable resources	=	null;
-			// This query reads the machine database, yet the decode/encode pair still targets the
-			// file from this manager's connection string.
+			// This query reads the machine database, so the decode/encode pair targets that file.
 			string cnn = new DBConnectionManager().GetConnectionString(DataAccessConfiguration.MachineDataBaseName);
+			DbCoder machineCoder = new DbCoder();
+			machineCoder.ConnectionString = cnn;
+			machineCoder.Decode("KEY_PLACEHOLDER", "IV_PLACEHOLDER", "HASH_PLACEHOLDER");
 			
-			using(ResourceVisitor visitor = new ResourceVisitor(cnn))
-				resources	=	visitor.GetMachinePriceByNo(no);
-			
-			_coder.Encode();
+			try
+			{
+				using(ResourceVisitor visitor = new ResourceVisitor(cnn))
+					resources	=	visitor.GetMachinePriceByNo(no);
+			}
+			finally
+			{
+				machineCoder.Encode();
+			}
 			return resources;
 		}
 
