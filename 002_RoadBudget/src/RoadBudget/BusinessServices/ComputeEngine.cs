@@ -34,8 +34,10 @@ namespace RoadBudget.BusinessServices
         public override bool Calculate()
         {
             // Row-change events stay off while every table is rewritten, and are switched back on
-            // only after AcceptChanges.
+            // when the run ends, after AcceptChanges or a failed step.
             Project.SwitchEvents(false);
+            try
+            {
             //首先计算各项工程量表的工程树序号
             CalculateProjectTreeQuantity(Project.Tables["工程树"]);
 
@@ -66,8 +68,12 @@ namespace RoadBudget.BusinessServices
 
             ComputeProjectTree();
             Project.AcceptChanges();
-            Project.SwitchEvents(true);
             return true;
+            }
+            finally
+            {
+                Project.SwitchEvents(true);
+            }
         }
 
  
@@ -171,6 +177,7 @@ namespace RoadBudget.BusinessServices
             {
                 string stange = "计算建安工程费的定额计算表时发生错误,错误信息：";
                 TracerLog.WriteError(stange + e.Message);
+                return false;
             }
             return true;
         }

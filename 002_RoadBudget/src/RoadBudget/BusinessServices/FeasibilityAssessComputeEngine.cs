@@ -166,10 +166,9 @@ namespace RoadBudget.BusinessServices
             {
                 string message = "计算建安工程费的定额计算表时发生错误,错误信息：";
                 TracerLog.WriteError(message + e.Message);
+                return false;
             }
 
-            // An exception here is only logged; the method still returns true, so Calculate
-            // continues with a partly priced ration table.
             return true;
         }
 
@@ -807,6 +806,8 @@ namespace RoadBudget.BusinessServices
         {
 
             Project.SwitchEvents(false);
+            try
+            {
             CalculateProjectTreeQuantity(Project.Tables["工程树"]);//增加计算工程数量
             // The variable table is rebuilt from the template before the ration table is priced,
             // so row 9 starts from its template value and ComputeRationTable then adds each
@@ -837,8 +838,12 @@ namespace RoadBudget.BusinessServices
             ComputeProjectTree();
             Project.AcceptChanges();
 
-            Project.SwitchEvents(true);
             return true;
+            }
+            finally
+            {
+                Project.SwitchEvents(true);
+            }
         }
         #endregion
     }

@@ -72,6 +72,7 @@ namespace RoadBudget.BusinessServices{
 			{
 				string errorMessage = "计算建安工程费的定额计算表时发生错误,错误信息：";	
 				TracerLog.WriteError(errorMessage + e.Message);
+				return false;
 			}
 			return true;
 		}
@@ -620,9 +621,11 @@ namespace RoadBudget.BusinessServices{
 
 		public override bool Calculate()
 		{
-			// Project events stay off for the whole run. An early false return leaves them off and
-			// the changes unaccepted.
+			// Project events stay off for the whole run. An early false return leaves the changes
+			// unaccepted.
 			Project.SwitchEvents(false);
+			try
+			{
 			//统计树的节点数量
 			CalculateProjectTreeQuantity(Project.Tables["工程树"] );
 			//填充变量表,在这里 关联到费率重计算; its sums are taken after the ration pass
@@ -643,8 +646,12 @@ namespace RoadBudget.BusinessServices{
 			if (!ComputeFormulaTable()) { return false; }
 			ComputeProjectTree();
 			Project.AcceptChanges();
-			Project.SwitchEvents(true);
 			return true;
+			}
+			finally
+			{
+				Project.SwitchEvents(true);
+			}
 		}
 
 		#endregion

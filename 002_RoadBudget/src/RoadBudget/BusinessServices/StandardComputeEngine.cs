@@ -282,6 +282,7 @@ namespace RoadBudget.BusinessServices
 			{
 				string msg = "计算建安工程费的定额计算表时发生错误,错误信息：";
 				TracerLog.WriteError(msg + ex.Message);
+				return false;
 			}
 
 
@@ -1031,6 +1032,8 @@ namespace RoadBudget.BusinessServices
 		public override bool Calculate()
 		{
 			Project.SwitchEvents(false);
+			try
+			{
 
 			// 计算工程树结点的工程量
 			CalculateProjectTreeQuantity(((ProjectFile)Project).Tables["工程树"]);
@@ -1068,11 +1071,13 @@ namespace RoadBudget.BusinessServices
 
 			((ProjectFile)Project).AcceptChanges();
 
-			// This is not reached when a step returns false, so events stay switched off after a
-			// failed calculation.
-			Project.SwitchEvents(true);
-
 			return true;
+			}
+			finally
+			{
+				// Events are switched back on whether or not a step fails.
+				Project.SwitchEvents(true);
+			}
 		}
 
 		/// <summary>
