@@ -78,7 +78,7 @@ namespace CyvaNo.ApplicationFramework.Common
 		protected System.Collections.Specialized.NameValueCollection NVCFromString(string sProperties)
 		{
 			// Returns null for empty input, and LoadPropertiesFromString then leaves Properties
-			// null.
+			// empty.
 			if (sProperties==string.Empty || sProperties==null)
 				return null;
 			NameValueCollection nvc = new NameValueCollection();
@@ -108,9 +108,10 @@ namespace CyvaNo.ApplicationFramework.Common
 		}
 		public bool LoadPropertiesFromString(string sProperties)
 		{
-			// On empty input Properties becomes null and this returns false.
-			_properties = NVCFromString(sProperties);
-			return _properties!=null;
+			// On empty input Properties becomes an empty collection and this returns false.
+			NameValueCollection nvc = NVCFromString(sProperties);
+			_properties = nvc ?? new NameValueCollection();
+			return nvc!=null;
 		}
 
 		#endregion
