@@ -214,6 +214,7 @@ namespace CyvaNo.Command.Controls
         {
             // net style
             Image inimg;
+            bool ownsImage = c.Image != null || (c.ImageList != null && c.ImageIndex > -1);
             if (c.Image != null)
                 inimg = new Bitmap(c.Image);
             else if (c.ImageList != null && c.ImageIndex > -1)
@@ -301,6 +302,10 @@ namespace CyvaNo.Command.Controls
                     ControlPaint.DrawImageDisabled(g, inimg, pot.X, pot.Y, SystemColors.HighlightText);
                 }
             }
+            img.Dispose();
+            imgEx.Dispose();
+            if (ownsImage)
+                inimg.Dispose();
         }
         private void DrawCommanderText(Graphics g, Commander c, Rectangle textRect)
         {
