@@ -825,6 +825,7 @@ namespace CyvaNo.Command
 				Gdi32.DeleteObject( hBitmap );
 				Gdi32.DeleteDC( memDc );
 			}
+			bitmap.Dispose();
 		}
 
 		/// <summary>
@@ -1054,8 +1055,8 @@ namespace CyvaNo.Command
 				Rectangle rect = ScreenToClient((Rectangle)_itemRegions[oldCommander]);
 						
 				// Get graphics
-				Graphics g = Graphics.FromHwnd(Handle);
-				DrawCommander(g, oldCommander, rect);
+				using (Graphics g = Graphics.FromHwnd(Handle))
+					DrawCommander(g, oldCommander, rect);
 			}
 			if(newCommander != null && newCommander.Enabled)
 			{						
@@ -1066,8 +1067,8 @@ namespace CyvaNo.Command
 				Rectangle rect = ScreenToClient((Rectangle)_itemRegions[newCommander]);
 						
 				// Get graphics
-				Graphics g = Graphics.FromHwnd(Handle);
-				DrawCommander(g, newCommander, rect);
+				using (Graphics g = Graphics.FromHwnd(Handle))
+					DrawCommander(g, newCommander, rect);
 			}			
 
 			_trackCommander = newCommander;
@@ -1326,6 +1327,7 @@ namespace CyvaNo.Command
 					OnPaint( e );
 				}
 				g.DrawImageUnscaled(bmp, 0, 0);
+				bmp.Dispose();
 			}
 
 			User32.EndPaint(m.HWnd, ref ps);
@@ -1346,6 +1348,7 @@ namespace CyvaNo.Command
 					OnPaint( e );
 				}
 				g.DrawImageUnscaled(bmp, 0, 0);
+				bmp.Dispose();
 			}
 		}
 

@@ -626,6 +626,10 @@ namespace CyvaNo.Command.Controls {
 						g, image, imagePoint.X, imagePoint.Y, SystemColors.HighlightText);
 				}
 			}
+
+			grayImage.Dispose();
+			grayImage2.Dispose();
+			image.Dispose();
 		}
 
 
