@@ -503,6 +503,9 @@ namespace CyvaNo.CommonCtrl.Controls
 						ControlPaint.DrawImageDisabled(g, bmp, point.X, point.Y, SystemColors.HighlightText);
 					}
 				}
+
+				fadedbmp.Dispose();
+				bmp.Dispose();
 			}
 		}
 
