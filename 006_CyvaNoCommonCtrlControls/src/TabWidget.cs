@@ -928,7 +928,11 @@ namespace CyvaNo.CommonCtrl.Controls
 
 					// The base MeasureTab returns an empty rectangle. Real header sizes come from
 					// subclass overrides.
-					Rectangle sheetRect = MeasureTab( Graphics.FromHwnd( Handle ), ts );
+					Rectangle sheetRect;
+					using( Graphics g = Graphics.FromHwnd( Handle ) )
+					{
+						sheetRect = MeasureTab( g, ts );
+					}
 					_tabRects.Add( ts, sheetRect );
 				}
 			}
