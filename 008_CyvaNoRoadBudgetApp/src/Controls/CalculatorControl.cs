@@ -436,6 +436,15 @@ namespace CyvaNo.RoadBudgetApp.Controls
 			object item = _valueList.SelectedItem;
 			if (item != null) 
 			{
+				// A name may not directly follow a digit, dot, % or another braced name, so a
+				// substituted value cannot run into a number.
+				int len=_expression.Text.Length;
+				if(len>0)
+				{
+					char last=_expression.Text[len-1];
+					if(char.IsDigit(last)||last=='.'||last=='%'||last=='}')
+						return;
+				}
 				// The braces mark the name for FixExpression.
 				string _expr="{"+item.ToString()+"}";
 				this._expression.Text += _expr;
