@@ -45,6 +45,8 @@ namespace CyvaNo.RoadBudgetApp.Reports
             float zoomY = this.PageSettings.PaperHeight / oldHeight;
 
             this.PageSettings.PaperKind = oldPaperKind;
+            this.PageSettings.PaperWidth = oldWidth;
+            this.PageSettings.PaperHeight = oldHeight;
             Zoom(zoomX, zoomY);
         }
 
