@@ -316,8 +316,8 @@ namespace CyvaNo.RoadBudgetApp.Reports
 
         /// <summary>
         /// Runs for every detail row, after the fields are bound and before the row is rendered.
-        /// The quantity, the three cost columns, the direct cost total, the rate, the fee and the
-        /// unit price pass through FormatNumberField. The ID, name and unit columns do not.
+        /// The quantity, the three cost columns, the direct cost total, the rate, the fee, the total
+        /// and the unit price pass through FormatNumberField. The ID, name and unit columns do not.
         /// </summary>
         private void Detail_Format(object sender, EventArgs e)
         {
@@ -328,6 +328,7 @@ namespace CyvaNo.RoadBudgetApp.Reports
             FormatNumberField(_txtSumOfDirect);
             FormatNumberField(_txtTotalRatio);
             FormatNumberField(_txtTotalFee);
+            FormatNumberField(_txtSum);
             FormatNumberField(_txtPrice);
         }
 		
