@@ -353,6 +353,7 @@ namespace CyvaNo.RoadBudgetApp.Reports
 			FormatNumberField(this._txtYJYF);
 			FormatNumberField(this._txtSHJE);
 			FormatNumberField(this._txtBGJE);
+			FormatNumberField(this._txtPrice);
 			// The two rate columns go through the same formatter as the money amounts. Any
 			// rate-specific display, such as a percent form, has to come from the data or the
 			// formatter itself.
