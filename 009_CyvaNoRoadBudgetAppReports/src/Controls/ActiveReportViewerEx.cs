@@ -126,16 +126,17 @@ namespace CyvaNo.RoadBudgetApp.Reports.Controls
             d.Filter = "Report Document Files (*.rdf)|*.rdf";
             d.DefaultExt = "rdf";
             d.AddExtension = true;
-            // Nothing is saved unless the dialog returns OK; an exception from Save is swallowed.
+            // Nothing is saved unless the dialog returns OK; an exception from Save is shown to the user.
             if (d.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
             {
                 try
                 {
                     this.Document.Save(d.FileName);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    // cancled saving
+                    // saving failed
+                    System.Windows.Forms.MessageBox.Show(this, ex.Message, d.Title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 }
             }
         }
