@@ -1518,8 +1518,8 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
             foreach(System.Data.DataRow row in pg.Tables["资源"].Rows) {
                 string name = row["名称"].ToString();
                 string unit = row["单位"].ToString();
-                // This direct cast throws if 预算单价 is DBNull in the price file.
-                double price = (double)row["预算单价"];
+                // An empty 预算单价 in the price file counts as 0.
+                double price = this.ConvertDoubleType(row["预算单价"]);
                 if(row["名称"].ToString() == "定额基价")
                     continue;
                 // Only price-file resources missing from the project list and with a nonzero price
@@ -2156,25 +2156,25 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
                     r11row["机械规格名称"] = row["名称"];
                     r11row["台班单价"] = row["预算单价"];
                     r11row["不变费用"] = row["不变费用"];
-                    // These casts throw on DBNull, so every price and quantity column of the
-                    // machine price table must hold a value. ConvertDoubleType is not used here.
-                    r11row["不变费用调整值"] = (double)row["不变费用系数"] * (double)row["不变费用"];
+                    // Empty price and quantity columns of the machine price table count as 0
+                    // through ConvertDoubleType.
+                    r11row["不变费用调整值"] = this.ConvertDoubleType(row["不变费用系数"]) * this.ConvertDoubleType(row["不变费用"]);
                     r11row["人工定额"] = row["机械工"];
-                    r11row["人工费用"] = (double)row["机械工单价"] * (double)row["机械工"];
+                    r11row["人工费用"] = this.ConvertDoubleType(row["机械工单价"]) * this.ConvertDoubleType(row["机械工"]);
                     r11row["重油定额"] = row["重油"];
-                    r11row["重油费用"] = (double)row["重油单价"] * (double)row["重油"];
+                    r11row["重油费用"] = this.ConvertDoubleType(row["重油单价"]) * this.ConvertDoubleType(row["重油"]);
                     r11row["汽油定额"] = row["汽油"];
-                    r11row["汽油费用"] = (double)row["汽油单价"] * (double)row["汽油"];
+                    r11row["汽油费用"] = this.ConvertDoubleType(row["汽油单价"]) * this.ConvertDoubleType(row["汽油"]);
                     r11row["柴油定额"] = row["柴油"];
-                    r11row["柴油费用"] = (double)row["柴油单价"] * (double)row["柴油"];
+                    r11row["柴油费用"] = this.ConvertDoubleType(row["柴油单价"]) * this.ConvertDoubleType(row["柴油"]);
                     r11row["煤定额"] = row["煤"];
-                    r11row["煤费用"] = (double)row["煤单价"] * (double)row["煤"];
+                    r11row["煤费用"] = this.ConvertDoubleType(row["煤单价"]) * this.ConvertDoubleType(row["煤"]);
                     r11row["电定额"] = row["电"];
-                    r11row["电费用"] = (double)row["电单价"] * (double)row["电"];
+                    r11row["电费用"] = this.ConvertDoubleType(row["电单价"]) * this.ConvertDoubleType(row["电"]);
                     r11row["水定额"] = row["水"];
-                    r11row["水费用"] = (double)row["水单价"] * (double)row["水"];
+                    r11row["水费用"] = this.ConvertDoubleType(row["水单价"]) * this.ConvertDoubleType(row["水"]);
                     r11row["木柴定额"] = row["木柴"];
-                    r11row["木柴费用"] = (double)row["木柴单价"] * (double)row["木柴"];
+                    r11row["木柴费用"] = this.ConvertDoubleType(row["木柴单价"]) * this.ConvertDoubleType(row["木柴"]);
                     r11row["养路费和车船使用税"] = row["养路费和车船使用税"];
                     r11row["可变费用"] = row["可变费用"];
                     r11.Rows.Add(r11row);
@@ -2186,14 +2186,14 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
                     // rows in the price file are expected to carry the same unit prices. With no
                     // machines, POWER_PRICE keeps its defaults.
                     if(mac.Rows.Count > 0) {
-                        powerPrice.RG = (double)mac.Rows[0]["机械工单价"];
-                        powerPrice.QY = (double)mac.Rows[0]["汽油单价"];
-                        powerPrice.CY = (double)mac.Rows[0]["柴油单价"];
-                        powerPrice.ZY = (double)mac.Rows[0]["重油单价"];
-                        powerPrice.MEI = (double)mac.Rows[0]["煤单价"];
-                        powerPrice.DIAN = (double)mac.Rows[0]["电单价"];
-                        powerPrice.SUI = (double)mac.Rows[0]["水单价"];
-                        powerPrice.MC = (double)mac.Rows[0]["木柴单价"];
+                        powerPrice.RG = this.ConvertDoubleType(mac.Rows[0]["机械工单价"]);
+                        powerPrice.QY = this.ConvertDoubleType(mac.Rows[0]["汽油单价"]);
+                        powerPrice.CY = this.ConvertDoubleType(mac.Rows[0]["柴油单价"]);
+                        powerPrice.ZY = this.ConvertDoubleType(mac.Rows[0]["重油单价"]);
+                        powerPrice.MEI = this.ConvertDoubleType(mac.Rows[0]["煤单价"]);
+                        powerPrice.DIAN = this.ConvertDoubleType(mac.Rows[0]["电单价"]);
+                        powerPrice.SUI = this.ConvertDoubleType(mac.Rows[0]["水单价"]);
+                        powerPrice.MC = this.ConvertDoubleType(mac.Rows[0]["木柴单价"]);
                     }
                 }
             }
