@@ -3349,7 +3349,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
 			{
 				string name = r["名称"].ToString();
 				string unit = r["单位"].ToString();
-				double price = (double)r["预算单价"];
+				double price = ConvertDoubleType(r["预算单价"]);
 
 				if (r["名称"].ToString() == "定额基价")
 				{

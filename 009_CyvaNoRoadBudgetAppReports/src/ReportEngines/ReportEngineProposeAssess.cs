@@ -1632,7 +1632,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
 			{
 				priceName = r["名称"].ToString();
 				priceUnit = r["单位"].ToString();
-				priceNum = (double)r["预算单价"];
+				priceNum = ConvertDoubleType(r["预算单价"]);
 
 				if(r["名称"].ToString() == "定额基价") continue;
 
