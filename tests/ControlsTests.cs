@@ -318,6 +318,7 @@ namespace RoadBudget.Tests
 				button("*").PerformClick(); // no second operator
 				button("2").PerformClick();
 				button("0").PerformClick();
+				Raise(names, "OnDoubleClick", EventArgs.Empty); // no name right after a number
 				button("%").PerformClick();
 				Assert.Equal("{A}+20%", expression.Text);
 				button("=").PerformClick();

@@ -47,6 +47,8 @@ namespace RoadBudget.Tests
 			var engine = new ReportEngineBudget(solution) { ReportFileId = project.FileGuid, ReportNo = "" };
 			ReportEventArgs last = null;
 			engine.ReportProcess += (s, e) => last = e;
+			// A price-file resource with no budget price counts as 0.
+			((PriceFile)solution.PriceFiles[0]).Tables["资源"].Rows[0]["预算单价"] = DBNull.Value;
 			Assert.True(engine.BuildReports());
 
 			var documents = project.ActiveReports.Cast<Document>().ToDictionary(d => d.Name);
@@ -150,6 +152,9 @@ namespace RoadBudget.Tests
 			// In landscape the print width follows the paper's height ratio.
 			Assert.Equal(printWidth * report.PageSettings.PaperHeight / height, report.PrintWidth, 2);
 			Assert.Equal(total.Left * zoom, report.PageTotalRect.Left, 2);
+			// A second zoom starts from the page as the first one left it.
+			report.Zoom(PaperKind.A4);
+			Assert.Equal(width, report.PageSettings.PaperWidth, 2);
 
 			float margin = report.PageSettings.Margins.Left;
 			printWidth = report.PrintWidth;
