@@ -621,9 +621,9 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
                 foreach (DataRow leaf in leaves.Rows)
                 {
                     rows = f.Tables["定额计算表"].Select("树节点序号=" + leaf["序号"].ToString());
-                    foreach (DataRow futw in rows)
+                    foreach (DataRow computeRow in rows)
                     {
-                        AddResourceQuantityToR03(f, (int)futw["定额序号"], r, dc.ColumnName);
+                        AddResourceQuantityToR03(f, (int)computeRow["定额序号"], r, dc.ColumnName);
                     }
                 }
                 #endregion inner loop
