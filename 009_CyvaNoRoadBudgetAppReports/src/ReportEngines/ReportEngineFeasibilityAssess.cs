@@ -747,8 +747,8 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
         {
             DataRow[] qCompRows = f.Tables["定额计算表"].Select("定额序号=" + rationId.ToString());
             if (qCompRows.Length == 0) return;
-            DataRow[] futw = f.Tables["定额"].Select("序号=" + rationId.ToString());
-            if (futw.Length == 0) return;
+            DataRow[] rations = f.Tables["定额"].Select("序号=" + rationId.ToString());
+            if (rations.Length == 0) return;
             // Only the quantity of the first matching computation row is used for the ration.
             double q = ConvertDoubleType(qCompRows[0]["工程量"]);
             DataRow[] rationResourceRows = f.Tables["定额资源"].Select("定额序号=" + rationId.ToString());
