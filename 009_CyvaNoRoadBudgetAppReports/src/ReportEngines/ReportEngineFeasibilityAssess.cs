@@ -764,9 +764,9 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
                 // The match is on 序号, which still holds the resource id here. A resource with no
                 // row, such as the excluded code 999, adds nothing.
                 r03Rows = r03.Select("序号='" + resourceId.ToString() + "'");
-                foreach (DataRow wfef in r03Rows)
+                foreach (DataRow r03Row in r03Rows)
                 {
-                    wfef[colName] = ConvertDoubleType(wfef[colName]) + fq;
+                    r03Row[colName] = ConvertDoubleType(r03Row[colName]) + fq;
                 }
             }
         }
