@@ -1370,17 +1370,17 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
                     }
                     else
                     {
-                        DataRow ug = r06.NewRow();
-                        ug["序号"] = (int)re["序号"];
-                        ug["工料机名称"] = n;
-                        ug["单位"] = u;
-                        ug["单价"] = p;
-                        ug[guid + "_指标"] = wu;
-                        ug[guid + "_数量"] = wu * q;
-                        ug[guid + "_金额"] = wu * q * p;
-                        ug["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"] = ConvertDoubleType(ug["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"]) + wu * q;
-                        ug["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"] = ConvertDoubleType(ug["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"]) + wu * q * p;
-                        r06.Rows.Add(ug);
+                        DataRow newResRow = r06.NewRow();
+                        newResRow["序号"] = (int)re["序号"];
+                        newResRow["工料机名称"] = n;
+                        newResRow["单位"] = u;
+                        newResRow["单价"] = p;
+                        newResRow[guid + "_指标"] = wu;
+                        newResRow[guid + "_数量"] = wu * q;
+                        newResRow[guid + "_金额"] = wu * q * p;
+                        newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"] = ConvertDoubleType(newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"]) + wu * q;
+                        newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"] = ConvertDoubleType(newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"]) + wu * q * p;
+                        r06.Rows.Add(newResRow);
                     }
                 }
             }
