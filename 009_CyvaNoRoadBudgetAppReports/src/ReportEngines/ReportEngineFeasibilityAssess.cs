@@ -1352,7 +1352,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
                     string n = re["名称"].ToString();
                     string u = re["单位"].ToString();
                     double p = ConvertDoubleType(re["预算单价"]);
-                    double wu = ration.GetResourceQuantity((int)re["序号"]); 
+                    double resNorm = ration.GetResourceQuantity((int)re["序号"]); 
 
                     // Resources are merged by name and unit, not by id, so equal resources from
                     // different rations share one row.
@@ -1360,13 +1360,13 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
 
                     if (search.Length > 0)
                     {
-                        search[0][guid + "_指标"] = wu;
-                        search[0][guid + "_数量"] = wu * q;
-                        search[0][guid + "_金额"] = wu * q * p;
+                        search[0][guid + "_指标"] = resNorm;
+                        search[0][guid + "_数量"] = resNorm * q;
+                        search[0][guid + "_金额"] = resNorm * q * p;
                         // The fixed-Guid columns hold the running totals across all rations of the
                         // node. BuildR06Document maps them to the last header group.
-                        search[0]["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"] = ConvertDoubleType(search[0]["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"]) + wu * q;
-                        search[0]["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"] = ConvertDoubleType(search[0]["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"]) + wu * q * p;
+                        search[0]["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"] = ConvertDoubleType(search[0]["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"]) + resNorm * q;
+                        search[0]["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"] = ConvertDoubleType(search[0]["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"]) + resNorm * q * p;
                     }
                     else
                     {
@@ -1375,11 +1375,11 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
                         newResRow["工料机名称"] = n;
                         newResRow["单位"] = u;
                         newResRow["单价"] = p;
-                        newResRow[guid + "_指标"] = wu;
-                        newResRow[guid + "_数量"] = wu * q;
-                        newResRow[guid + "_金额"] = wu * q * p;
-                        newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"] = ConvertDoubleType(newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"]) + wu * q;
-                        newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"] = ConvertDoubleType(newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"]) + wu * q * p;
+                        newResRow[guid + "_指标"] = resNorm;
+                        newResRow[guid + "_数量"] = resNorm * q;
+                        newResRow[guid + "_金额"] = resNorm * q * p;
+                        newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"] = ConvertDoubleType(newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_数量"]) + resNorm * q;
+                        newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"] = ConvertDoubleType(newResRow["18EFEAA6-62AD-475D-AB71-0C8F46367578_金额"]) + resNorm * q * p;
                         r06.Rows.Add(newResRow);
                     }
                 }
