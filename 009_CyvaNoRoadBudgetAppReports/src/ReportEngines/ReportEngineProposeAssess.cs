@@ -835,12 +835,12 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
 			//取路基～～～～～～～～～～～～～～～～～～
 
 			string curId = GUID1;
-			DataRow[] spray = sortedTable.Select("标识号='" + curId + "'");
+			DataRow[] refRows = sortedTable.Select("标识号='" + curId + "'");
 			// Without the GUID1 node there are no columns to build, and the report is skipped with
 			// false.
-			if(spray == null || spray.Length == 0) return false;
+			if(refRows == null || refRows.Length == 0) return false;
 
-			DataRow[] leaves = sortedTable.Select("父序号=" + spray[0]["序号"].ToString());
+			DataRow[] leaves = sortedTable.Select("父序号=" + refRows[0]["序号"].ToString());
 
 			ArrayList colNames = new ArrayList();
 			foreach(DataRow r in leaves)
