@@ -3929,7 +3929,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
 
 				string formula = "";
 				double preCost = 0;
-				double quart = 0;
+				double plateauFee = 0;
 
 				foreach(DataRow r in rows1)
 				{
@@ -3947,7 +3947,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
 						string no = r1["定额代号"].ToString();
 						double qt = this.ConvertDoubleType(r1["工程量"]);
 						preCost+=this.ConvertDoubleType(r1["人工费"])*this.ConvertDoubleType(r1["辅助生产间接费费率(%)"])/100.0000;
-						quart+=this.ConvertDoubleType(r1["定额直接费"])*this.ConvertDoubleType(r1["高原增加费费率(%)"])/100.0000;
+						plateauFee+=this.ConvertDoubleType(r1["定额直接费"])*this.ConvertDoubleType(r1["高原增加费费率(%)"])/100.0000;
 						
 						if (formula == "")
 						{
@@ -4011,7 +4011,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
 
 				//填充现场经费、高原增加费“指标”列值
 				row["现场经费"] = preCost;
-				row["高原增加费"] = quart;
+				row["高原增加费"] = plateauFee;
 				row["定额代号"] = formula;
 
 				if ((int)row["序号"] != -1)
