@@ -1805,18 +1805,18 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
                     // A resource is keyed by name plus unit. The same name with a different unit
                     // becomes a separate row. A name containing a single quote breaks the Select
                     // filter.
-                    var _res = r08.Select("工料机名称='" + resName + "' AND 单位='" + resUnit + "'");
-                    if(_res.Length > 0) {
-                        _res[0][rationUniqueId + "_定额"] = resQty;
-                        _res[0][rationUniqueId + "_数量"] = resQty * rationQty;
-                        _res[0][rationUniqueId + "_金额"] = resQty * rationQty * resPrice;
+                    var resRows = r08.Select("工料机名称='" + resName + "' AND 单位='" + resUnit + "'");
+                    if(resRows.Length > 0) {
+                        resRows[0][rationUniqueId + "_定额"] = resQty;
+                        resRows[0][rationUniqueId + "_数量"] = resQty * rationQty;
+                        resRows[0][rationUniqueId + "_金额"] = resQty * rationQty * resPrice;
                         // Every resource row accumulates the grand total across all rations of the
                         // node. The total columns are part of the TableBudgetR08 schema, not added
                         // here.
-                        _res[0]["58AEDA91-23B2-4560-A5E4-51BE6D483F82_数量"]
-                            = this.ConvertDoubleType(_res[0]["58AEDA91-23B2-4560-A5E4-51BE6D483F82_数量"]) + resQty * rationQty;
-                        _res[0]["58AEDA91-23B2-4560-A5E4-51BE6D483F82_金额"]
-                            = this.ConvertDoubleType(_res[0]["58AEDA91-23B2-4560-A5E4-51BE6D483F82_金额"]) + resQty * rationQty * resPrice;
+                        resRows[0]["58AEDA91-23B2-4560-A5E4-51BE6D483F82_数量"]
+                            = this.ConvertDoubleType(resRows[0]["58AEDA91-23B2-4560-A5E4-51BE6D483F82_数量"]) + resQty * rationQty;
+                        resRows[0]["58AEDA91-23B2-4560-A5E4-51BE6D483F82_金额"]
+                            = this.ConvertDoubleType(resRows[0]["58AEDA91-23B2-4560-A5E4-51BE6D483F82_金额"]) + resQty * rationQty * resPrice;
                     } else {
                         var newRow = r08.NewRow();
                         newRow["序号"] = (int)resRow["序号"];
