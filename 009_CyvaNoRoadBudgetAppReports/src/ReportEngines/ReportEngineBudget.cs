@@ -748,11 +748,11 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
                 var r01row = r01.NewRow();
                 // The tier decides the column: tier 2 shows its code under 项, tiers 3 and 4 show
                 // their sort number. Tier 1 and deeper tiers fill none.
-                if(tier == 2)
+                if(tier == T2)
                     r01row["项"] = row["编号"].ToString();
-                else if(tier == 3)
+                else if(tier == T3)
                     r01row["目"] = row["排序号"].ToString();
-                else if(tier == 4)
+                else if(tier == T4)
                     r01row["节"] = row["排序号"].ToString();
                 r01row["工程或费用名称"] = row["名称"];
                 r01row["单位"] = row["单位"];
