@@ -285,13 +285,13 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
 		{
 			// Reports are built only for a project file. If ReportFileId names the solution
 			// itself, nothing is built and the method still returns true.
-			string sid = ((DataTable)_solution.SolutionFile.FileDescriptor).Rows[0]["标识"].ToString();
+			string sid = _solution.SolutionFile.FileDescriptor.Rows[0]["标识"].ToString();
 			if(_reportFileId != sid)
 			{
 				ProjectFile prj = null;
 				foreach(ProjectFile f in _solution.ProjectFiles)
 				{
-					string pid = ((DataTable)f.FileDescriptor).Rows[0]["标识"].ToString();
+					string pid = f.FileDescriptor.Rows[0]["标识"].ToString();
 					if(_reportFileId == pid)
 					{
 						prj = f;
