@@ -120,7 +120,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
             ProjectTreeTable sortedTable = new ProjectTreeTable();
             // Root rows have 父序号 0. Each root is followed depth-first by its descendants in 排序号
             // order, which is the order the reports print.
-            DataRow[] rows = treeTable.Select("父序号=" + ((int)0).ToString(), "排序号");
+            DataRow[] rows = treeTable.Select("父序号=" + 0.ToString(), "排序号");
             foreach (DataRow r in rows)
             {
                 // ItemArray copies the values, so the sorted table holds a separate set of rows.
@@ -430,7 +430,7 @@ namespace CyvaNo.RoadBudgetApp.Reports.ReportEngines
         {
             // Clone copies only the schema, so sortedTable starts empty with the same columns.
             DataTable sortedTable = treeTable.Clone();
-            DataRow[] rows = treeTable.Select("父序号=" + ((int)0).ToString(), "排序号");
+            DataRow[] rows = treeTable.Select("父序号=" + 0.ToString(), "排序号");
             int sort = 1;
             foreach (DataRow r in rows)
             {
