@@ -72,13 +72,13 @@ namespace CyvaNo.RoadBudgetApp.Reports.Controls
         {
             get
             {
-                bool rever = false;
+                bool visible = false;
                 foreach (int i in _exportableTools)
                 {
-                    rever = this.Toolbar.Tools[i].Visible;
+                    visible = this.Toolbar.Tools[i].Visible;
                 }
 
-                return rever;
+                return visible;
             }
             set
             {
