@@ -129,8 +129,8 @@ namespace RoadBudget.BusinessServices
             }
             catch (Exception e)
             {
-                string stange = "计算建安工程费的数量单价计算表时发生错误,错误信息：";
-                TracerLog.WriteError(stange + e.Message);
+                string message = "计算建安工程费的数量单价计算表时发生错误,错误信息：";
+                TracerLog.WriteError(message + e.Message);
                 return false;
             }
             return true;
@@ -175,8 +175,8 @@ namespace RoadBudget.BusinessServices
             }
             catch (Exception e)
             {
-                string stange = "计算建安工程费的定额计算表时发生错误,错误信息：";
-                TracerLog.WriteError(stange + e.Message);
+                string message = "计算建安工程费的定额计算表时发生错误,错误信息：";
+                TracerLog.WriteError(message + e.Message);
                 return false;
             }
             return true;
@@ -206,8 +206,8 @@ namespace RoadBudget.BusinessServices
             }
             catch (Exception e)
             {
-                string stange = "计算建安工程费的公式计算表时发生错误,错误信息：";
-                TracerLog.WriteError(stange +e.Message);
+                string message = "计算建安工程费的公式计算表时发生错误,错误信息：";
+                TracerLog.WriteError(message +e.Message);
                 return false;
             }
             return true;
@@ -326,8 +326,8 @@ namespace RoadBudget.BusinessServices
             }
             catch (Exception e)
             {
-                string stange = "计算第一部分变量表时发生错误,错误信息：";
-                TracerLog.WriteError(stange + e.Message);
+                string message = "计算第一部分变量表时发生错误,错误信息：";
+                TracerLog.WriteError(message + e.Message);
             }
 
         }
@@ -367,8 +367,8 @@ namespace RoadBudget.BusinessServices
             }
             catch (Exception e)
             {
-                string stange = "统计工程树节点金额时发生错误,错误信息：";
-                TracerLog.WriteError(stange + e.Message);
+                string message = "统计工程树节点金额时发生错误,错误信息：";
+                TracerLog.WriteError(message + e.Message);
             }
         }
 
@@ -426,8 +426,8 @@ namespace RoadBudget.BusinessServices
             }
             catch (Exception e)
             {
-                string stange = "获取指定分项工程的费用发生错误,错误信息：";
-                TracerLog.WriteError(stange + e.Message);
+                string message = "获取指定分项工程的费用发生错误,错误信息：";
+                TracerLog.WriteError(message + e.Message);
             }
         }
    
