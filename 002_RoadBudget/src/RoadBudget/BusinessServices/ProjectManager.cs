@@ -147,17 +147,17 @@ namespace RoadBudget.BusinessServices
 
 		private bool IsRealNumber(string num)
 		{
-			bool ire=false;
+			bool isRealNumber=false;
 			try
 			{
 				double.Parse(num);
-				ire=true;
+				isRealNumber=true;
 			}
 			catch
 			{
-				ire=false;
+				isRealNumber=false;
 			}
-			return ire;
+			return isRealNumber;
 		}
 		
 		/// <summary>
