@@ -209,10 +209,10 @@ namespace RoadBudget.BusinessServices{
 				{
 					gljRatioTable = xmlFile.Tables["建设单位管理费费率表"] as TableConstructManagementRatio;
 				}
-				string gljBWFP = rowProject["建管费累进办法"].ToString();
+				string ruleName = rowProject["建管费累进办法"].ToString();
 				// gljRatioTable is null when the template fails to open. The resulting exception
 				// is caught below and logged, and the remaining slots are then left unfilled.
-				dtValueTable.Rows[10][1] = gljRatioTable.GetConstructManagementFee(gljBWFP, djTotal);
+				dtValueTable.Rows[10][1] = gljRatioTable.GetConstructManagementFee(ruleName, djTotal);
 				//计算涨价预备费
 				int round = 0;
 				if (rowProject["上涨计费年限"] != DBNull.Value)
