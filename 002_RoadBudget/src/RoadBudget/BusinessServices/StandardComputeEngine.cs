@@ -72,7 +72,7 @@ namespace RoadBudget.BusinessServices
 				return 0.0;
 
 			double ret=0.0;
-			DataTable dt=((RatioFile)Ratio).Tables["费率计算表"];
+			DataTable dt=Ratio.Tables["费率计算表"];
 			// Single quotes are doubled so that a category name containing one does not break the
 			// Select filter.
 			string filter="费率项目='" + (ratioProject ?? "").Replace("'", "''") + "'";
@@ -102,7 +102,7 @@ namespace RoadBudget.BusinessServices
 			DataTable dt;
 
 			#region 定额计算表
-			dt = ((ProjectFile)Project).Tables["定额计算表"];
+			dt = Project.Tables["定额计算表"];
 			DataRow[] drs = dt.Select("树节点序号=" + treeId);
 			foreach (DataRow dataRow in drs)
 			{
@@ -113,7 +113,7 @@ namespace RoadBudget.BusinessServices
 			#endregion
 
 			#region 数量计算表
-			dt = ((ProjectFile)Project).Tables["数量计算表"];
+			dt = Project.Tables["数量计算表"];
 			DataRow[] drs1 = dt.Select("树节点序号=" + treeId);
 			foreach (DataRow dataRow in drs1)
 			{
@@ -145,7 +145,7 @@ namespace RoadBudget.BusinessServices
 				DataTable dt;
 
 				#region 定额计算表
-				dt = ((ProjectFile)Project).Tables["定额计算表"];
+				dt = Project.Tables["定额计算表"];
 				DataRow[] drr = dt.Select("树节点序号=" + treeId);
 				foreach (DataRow dataRow in drr)
 				{
@@ -175,7 +175,7 @@ namespace RoadBudget.BusinessServices
 
 			try
 			{
-				DataTable dt = ((ProjectFile)Project).Tables["数量计算表"];
+				DataTable dt = Project.Tables["数量计算表"];
 				ResetDefaultValue(dt);
 
 				double tax, plan, supply;
@@ -246,7 +246,7 @@ namespace RoadBudget.BusinessServices
 			{
 				//调用此引擎前，工程项目已经打开，不需要重新读取数据库数据，而是根据序号定位
 				ProjectManager prjMgr = new ProjectManager();
-				DataTable dt = ((ProjectFile)Project).Tables["定额计算表"];
+				DataTable dt = Project.Tables["定额计算表"];
 				double tax, plan, supply;
 
 				tax = Project.Property.综合税率;
@@ -300,10 +300,10 @@ namespace RoadBudget.BusinessServices
 
 			try
 			{
-				CalculatorControl.ValueTable valueTable = ((ProjectFile)Project).Tables["ValueTable"] as CalculatorControl.ValueTable;
+				CalculatorControl.ValueTable valueTable = Project.Tables["ValueTable"] as CalculatorControl.ValueTable;
 				bool isSucceed = false;
 				string errMessage = "";
-				DataTable dt = ((ProjectFile)Project).Tables["公式计算表"];
+				DataTable dt = Project.Tables["公式计算表"];
 
 				foreach (DataRow dataRow in dt.Rows)
 				{
@@ -327,8 +327,8 @@ namespace RoadBudget.BusinessServices
 		/// </summary>
 		private void CalculateAmortizeFee()
 		{
-			DataTable dtAmortize = ((ProjectFile)Project).Tables["摊销表"];
-			ProjectTreeTable projectTree = ((ProjectFile)Project).Tables["工程树"] as ProjectTreeTable;
+			DataTable dtAmortize = Project.Tables["摊销表"];
+			ProjectTreeTable projectTree = Project.Tables["工程树"] as ProjectTreeTable;
 			ArrayList amortizedRows = new ArrayList();
 
 			#region 首先检索出被分摊的节点
@@ -397,7 +397,7 @@ namespace RoadBudget.BusinessServices
 			}
 			#endregion	//收集摊销值到被分摊的节点
 
-			((DataTable)projectTree).AcceptChanges();
+			projectTree.AcceptChanges();
 
 		}
 
@@ -469,7 +469,7 @@ namespace RoadBudget.BusinessServices
 			try
 			{
 				_specificTempFee = 0.0;
-				ProjectTreeTable dtItem = ((ProjectFile)Project).Tables["工程树"] as ProjectTreeTable;
+				ProjectTreeTable dtItem = Project.Tables["工程树"] as ProjectTreeTable;
 				foreach (DataRow drItem in dtItem.Rows)
 				{
 					int itemID = Convert.ToInt32(drItem["序号"]);
@@ -537,7 +537,7 @@ namespace RoadBudget.BusinessServices
 				XmlFile dataFile = null;
 
 				// 把定义表复制到工程数据库的计算表中
-				DataTable tableValue = ((ProjectFile)Project).Tables["ValueTable"];
+				DataTable tableValue = Project.Tables["ValueTable"];
 				if (!sums)
 				{
 					dataFile = xmlFile.Open(new VariableTableFile(), strFile);
@@ -553,8 +553,8 @@ namespace RoadBudget.BusinessServices
 
 
 				// 读取工程树，统计变量所需要的数值
-				DataTable dtRatio = ((ProjectFile)Project).Tables["定额计算表"];
-				DataTable dtQuantity = ((ProjectFile)Project).Tables["数量计算表"];
+				DataTable dtRatio = Project.Tables["定额计算表"];
+				DataTable dtQuantity = Project.Tables["数量计算表"];
 				double direct = 0, ration = 0, manage = 0;
 				double supply = 0, plan = 0, tax = 0;
 				double ration_fee = 0, construction_fee = 0;
@@ -615,7 +615,7 @@ namespace RoadBudget.BusinessServices
 				tableValue.Rows[7][1] = construction_fee;
 
 				#region 建管费计算
-				DataRow drProperty = ((ProjectFile)Project).Tables["工程属性"].Rows[0];
+				DataRow drProperty = Project.Tables["工程属性"].Rows[0];
 				// 事先把费率表添加到变量表中
 				strFile = TracerConfiguration.AppRoot + @"\Templates\ConstructManagementRatio.xml";
 				dataFile = xmlFile.Open(new FileConstructManagementRatio(), strFile);
@@ -674,7 +674,7 @@ namespace RoadBudget.BusinessServices
 				return "";
 
 			DataTable dt;
-			dt = ((ProjectFile)Project).Tables["工程树"];
+			dt = Project.Tables["工程树"];
 			string guid = "";
 			foreach (DataRow dataRow in dt.Rows)
 			{
@@ -710,7 +710,7 @@ namespace RoadBudget.BusinessServices
 				return "";
 
 			DataTable dt;
-			dt = ((ProjectFile)Project).Tables["工程树"];
+			dt = Project.Tables["工程树"];
 			string guid = "";
 			foreach (DataRow dataRow in dt.Rows)
 			{
@@ -734,9 +734,9 @@ namespace RoadBudget.BusinessServices
 		/// <param name="tax">税金</param>
 		private void ComputeProjectItemFee(int itemId, ref double sum, ref double work, ref double profit, ref double tax)
 		{
-			DataTable dtRatio = ((ProjectFile)Project).Tables["定额计算表"];
-			DataTable dtQuantity = ((ProjectFile)Project).Tables["数量计算表"];
-			DataTable dtFormula = ((ProjectFile)Project).Tables["公式计算表"];
+			DataTable dtRatio = Project.Tables["定额计算表"];
+			DataTable dtQuantity = Project.Tables["数量计算表"];
+			DataTable dtFormula = Project.Tables["公式计算表"];
 			sum = 0.0;
 			work = 0.0;
 			profit = 0.0;
@@ -795,7 +795,7 @@ namespace RoadBudget.BusinessServices
 			if (Project == null)
 				return -1;
 			DataTable dt;
-			dt = ((ProjectFile)Project).Tables["工程树"];
+			dt = Project.Tables["工程树"];
 
 			int sortId = -1;
 			foreach (DataRow dataRow in dt.Rows)
@@ -828,7 +828,7 @@ namespace RoadBudget.BusinessServices
 			if (Project == null)
 				return -1;
 			DataTable dt;
-			dt = ((ProjectFile)Project).Tables["工程树"];
+			dt = Project.Tables["工程树"];
 
 			int sortID = -1;
 			foreach (DataRow dataRow in dt.Rows)
@@ -853,7 +853,7 @@ namespace RoadBudget.BusinessServices
 			CaculateSpecialTreeNodes();
 
 			ArrayList rootRow = new ArrayList();
-			ProjectTreeTable dtItem = ((ProjectFile)Project).Tables["工程树"] as ProjectTreeTable;
+			ProjectTreeTable dtItem = Project.Tables["工程树"] as ProjectTreeTable;
 
 			// 统计根结点到各个节点
 			foreach (DataRow drItem in dtItem.Rows)
@@ -915,7 +915,7 @@ namespace RoadBudget.BusinessServices
 			}
 
 			// 计算单位指标和费用比例，单项指标和费用比例也同时计算出来
-			foreach (DataRow drItem in ((ProjectFile)Project).Tables["工程树"].Rows)
+			foreach (DataRow drItem in Project.Tables["工程树"].Rows)
 			{
 				double quantity = 0.0;
 				double quantity1 = 0.0;
@@ -966,7 +966,7 @@ namespace RoadBudget.BusinessServices
 			// 各项费用比例
 			if (money[6] != 0.0)
 			{
-				foreach (DataRow drItem in ((ProjectFile)Project).Tables["工程树"].Rows)
+				foreach (DataRow drItem in Project.Tables["工程树"].Rows)
 				{
 					drItem["各项费用比例"] = (double)drItem["金额"] / money[6];
 				}
@@ -983,7 +983,7 @@ namespace RoadBudget.BusinessServices
 		{
 			double ret = 0.0;
 
-			ProjectTreeTable dt = ((ProjectFile)Project).Tables["工程树"] as ProjectTreeTable;
+			ProjectTreeTable dt = Project.Tables["工程树"] as ProjectTreeTable;
 			DataRow[] drs = dt.Select("父序号=" + id);
 			//当前节点就是叶子节点
 			if (drs.Length == 0)
@@ -1015,7 +1015,7 @@ namespace RoadBudget.BusinessServices
 		/// </summary>
 		private void CaculateSpecialTreeNodes()
 		{
-			DataTable dt = ((ProjectFile)Project).Tables["工程树"];
+			DataTable dt = Project.Tables["工程树"];
 			// Each node's profit, tax and equipment fee are resummed from its non-amortized
 			// leaves. Leaf values come from ComputeProjectTree.
 			ResetDefaultValue(dt);
@@ -1036,7 +1036,7 @@ namespace RoadBudget.BusinessServices
 			{
 
 			// 计算工程树结点的工程量
-			CalculateProjectTreeQuantity(((ProjectFile)Project).Tables["工程树"]);
+			CalculateProjectTreeQuantity(Project.Tables["工程树"]);
 
 			// 读取变量表
 			// 有的公式计算表引用了变量，所以在这里提前填充变量表.但在变量表中填充各项数值必须在计算所有表的费用之后.
@@ -1069,7 +1069,7 @@ namespace RoadBudget.BusinessServices
 			// 如果要引用工程树的费用，再重新计算工程树一次
 			ComputeProjectTree();
 
-			((ProjectFile)Project).AcceptChanges();
+			Project.AcceptChanges();
 
 			return true;
 			}
@@ -1107,10 +1107,10 @@ namespace RoadBudget.BusinessServices
 
 			foreach (int entryID in entryIDs)
 			{
-				RationComputeTable dtRati = ((ProjectFile)Project).Tables["定额计算表"] as RationComputeTable;
-				QuantityComputeTable dtQuan = ((ProjectFile)Project).Tables["数量计算表"] as QuantityComputeTable;
-				FormulaComputeTable dtForm = ((ProjectFile)Project).Tables["公式计算表"] as FormulaComputeTable;
-				AmortizeTable amortize = ((ProjectFile)Project).Tables["摊销表"] as AmortizeTable;
+				RationComputeTable dtRati = Project.Tables["定额计算表"] as RationComputeTable;
+				QuantityComputeTable dtQuan = Project.Tables["数量计算表"] as QuantityComputeTable;
+				FormulaComputeTable dtForm = Project.Tables["公式计算表"] as FormulaComputeTable;
+				AmortizeTable amortize = Project.Tables["摊销表"] as AmortizeTable;
 
 				if (dtRati != null)
 				{
