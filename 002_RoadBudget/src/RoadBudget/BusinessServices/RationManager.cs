@@ -88,10 +88,7 @@ namespace RoadBudget.BusinessServices
 			string	targetFile	= file.Tables["价格属性"].Rows[0]["定额文件"].ToString();
 
 			DBConnectionManager manager = new DBConnectionManager();
-			string	connectionString = manager.GetConnectionString(targetFile);
-
-
-			return	connectionString;
+			return	manager.GetConnectionString(targetFile);
 		}
 		/// <summary>
 		/// 获得定额文件连接字符串
@@ -105,10 +102,7 @@ namespace RoadBudget.BusinessServices
 			string	targetFile	=	file.Tables["工程属性"].Rows[0]["定额文件"].ToString();
 			
 			DBConnectionManager		manager	=	new DBConnectionManager();
-			string					connectionString	=	manager.GetConnectionString(targetFile);
-
-
-			return	connectionString;
+			return	manager.GetConnectionString(targetFile);
 		}
 		public	string					GetRationProjectNameByNo(string rationNo)
 		{
