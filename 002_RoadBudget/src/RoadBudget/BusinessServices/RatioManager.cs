@@ -309,8 +309,7 @@ namespace RoadBudget.BusinessServices
         {
             if (year <= 1996)
                 return 1;
-            double factor = Math.Pow((1 + ratio), (year - 1996));
-            return factor;
+            return Math.Pow((1 + ratio), (year - 1996));
         }
 
         /// <summary>
