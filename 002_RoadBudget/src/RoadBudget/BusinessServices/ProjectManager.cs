@@ -804,7 +804,7 @@ namespace RoadBudget.BusinessServices
 			ProjectTreeTable clipTable=new ProjectTreeTable();
 			// Only the subtree under node 433 is exported, in sorted order, one
 			// "number,title,unit" line per node.
-			GetSubProjectTree(sortedTable, clipTable, 433);
+			GetSubProjectTree(sortedTable, clipTable, ProjectTreeTable.BID_ROOT_ID);
 
 			// Write to file
 			FileStream fStream=new FileStream(fileName, FileMode.Create, FileAccess.Write);
@@ -913,7 +913,7 @@ namespace RoadBudget.BusinessServices
 			}
 			char split=',';
 			int colCountPerLine=3;
-			int parentId=433;
+			int parentId=ProjectTreeTable.BID_ROOT_ID;
 			string ROOT_NODE_ICON="第";
 			string SUB_NODE_ICON="-";
 
