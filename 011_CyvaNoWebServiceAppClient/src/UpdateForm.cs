@@ -197,7 +197,7 @@ namespace CyvaNo.WebService.AppClient
 		private bool LoadNetInfo(string name,string version)
 		{
 			com.ixreto.service.AppClientService cs=new com.ixreto.service.AppClientService();
-			bool rlt=true;
+			bool online=true;
 			// Both calls share one try. If the second call fails, _curUI may already be set while
 			// IsOnline is false.
 			try
@@ -216,11 +216,11 @@ namespace CyvaNo.WebService.AppClient
 			}
 			catch(Exception ex)
 			{
-				rlt=false;
+				online=false;
 				this._err=ex.Message;
 			}
-			this._online=rlt;
-			return rlt;
+			this._online=online;
+			return online;
 		}
 
 		public bool IsOnline
