@@ -54,9 +54,9 @@ namespace RoadBudget.BusinessObjects
 			solutionColumns.Add(CHECKER_FIELD, typeof(string));
 			this.Tables.Add(solutionTable);
 
-			this.Tables.Add((DataTable)new ResourceCategoryTable());
-			this.Tables.Add((DataTable)new ResourceTable());
-			this.Tables.Add((DataTable)new FileCollectionTable());
+			this.Tables.Add(new ResourceCategoryTable());
+			this.Tables.Add(new ResourceTable());
+			this.Tables.Add(new FileCollectionTable());
 
 			// Handlers are looked up by table name, so the resource and file-list tables must keep
 			// the names "资源" and "文件集合" or these lookups return null.

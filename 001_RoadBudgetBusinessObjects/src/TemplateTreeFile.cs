@@ -28,7 +28,7 @@ namespace RoadBudget.BusinessObjects
 
 		private void BuildDataTables()
 		{
-			this.Tables.Add((DataTable)new TemplateTreeTable());
+			this.Tables.Add(new TemplateTreeTable());
 		}
 
 		#endregion // 构造析构函数		

@@ -30,7 +30,7 @@ namespace RoadBudget.BusinessObjects
 
 		private void BuildDataTables()
 		{
-			this.Tables.Add((DataTable)new ValueTable());
+			this.Tables.Add(new ValueTable());
 		}
 
 		#endregion // 构造析构函数
