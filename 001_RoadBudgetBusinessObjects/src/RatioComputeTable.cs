@@ -186,13 +186,13 @@ namespace RoadBudget.BusinessObjects
         /// </summary>
         private double GetCellValue(object o)
         {
-            double v = (double)0;
+            double v = 0;
             try
             {
                 v = System.Convert.ToDouble(o);
             }catch
             {
-                v = (double)0;
+                v = 0;
             }
             return v;
         }

@@ -20,14 +20,14 @@ namespace RoadBudget.BusinessObjects
 
 		////////////////////////////////////////////////////////////////////////////////
 		//// Fields
-        double _humanQuantity = (double)0;          //总用工数
-        double _rationHumanFee = (double)0;         //人工费
-        double _rationMaterialFee = (double)0;      //材料费
-        double _rationMachineFee = (double)0;       //机械费
+        double _humanQuantity = 0;                  //总用工数
+        double _rationHumanFee = 0;                 //人工费
+        double _rationMaterialFee = 0;              //材料费
+        double _rationMachineFee = 0;               //机械费
 
-        double _budgetHumanFee = (double)0;         //人工费
-        double _budgetMaterialFee = (double)0;      //材料费
-        double _budgetMachineFee = (double)0;       //机械费
+        double _budgetHumanFee = 0;                 //人工费
+        double _budgetMaterialFee = 0;              //材料费
+        double _budgetMachineFee = 0;               //机械费
         
         ArrayList _observers;
 

@@ -109,10 +109,10 @@ namespace RoadBudget.BusinessObjects
         /// </summary>
         public double GetConstructManagementFee(string standard, double rationConstructfee)
         {
-            double fee = (double)0;
-            double lowerLimit = (double)0;
-            double upperLimit = (double)0;
-            double ratio = (double)0;
+            double fee = 0;
+            double lowerLimit = 0;
+            double upperLimit = 0;
+            double ratio = 0;
 
             // Converts to units of 10,000 to match the bracket bounds.
             double limitcost = rationConstructfee / 10000;
