@@ -49,8 +49,7 @@ namespace RoadBudget.BusinessObjects
 			ITypeDescriptorContext context)
 		{
 			// Exclusive is true, so a typed value outside this list is rejected.
-			StandardValuesCollection svc = new StandardValuesCollection(_values);
-			return svc;		
+			return new StandardValuesCollection(_values);
 		}
 
 

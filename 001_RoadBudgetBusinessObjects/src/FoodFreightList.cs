@@ -38,8 +38,7 @@ namespace RoadBudget.BusinessObjects
 		public override StandardValuesCollection GetStandardValues(
 			ITypeDescriptorContext context)
 		{
-			StandardValuesCollection svc = new StandardValuesCollection(_values);
-			return svc;		
+			return new StandardValuesCollection(_values);
 		}
 
 

@@ -44,8 +44,7 @@ namespace RoadBudget.BusinessObjects
 			ITypeDescriptorContext context)
 		{
 			// Exclusive, so only these three strings are accepted.
-			StandardValuesCollection svc = new StandardValuesCollection(_values);
-			return svc;		
+			return new StandardValuesCollection(_values);
 		}
 
 

@@ -45,8 +45,7 @@ namespace RoadBudget.BusinessObjects
 			ITypeDescriptorContext context)
 		{
 			// Exclusive, so any other typed grade is rejected.
-			StandardValuesCollection svc = new StandardValuesCollection(_values);
-			return svc;		
+			return new StandardValuesCollection(_values);
 		}
 
 
