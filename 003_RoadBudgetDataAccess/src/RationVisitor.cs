@@ -217,9 +217,7 @@ namespace RoadBudget.DataAccess
 				connection.Close();
 				// On a missing row, value is null and this throws. The catch below turns that into
 				// an empty string.
-				string result = value.ToString();
-
-				return result;
+				return value.ToString();
 			} catch {
 				return string.Empty;
 			}

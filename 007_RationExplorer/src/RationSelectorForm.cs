@@ -245,9 +245,7 @@ namespace RationExplorer
 
 				// 排序方式
 				string sortExpression = "定额代号";
-				DataView view = new DataView(this._rationTable,filterExpression,sortExpression,DataViewRowState.CurrentRows);
-
-				return view;
+				return new DataView(this._rationTable,filterExpression,sortExpression,DataViewRowState.CurrentRows);
 			}
 
 			return null;

@@ -86,8 +86,7 @@ namespace RationExplorer.Objects
             }
             // Base price is the sum of the three shares, e.g. 120.5 + 300 + 79.5 gives 500.00.
             double RATIONFEE = LABOURFEE + MATERFEE + MACHINEFEE;
-            string result = "定额基价：" + RATIONFEE.ToString("F2") + "    其中人工费：" + LABOURFEE.ToString("F2") + "    材料费：" + MATERFEE.ToString("F2") + "     机械费：" + MACHINEFEE.ToString("F2");
-            return result;
+            return "定额基价：" + RATIONFEE.ToString("F2") + "    其中人工费：" + LABOURFEE.ToString("F2") + "    材料费：" + MATERFEE.ToString("F2") + "     机械费：" + MACHINEFEE.ToString("F2");
         }
     }
 }

@@ -511,7 +511,7 @@ namespace CyvaNo.RoadBudgetApp.Controls
 			{
 				// Values use ToString in the current culture, and import reads the same layout
 				// back by position.
-				string result = row[TableYLF.FIELD_SYMBOL].ToString() + "," 
+				return row[TableYLF.FIELD_SYMBOL].ToString() + "," 
 							  + row[TableYLF.FIELD_YLF].ToString() + ","
 							  + row[TableYLF.FIELD_SYS].ToString() + "," 
 							  + row[TableYLF.FIELD_YLFJL].ToString() + ","
@@ -519,7 +519,6 @@ namespace CyvaNo.RoadBudgetApp.Controls
 							  + row[TableYLF.FIELD_MONTH].ToString() + ","
 							  + row[TableYLF.FIELD_TB].ToString() + ","
 							  + row[TableYLF.FIELD_SUM].ToString() ;
-				return result;
 			}
 
 			#endregion

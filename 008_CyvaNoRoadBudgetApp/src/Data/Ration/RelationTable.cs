@@ -123,8 +123,7 @@ namespace CyvaNo.RoadBudgetApp.Data.Ration
             String expression = "LKEY='" + (LKEY ?? string.Empty).Replace("'", "''") + "'";
             // The view shows current rows only, so rows marked deleted but not yet accepted are
             // left out.
-            DataView view = new DataView(this, expression, string.Empty, DataViewRowState.CurrentRows);
-            return view;
+            return new DataView(this, expression, string.Empty, DataViewRowState.CurrentRows);
         }
         // 通过左主键获取关系集对象(集合)
         public RelationObjectCollection GetObjectsByLeftKey(string LKEY)
