@@ -445,18 +445,18 @@ namespace CyvaNo.RoadBudgetApp.Controls
 				// though it is not read.
 				if( values.Length<8 ) return;
 				
-				DataRow row = table.GetRowBySymbol(values[0]);
+				DataRow row = table.GetRowBySymbol(values[YLF_VALUE.Symbol]);
 				if( row!=null )
 				{
 					// Matching a symbol marks the machine as in use, so it appears in the main
 					// grid.
 					row[TableYLF.FIELD_FLAT] = 1;
-					row[TableYLF.FIELD_MONTH]	= AppHelper.ConvertToDouble(values[5]);
-					row[TableYLF.FIELD_YLF]		= AppHelper.ConvertToDouble(values[1]);
-					row[TableYLF.FIELD_YLFJL]	= AppHelper.ConvertToDouble(values[3]);
-					row[TableYLF.FIELD_SYS]		= AppHelper.ConvertToDouble(values[2]);
-					row[TableYLF.FIELD_SYSJL]	= AppHelper.ConvertToDouble(values[4]);
-					row[TableYLF.FIELD_TB]		= AppHelper.ConvertToDouble(values[6]);
+					row[TableYLF.FIELD_MONTH]	= AppHelper.ConvertToDouble(values[YLF_VALUE.MONTH]);
+					row[TableYLF.FIELD_YLF]		= AppHelper.ConvertToDouble(values[YLF_VALUE.YLF]);
+					row[TableYLF.FIELD_YLFJL]	= AppHelper.ConvertToDouble(values[YLF_VALUE.YLFJL]);
+					row[TableYLF.FIELD_SYS]		= AppHelper.ConvertToDouble(values[YLF_VALUE.SYS]);
+					row[TableYLF.FIELD_SYSJL]	= AppHelper.ConvertToDouble(values[YLF_VALUE.SYSJL]);
+					row[TableYLF.FIELD_TB]		= AppHelper.ConvertToDouble(values[YLF_VALUE.TB]);
 				}
 			}
 
