@@ -111,7 +111,7 @@ namespace RoadBudget.BusinessObjects
             // User-added rows get ids from 500 upward, above the highest standard-item id, so the
             // two ranges never collide. Rows loaded with explicit ids keep them.
             c[ID_FIELD].AutoIncrement = true;
-            c[ID_FIELD].AutoIncrementSeed = 500;
+            c[ID_FIELD].AutoIncrementSeed = MAX_STANDARD_ITEM;
 
             this.PrimaryKey = new DataColumn[] { c[ID_FIELD] };
         }
