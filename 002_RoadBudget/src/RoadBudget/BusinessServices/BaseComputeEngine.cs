@@ -88,6 +88,32 @@ namespace RoadBudget.BusinessServices
 				tempRow["数量"]=tempRow["数量1"];
 			}
 		}
+
+		/// <summary>
+		/// 把定义表复制到工程数据库的计算表中: reloads ValueTable from Templates\VariableTable.xml, so
+		/// values left from an earlier run, such as the labour quantity in row 9, start again from
+		/// the template. Formulas refer to its rows by index.
+		/// </summary>
+		protected void LoadVariableTable()
+		{
+			if(_project==null)
+				return;
+			try
+			{
+				string fileName=TracerConfiguration.AppRoot+@"\Templates\VariableTable.xml";
+				XmlFile file=new XmlFileManager().Open(new VariableTableFile(),fileName);
+				DataTable table=_project.Tables["ValueTable"];
+				table.Rows.Clear();
+				foreach(DataRow row in file.Tables["ValueTable"].Rows)
+					table.Rows.Add(row.ItemArray);
+				table.AcceptChanges();
+			}
+			catch(Exception ex)
+			{
+				string tempMessage="计算第一部分变量表时发生错误,错误信息：";
+				TracerLog.WriteError(tempMessage+ex.Message);
+			}
+		}
 		
 		/// <summary>
 		/// Refresh the fee ratios in 定额计算表 and 数量单价计算表

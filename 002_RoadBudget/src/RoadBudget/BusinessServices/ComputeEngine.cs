@@ -44,7 +44,7 @@ namespace RoadBudget.BusinessServices
             // The variable table is rebuilt from the template before the ration pass, because
             // ComputeRationTable adds each ration's HumanQuantity onto row 9 of that table; its
             // sums are taken after the ration and quantity passes, from the rows they priced.
-            FillVariableTable(false);
+            LoadVariableTable();
             RefreshRatios();
             if (!ComputeRationTable())
                 return false;
@@ -52,7 +52,7 @@ namespace RoadBudget.BusinessServices
             if (!ComputeQuantityTable())
                 return false;
 
-            FillVariableTable(true);
+            FillVariableTable();
 
             // Formulas and the tree run twice. ComputeProjectTree writes sums[3] into row 8 of
             // ValueTable, and formulas that read that row get the current total only on the second
@@ -214,11 +214,11 @@ namespace RoadBudget.BusinessServices
         }
 
         /// <summary>
-        /// Without sums, reloads ValueTable from the template; with sums, writes part-one totals,
-        /// the management fee and the price-escalation allowance into fixed row positions.
-        /// Formulas refer to these rows by index, so the template's row order must not change.
+        /// Writes part-one totals, the management fee and the price-escalation allowance into
+        /// fixed row positions of ValueTable. Formulas refer to these rows by index, so the
+        /// template's row order must not change.
         /// </summary>
-        private void FillVariableTable(bool sums)
+        private void FillVariableTable()
         {
             if (Project == null)
             {
@@ -227,22 +227,8 @@ namespace RoadBudget.BusinessServices
             XmlFileManager manager = new XmlFileManager();
             try
             {
-                string fileName = TracerConfiguration.AppRoot+ "\\Templates\\VariableTable.xml";
                 XmlFile file = null;
                 DataTable table = this.Project.Tables["ValueTable"];
-                if (!sums)
-                {
-                    file = manager.Open(new RoadBudget.BusinessObjects.VariableTableFile(),fileName);
-                    CalculatorControl.ValueTable valueTable = file.Tables["ValueTable"] as CalculatorControl.ValueTable;
-                    table.Rows.Clear();
-                    foreach (DataRow row in valueTable.Rows)
-                    {
-                        table.Rows.Add(row.ItemArray);
-                    }
-                    table.AcceptChanges();
-                    return;
-                }
-
                 DataTable rationTable = this.Project.Tables["定额计算表"];
                 DataTable quantityTable = this.Project.Tables["数量计算表"];
                 double workTable = 0;
@@ -301,7 +287,7 @@ namespace RoadBudget.BusinessServices
 
                 //计算建设单位管理费
                 DataRow projectProperty = this.Project.Tables["工程属性"].Rows[0];
-                fileName = TracerConfiguration.AppRoot + "\\Templates\\ConstructManagementRatio.xml";
+                string fileName = TracerConfiguration.AppRoot + "\\Templates\\ConstructManagementRatio.xml";
                 file = manager.Open(new FileConstructManagementRatio(),fileName);
                 TableConstructManagementRatio ratioTable = file.Tables["建设单位管理费费率表"] as TableConstructManagementRatio;
                 string methodName = projectProperty["建管费累进办法"].ToString();

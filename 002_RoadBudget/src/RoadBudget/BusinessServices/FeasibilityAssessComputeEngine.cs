@@ -213,9 +213,9 @@ namespace RoadBudget.BusinessServices
 
         #region ---更新第一部分变量表信息---
         /// <summary>
-        /// 计算可行性研究估算报告表的的第一部分费用: without sums the template rows, with sums the totals
+        /// 计算可行性研究估算报告表的的第一部分费用
         /// </summary>
-        private void FillVariableTable(bool sums)
+        private void FillVariableTable()
         {
             if (Project == null)
             {
@@ -225,24 +225,9 @@ namespace RoadBudget.BusinessServices
             XmlFileManager manager = new XmlFileManager();
             try
             {
-                string FilePath = TracerConfiguration.AppRoot + "\\Templates\\VariableTable.xml";
                 XmlFile file = null;
                 //保存第一部分费用计算表到工程数据集
                 DataTable table = Project.Tables["ValueTable"];
-                // The template rows replace the project's variable table positionally; every later
-                // index (0-11) assumes the template keeps that row order.
-                if (!sums)
-                {
-                    file = manager.Open(new VariableTableFile(), FilePath);
-                    CalculatorControl.ValueTable ValueTable = file.Tables["ValueTable"] as CalculatorControl.ValueTable;
-                    table.Rows.Clear();
-                    foreach (DataRow row in ValueTable.Rows)
-                    {
-                        table.Rows.Add(row.ItemArray);
-                    }
-                    table.AcceptChanges();
-                    return;
-                }
                 //从各种费用表中读取数据显示到第一部分费用计算表
                 DataTable rationtable = Project.Tables["定额计算表"];
                 DataTable quantitytable = Project.Tables["数量计算表"];
@@ -302,7 +287,7 @@ namespace RoadBudget.BusinessServices
                 table.Rows[7][1] = totalValue1;
                 //计算建设单位管理费
                 DataRow projectrow = Project.Tables["工程属性"].Rows[0];
-                FilePath = TracerConfiguration.AppRoot + "\\Templates\\ConstructManagementRatio.xml";
+                string FilePath = TracerConfiguration.AppRoot + "\\Templates\\ConstructManagementRatio.xml";
                 file = manager.Open(new FileConstructManagementRatio(), FilePath);
                 TableConstructManagementRatio ratioTable = file.Tables["建设单位管理费费率表"] as TableConstructManagementRatio;
                 string buildedType = projectrow["建管费累进办法"].ToString();
@@ -812,7 +797,7 @@ namespace RoadBudget.BusinessServices
             // The variable table is rebuilt from the template before the ration table is priced,
             // so row 9 starts from its template value and ComputeRationTable then adds each
             // ration's labour quantity to it; its sums are taken after the quantity pass.
-            FillVariableTable(false);
+            LoadVariableTable();
             RefreshRatios();
             if (!ComputeRationTable())
             {
@@ -822,7 +807,7 @@ namespace RoadBudget.BusinessServices
             {
                 return false;
             }
-            FillVariableTable(true); //第一部分计算。
+            FillVariableTable(); //第一部分计算。
             if (!ComputeFormulaTable())
             {
                 return false;

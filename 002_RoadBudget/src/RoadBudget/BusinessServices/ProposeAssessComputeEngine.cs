@@ -55,7 +55,7 @@ namespace RoadBudget.BusinessServices{
 						row["定额单价"] = ration.RationHumanFee + ration.RationMachineFee + ration.RationMaterialFee;
 
 						// Slot 9 accumulates the labour quantity across all work lines. It relies
-						// on FillVariableTable having reset the table from the template
+						// on LoadVariableTable having reset the table from the template
 						// beforehand.
 						dtValue.Rows[9][1] = ConvertDoubleType(dtValue.Rows[9][1]) + ration.HumanQuantity;
 					}
@@ -111,8 +111,8 @@ namespace RoadBudget.BusinessServices{
 			}
 			return true;
 		}
-		//计算第一部分：建筑安装工程费 (without sums the template rows, with sums the totals)
-		private void FillVariableTable(bool sums)
+		//计算第一部分：建筑安装工程费
+		private void FillVariableTable()
 		{
 			if (Project == null)
 			{
@@ -121,28 +121,9 @@ namespace RoadBudget.BusinessServices{
 			XmlFileManager xmlMgr = new XmlFileManager();
 			try
 			{
-				string filePath = TracerConfiguration.AppRoot + @"\Templates\VariableTable.xml";
 				XmlFile xmlFile = null;
 				//复制参数表
 				DataTable dtValueTable = Project.Tables["ValueTable"];
-				// The ValueTable is rebuilt from the template on every run, so any values left
-				// from an earlier calculation, including slot 9, start again from the template.
-				if (!sums)
-				{
-					ValueTable variablesTable = null;
-					xmlFile = xmlMgr.Open(new VariableTableFile(), filePath);
-					if (xmlFile != null)
-					{
-						variablesTable = xmlFile.Tables["ValueTable"] as ValueTable;
-					}
-					dtValueTable.Rows.Clear();
-					foreach (DataRow rowValueItem in variablesTable.Rows)
-					{
-						dtValueTable.Rows.Add(rowValueItem.ItemArray);
-					}
-					dtValueTable.AcceptChanges();
-					return;
-				}
 
 				DataTable dtRation = Project.Tables["定额计算表"];
 				DataTable dtFormula = Project.Tables["数量计算表"];
@@ -202,7 +183,7 @@ namespace RoadBudget.BusinessServices{
 
 				//计算建设单位管理费
 				DataRow rowProject = Project.Tables["工程属性"].Rows[0];
-				filePath = TracerConfiguration.AppRoot + @"\Templates\ConstructManagementRatio.xml";
+				string filePath = TracerConfiguration.AppRoot + @"\Templates\ConstructManagementRatio.xml";
 				xmlFile = xmlMgr.Open(new FileConstructManagementRatio(), filePath);
 				TableConstructManagementRatio gljRatioTable = null;
 				if (xmlFile != null)
@@ -629,13 +610,13 @@ namespace RoadBudget.BusinessServices{
 			//统计树的节点数量
 			CalculateProjectTreeQuantity(Project.Tables["工程树"] );
 			//填充变量表,在这里 关联到费率重计算; its sums are taken after the ration pass
-			FillVariableTable(false);
+			LoadVariableTable();
 			// Ratios must be refreshed before the work lines are priced, so that they use the
 			// current rates.
 			RefreshRatios();
 			//计算定额计算表和公式计算表
 			if (!ComputeRationTable()) { return false; }
-			FillVariableTable(true);
+			FillVariableTable();
 			if (!ComputeFormulaTable()) { return false; }
 			//计算工程树
 			ComputeProjectTree();

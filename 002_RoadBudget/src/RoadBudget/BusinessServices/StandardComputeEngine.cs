@@ -522,9 +522,9 @@ namespace RoadBudget.BusinessServices
 		}
 
 		/// <summary>
-		/// 填充变量表: without sums the template rows, with sums the part-one totals
+		/// 填充变量表的第一部分合计
 		/// </summary>
-		private void FillVariableTable(bool sums)
+		private void FillVariableTable()
 		{
 			if (Project == null)
 				return;
@@ -533,24 +533,9 @@ namespace RoadBudget.BusinessServices
 
 			try
 			{
-				string strFile = TracerConfiguration.AppRoot + @"\Templates\VariableTable.xml";
 				XmlFile dataFile = null;
 
-				// 把定义表复制到工程数据库的计算表中
 				DataTable tableValue = Project.Tables["ValueTable"];
-				if (!sums)
-				{
-					dataFile = xmlFile.Open(new VariableTableFile(), strFile);
-					CalculatorControl.ValueTable valueTable = dataFile.Tables["ValueTable"] as CalculatorControl.ValueTable;
-					tableValue.Rows.Clear();
-					foreach (DataRow dataRow in valueTable.Rows)
-					{
-						tableValue.Rows.Add(dataRow.ItemArray);
-					}
-					tableValue.AcceptChanges();
-					return;
-				}
-
 
 				// 读取工程树，统计变量所需要的数值
 				DataTable dtRatio = Project.Tables["定额计算表"];
@@ -617,7 +602,7 @@ namespace RoadBudget.BusinessServices
 				#region 建管费计算
 				DataRow drProperty = Project.Tables["工程属性"].Rows[0];
 				// 事先把费率表添加到变量表中
-				strFile = TracerConfiguration.AppRoot + @"\Templates\ConstructManagementRatio.xml";
+				string strFile = TracerConfiguration.AppRoot + @"\Templates\ConstructManagementRatio.xml";
 				dataFile = xmlFile.Open(new FileConstructManagementRatio(), strFile);
 				TableConstructManagementRatio cmr = dataFile.Tables["建设单位管理费费率表"] as TableConstructManagementRatio;
 				string ruleName = drProperty["建管费累进办法"].ToString();
@@ -1040,7 +1025,7 @@ namespace RoadBudget.BusinessServices
 
 			// 读取变量表
 			// 有的公式计算表引用了变量，所以在这里提前填充变量表.但在变量表中填充各项数值必须在计算所有表的费用之后.
-			FillVariableTable(false);
+			LoadVariableTable();
 
 			// 根据计算前的费率计算模式重新读取费率表
 			RefreshRatios();
@@ -1054,7 +1039,7 @@ namespace RoadBudget.BusinessServices
 				return false;
 
 			// 填充变量表的各项数值
-			FillVariableTable(true);
+			FillVariableTable();
 
 			// 计算公式计算表
 			if ((ComputeFormulaTable()) == false)
