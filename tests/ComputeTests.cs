@@ -108,6 +108,20 @@ namespace RoadBudget.Tests
 			Assert.True(BudgetHost.Compute(solution, Project(solution)));
 			Assert.Equal(engine, solution.ComputeEngine.GetType().Name);
 			Assert.Equal(expected, Amount(Project(solution), total), 2);
+
+			// a formula naming no variable, or a template that can't be read, fails the compute
+			DataRow formula = Project(solution).Tables["公式计算表"].Rows[0];
+			object text = formula["计算公式"];
+			formula["计算公式"] = "{无此变量}*2";
+			Assert.False(BudgetHost.Compute(solution, Project(solution)));
+			formula["计算公式"] = text;
+			foreach (string name in new[] { "VariableTable.xml", "ConstructManagementRatio.xml" })
+			{
+				string template = Path.Combine(TestRoot.Path, "Templates", name);
+				File.Move(template, template + ".off");
+				try { Assert.False(BudgetHost.Compute(solution, Project(solution))); }
+				finally { File.Move(template + ".off", template); }
+			}
 		}
 
 		[Fact]

@@ -92,12 +92,13 @@ namespace RoadBudget.BusinessServices
 		/// <summary>
 		/// 把定义表复制到工程数据库的计算表中: reloads ValueTable from Templates\VariableTable.xml, so
 		/// values left from an earlier run, such as the labour quantity in row 9, start again from
-		/// the template. Formulas refer to its rows by index.
+		/// the template. Formulas refer to its rows by index. Returns false when the template
+		/// cannot be read.
 		/// </summary>
-		protected void LoadVariableTable()
+		protected bool LoadVariableTable()
 		{
 			if(_project==null)
-				return;
+				return false;
 			try
 			{
 				string fileName=TracerConfiguration.AppRoot+@"\Templates\VariableTable.xml";
@@ -112,7 +113,9 @@ namespace RoadBudget.BusinessServices
 			{
 				string tempMessage="计算第一部分变量表时发生错误,错误信息：";
 				TracerLog.WriteError(tempMessage+ex.Message);
+				return false;
 			}
+			return true;
 		}
 		
 		/// <summary>

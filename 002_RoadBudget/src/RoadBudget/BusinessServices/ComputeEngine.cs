@@ -44,7 +44,8 @@ namespace RoadBudget.BusinessServices
             // The variable table is rebuilt from the template before the ration pass, because
             // ComputeRationTable adds each ration's HumanQuantity onto row 9 of that table; its
             // sums are taken after the ration and quantity passes, from the rows they priced.
-            LoadVariableTable();
+            if (!LoadVariableTable())
+                return false;
             RefreshRatios();
             if (!ComputeRationTable())
                 return false;
@@ -52,7 +53,8 @@ namespace RoadBudget.BusinessServices
             if (!ComputeQuantityTable())
                 return false;
 
-            FillVariableTable();
+            if (!FillVariableTable())
+                return false;
 
             // Formulas and the tree run twice. ComputeProjectTree writes sums[3] into row 8 of
             // ValueTable, and formulas that read that row get the current total only on the second
@@ -60,13 +62,15 @@ namespace RoadBudget.BusinessServices
             if (!ComputeFormulaTable())
                 return false;
 
-            ComputeProjectTree();
+            if (!ComputeProjectTree())
+                return false;
 
             // The second tree pass then folds the corrected formula amounts into the node totals.
             if (!ComputeFormulaTable())
                 return false;
 
-            ComputeProjectTree();
+            if (!ComputeProjectTree())
+                return false;
             Project.AcceptChanges();
             return true;
             }
@@ -183,7 +187,8 @@ namespace RoadBudget.BusinessServices
         }
 
         /// <summary>
-        /// Evaluates every 计算公式 against ValueTable and stores the result in 金额.
+        /// Evaluates every 计算公式 against ValueTable and stores the result in 金额. Returns false
+        /// as soon as a formula cannot be evaluated.
         /// </summary>
         private bool ComputeFormulaTable()
         {
@@ -201,6 +206,8 @@ namespace RoadBudget.BusinessServices
                 {
                     string formula = row["计算公式"].ToString();
                     double result = CalculatorControl.Calculate(valueTable,formula, ref formulaError, ref errorInfo);
+                    if (formulaError)
+                        throw new Exception(errorInfo);
                     row["金额"] = result;
                 }
             }
@@ -216,13 +223,14 @@ namespace RoadBudget.BusinessServices
         /// <summary>
         /// Writes part-one totals, the management fee and the price-escalation allowance into
         /// fixed row positions of ValueTable. Formulas refer to these rows by index, so the
-        /// template's row order must not change.
+        /// template's row order must not change. Returns false when a sum or the fee template
+        /// cannot be read.
         /// </summary>
-        private void FillVariableTable()
+        private bool FillVariableTable()
         {
             if (Project == null)
             {
-                return;
+                return false;
             }
             XmlFileManager manager = new XmlFileManager();
             try
@@ -314,15 +322,16 @@ namespace RoadBudget.BusinessServices
             {
                 string message = "计算第一部分变量表时发生错误,错误信息：";
                 TracerLog.WriteError(message + e.Message);
+                return false;
             }
-
+            return true;
         }
 
         /// <summary>
         /// Only leaf nodes get amounts from the detail tables here. Parent nodes are filled by
-        /// summing in CalculateProjectTree.
+        /// summing in CalculateProjectTree. Returns false when the tree cannot be summed.
         /// </summary>
-        private void ComputeProjectTree()
+        private bool ComputeProjectTree()
         {
             try
             {
@@ -355,7 +364,9 @@ namespace RoadBudget.BusinessServices
             {
                 string message = "统计工程树节点金额时发生错误,错误信息：";
                 TracerLog.WriteError(message + e.Message);
+                return false;
             }
+            return true;
         }
 
         /// <summary>

@@ -193,9 +193,11 @@ namespace RoadBudget.BusinessServices
                 foreach (DataRow row in table.Rows)
                 {
                     string Expression = row["计算公式"].ToString();
-                    // haveError and errorMessage are shared across all rows and never reset or
-                    // checked, so a formula error still writes the returned value into 金额.
+                    // A formula that cannot be evaluated stops the pass, and its row keeps its
+                    // old 金额.
                     double value = CalculatorControl.Calculate(valuetable, Expression, ref haveError, ref errorMessage);
+                    if (haveError)
+                        throw new Exception(errorMessage);
                     row["金额"] = value;
                 }
             }
@@ -215,11 +217,12 @@ namespace RoadBudget.BusinessServices
         /// <summary>
         /// 计算可行性研究估算报告表的的第一部分费用
         /// </summary>
-        private void FillVariableTable()
+        /// <returns>计算是否成功</returns>
+        private bool FillVariableTable()
         {
             if (Project == null)
             {
-                return;
+                return false;
             }
             //加载第一部分费用计算表
             XmlFileManager manager = new XmlFileManager();
@@ -319,10 +322,12 @@ namespace RoadBudget.BusinessServices
             catch (Exception e)
             {
                 string message = "计算第一部分变量表时发生错误,错误信息：";
-                // Errors here are logged and swallowed; the variable table may be left with only
-                // the template rows or partial totals.
+                // The error is logged and the compute stops; the variable table may be left with
+                // only the template rows or partial totals.
                 TracerLog.WriteError(message + e.Message);
+                return false;
             }
+            return true;
         }
         #endregion
 
@@ -330,7 +335,8 @@ namespace RoadBudget.BusinessServices
         /// <summary>
         /// 计算工程树的费用
         /// </summary>
-        private void ComputeProjectTree()
+        /// <returns>计算是否成功</returns>
+        private bool ComputeProjectTree()
         {
             try
             {
@@ -369,7 +375,9 @@ namespace RoadBudget.BusinessServices
             {
                 string message = "统计工程树节点金额时发生错误,错误信息：";
                 TracerLog.WriteError(message + e.Message);
+                return false;
             }
+            return true;
         }
 
         /// <summary>
@@ -797,7 +805,10 @@ namespace RoadBudget.BusinessServices
             // The variable table is rebuilt from the template before the ration table is priced,
             // so row 9 starts from its template value and ComputeRationTable then adds each
             // ration's labour quantity to it; its sums are taken after the quantity pass.
-            LoadVariableTable();
+            if (!LoadVariableTable())
+            {
+                return false;
+            }
             RefreshRatios();
             if (!ComputeRationTable())
             {
@@ -807,7 +818,10 @@ namespace RoadBudget.BusinessServices
             {
                 return false;
             }
-            FillVariableTable(); //第一部分计算。
+            if (!FillVariableTable()) //第一部分计算。
+            {
+                return false;
+            }
             if (!ComputeFormulaTable())
             {
                 return false;
@@ -815,12 +829,18 @@ namespace RoadBudget.BusinessServices
             // The formula table is computed, the tree is rolled up, then both run again: formulas
             // that read variable-table cells written during the roll-up, such as row 8 set from
             // values[3], only see current values on the second pass.
-            ComputeProjectTree();
+            if (!ComputeProjectTree())
+            {
+                return false;
+            }
             if (!ComputeFormulaTable())
             {
                 return false;
             }
-            ComputeProjectTree();
+            if (!ComputeProjectTree())
+            {
+                return false;
+            }
             Project.AcceptChanges();
 
             return true;

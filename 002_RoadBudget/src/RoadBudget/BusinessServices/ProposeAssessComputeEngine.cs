@@ -99,6 +99,11 @@ namespace RoadBudget.BusinessServices{
 					formula = row["计算公式"].ToString();
 					//解析公式并返回价格
 					sum = CyvaNo.RoadBudgetApp.Controls.CalculatorControl.Calculate(variableTable, formula, ref isError, ref errString);
+					// 公式无法计算时停止计算
+					if (isError)
+					{
+						throw new Exception(errString);
+					}
 					// 把得到的价格放回数据行的金额字段
 					row["金额"] = sum;
 				}
@@ -112,11 +117,11 @@ namespace RoadBudget.BusinessServices{
 			return true;
 		}
 		//计算第一部分：建筑安装工程费
-		private void FillVariableTable()
+		private bool FillVariableTable()
 		{
 			if (Project == null)
 			{
-				return;
+				return false;
 			}
 			XmlFileManager xmlMgr = new XmlFileManager();
 			try
@@ -192,7 +197,7 @@ namespace RoadBudget.BusinessServices{
 				}
 				string ruleName = rowProject["建管费累进办法"].ToString();
 				// gljRatioTable is null when the template fails to open. The resulting exception
-				// is caught below and logged, and the remaining slots are then left unfilled.
+				// is caught below, logged and reported, and the remaining slots are left unfilled.
 				dtValueTable.Rows[10][1] = gljRatioTable.GetConstructManagementFee(ruleName, djTotal);
 				//计算涨价预备费
 				int round = 0;
@@ -221,10 +226,12 @@ namespace RoadBudget.BusinessServices{
 			{
 				string errorMessage = "计算第一部分变量表时发生错误,错误信息：";
 				TracerLog.WriteError(errorMessage + e.Message);
+				return false;
 			}
+			return true;
 		}
 		//计算工程树指标
-		private void ComputeProjectTree()
+		private bool ComputeProjectTree()
 		{
 			DataTable dt = Project.Tables["工程树"];
 			int itemId;
@@ -263,7 +270,9 @@ namespace RoadBudget.BusinessServices{
 			{
 				string errorMessage = "统计工程树节点金额时发生错误,错误信息：";
 				TracerLog.WriteError(errorMessage + e.Message);
+				return false;
 			}
+			return true;
 		}
 
 		//计算指定节点下的工程树费用，包括子节点
@@ -610,22 +619,22 @@ namespace RoadBudget.BusinessServices{
 			//统计树的节点数量
 			CalculateProjectTreeQuantity(Project.Tables["工程树"] );
 			//填充变量表,在这里 关联到费率重计算; its sums are taken after the ration pass
-			LoadVariableTable();
+			if (!LoadVariableTable()) { return false; }
 			// Ratios must be refreshed before the work lines are priced, so that they use the
 			// current rates.
 			RefreshRatios();
 			//计算定额计算表和公式计算表
 			if (!ComputeRationTable()) { return false; }
-			FillVariableTable();
+			if (!FillVariableTable()) { return false; }
 			if (!ComputeFormulaTable()) { return false; }
 			//计算工程树
-			ComputeProjectTree();
+			if (!ComputeProjectTree()) { return false; }
 
 			// The formula table is evaluated again after the tree totals exist, so formulas that
 			// read ValueTable slot 8 (set from the tree) see the current figure; the tree is then
 			// recomputed with the new amounts.
 			if (!ComputeFormulaTable()) { return false; }
-			ComputeProjectTree();
+			if (!ComputeProjectTree()) { return false; }
 			Project.AcceptChanges();
 			return true;
 			}

@@ -309,6 +309,9 @@ namespace RoadBudget.BusinessServices
 				{
 					string formula = dataRow["计算公式"].ToString();
 					double result = CalculatorControl.Calculate(valueTable, formula, ref isSucceed, ref errMessage);
+					// isSucceed is set when the formula fails; the pass stops there
+					if (isSucceed)
+						throw new Exception(errMessage);
 					dataRow["金额"] = result;
 				}
 			}
@@ -464,7 +467,8 @@ namespace RoadBudget.BusinessServices
 		/// 计算工程树节点的各项费用，主要是直接统计定额计算表和数量计算表的费用项，并加上计划利润和 施工技术装备费。
 		/// 工程树节点表是只具备树型层次的表，这张表中与效用有关的字段从数量计算表和定额计算表统计得到。
 		/// </summary>
-		private void ComputeProjectTree()
+		/// <returns>计算是否成功</returns>
+		private bool ComputeProjectTree()
 		{
 			try
 			{
@@ -518,16 +522,19 @@ namespace RoadBudget.BusinessServices
 			{
 				string msg = "统计工程树节点金额时发生错误,错误信息：";
 				TracerLog.WriteError(msg + ex.Message);
+				return false;
 			}
+			return true;
 		}
 
 		/// <summary>
 		/// 填充变量表的第一部分合计
 		/// </summary>
-		private void FillVariableTable()
+		/// <returns>计算是否成功</returns>
+		private bool FillVariableTable()
 		{
 			if (Project == null)
-				return;
+				return false;
 
 			XmlFileManager xmlFile = new XmlFileManager();
 
@@ -644,7 +651,9 @@ namespace RoadBudget.BusinessServices
 			{
 				string message = "计算第一部分变量表时发生错误,错误信息：";
 				TracerLog.WriteError(message + ex.Message);
+				return false;
 			}
+			return true;
 		}
 
 		/// <summary>
@@ -1025,7 +1034,8 @@ namespace RoadBudget.BusinessServices
 
 			// 读取变量表
 			// 有的公式计算表引用了变量，所以在这里提前填充变量表.但在变量表中填充各项数值必须在计算所有表的费用之后.
-			LoadVariableTable();
+			if ((LoadVariableTable()) == false)
+				return false;
 
 			// 根据计算前的费率计算模式重新读取费率表
 			RefreshRatios();
@@ -1039,20 +1049,23 @@ namespace RoadBudget.BusinessServices
 				return false;
 
 			// 填充变量表的各项数值
-			FillVariableTable();
+			if ((FillVariableTable()) == false)
+				return false;
 
 			// 计算公式计算表
 			if ((ComputeFormulaTable()) == false)
 				return false;
 
 			// 计算工程树
-			ComputeProjectTree();
+			if ((ComputeProjectTree()) == false)
+				return false;
 
 			// 重新计算公式计算表，因为要引用到定额和数量的费用,计算工程树也主要是要引用到公式表的金额
 			if ((ComputeFormulaTable()) == false)
 				return false;
 			// 如果要引用工程树的费用，再重新计算工程树一次
-			ComputeProjectTree();
+			if ((ComputeProjectTree()) == false)
+				return false;
 
 			Project.AcceptChanges();
 
