@@ -678,7 +678,7 @@ namespace RoadBudget.BusinessServices
                 projectrow["施工技术装备费"] = CalculateNodeValue(sort, "施工技术装备费"); ;
             }
             // The fee totals are taken from the direct children of node 1 only, and placed as
-            // amounts on the equipment-fee, profit and tax nodes (GUID2, GUID4, GUID3).
+            // amounts on the equipment-fee, profit and tax nodes (GUID2, GUID3, GUID4).
             string strFilter = "父序号=1";
             string strSum = "Sum(施工技术装备费)";
             vWorkFee = ConvertDoubleType(projecttable.Compute(strSum, strFilter));
@@ -750,7 +750,7 @@ namespace RoadBudget.BusinessServices
                 foreach (DataRow row in table.Rows)
                 {
                     // Every ration row takes 其他工程指标 from the first row of the estimate-rate table;
-                    // an empty table throws and is logged.
+                    // an empty table throws and is logged, and the rate events are switched back on.
                     DataRow found = assessTable.Rows[0];
                     row["其他工程指标"] = found["其他工程指标"];
                 }
@@ -785,6 +785,7 @@ namespace RoadBudget.BusinessServices
             }
             catch (Exception e)
             {
+                Ratio.SwitchEvents(true);
                 string message = "更新定额计算表和数量单价表中的取费综合费率发生错误,错误信息：";
                 TracerLog.WriteError(message + e.Message);
             }

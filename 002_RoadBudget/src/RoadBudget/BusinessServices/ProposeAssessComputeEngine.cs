@@ -60,9 +60,8 @@ namespace RoadBudget.BusinessServices{
 						dtValue.Rows[9][1] = ConvertDoubleType(dtValue.Rows[9][1]) + ration.HumanQuantity;
 					}
 					else {
-						// One work line that cannot be read or calculated stops the whole run, and
-						// rows already priced keep their new values. An exception, however, is
-						// only logged and the method still reports success.
+						// One work line that cannot be read or calculated stops the whole run, as an
+						// exception does, and rows already priced keep their new values.
 						return false;
 					}
 				}
@@ -584,7 +583,7 @@ namespace RoadBudget.BusinessServices{
 					return;
 				}
 				// Ratio events are switched off while values are copied and switched back on
-				// afterwards. If an exception occurs, they stay off.
+				// afterwards, also when an exception occurs.
 				Ratio.SwitchEvents(false);
 				DataTable dtProject = Project.Tables["定额计算表"];
 				DataTable dtRatio = Ratio.Tables["估算费率"];
@@ -605,6 +604,7 @@ namespace RoadBudget.BusinessServices{
 			}
 			catch (Exception e)
 			{
+				Ratio.SwitchEvents(true);
 				TracerLog.WriteError(e.Message);
 			}			
 		}
