@@ -217,6 +217,17 @@ namespace RoadBudget.Tests
 			file.GetRelationTable().AddRelation("I2", "G1", 4.5);
 			file.SaveData(path);
 
+			// a tree table of its own is saved and loaded more than once
+			TreeTable alone = new TreeTable();
+			alone.Rows.Add("R", "-1", "定额", 0, "", 0);
+			alone.Save(path + ".tree", "定额树");
+			alone.Save(path + ".tree", "定额树");
+			alone.Clear();
+			alone.Load(path + ".tree");
+			alone.Clear();
+			alone.Load(path + ".tree");
+			Assert.Equal("定额", alone.Rows.Cast<DataRow>().Single()[TreeTable.FIELD_TEXT]);
+
 			RationViewer viewer = new RationViewer();
 			using (Host(viewer))
 			{

@@ -75,9 +75,16 @@ namespace CyvaNo.RoadBudgetApp.Data.Ration
         {
             DataSet dataSet = new DataSet();
             // A DataTable can belong to only one DataSet, so this throws if the table is already
-            // inside one, for example RationFile.
+            // inside one, for example RationFile. The temporary DataSet lets it go once it is read.
             dataSet.Tables.Add(this);
-            dataSet.ReadXml(fileName, XmlReadMode.IgnoreSchema);
+            try
+            {
+                dataSet.ReadXml(fileName, XmlReadMode.IgnoreSchema);
+            }
+            finally
+            {
+                dataSet.Tables.Remove(this);
+            }
         }
         // 保存定额树
         public void Save(string fileName, string dataName)
@@ -86,10 +93,16 @@ namespace CyvaNo.RoadBudgetApp.Data.Ration
             // under the standard element name.
             this.TableName = TreeTable.TABLE_NAME;
             DataSet dataSet = new DataSet(dataName);
-            // The temporary DataSet takes over the table and keeps it afterwards, so adding the
-            // table to another DataSet later fails.
+            // The temporary DataSet holds the table only while it is written.
             dataSet.Tables.Add(this);
-            dataSet.WriteXml(fileName, XmlWriteMode.WriteSchema);
+            try
+            {
+                dataSet.WriteXml(fileName, XmlWriteMode.WriteSchema);
+            }
+            finally
+            {
+                dataSet.Tables.Remove(this);
+            }
         }
     }
 }
